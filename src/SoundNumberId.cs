@@ -1,0 +1,80 @@
+/// <summary>
+/// Values run from 0 to 72 with no gaps, in alphabetical order of the names. Adding a sound in name
+/// order renumbers every entry after it, so anything storing these numbers must change with them.
+/// </summary>
+public static class SoundNumberId
+{
+	public const int bgm_edit		= 0;
+	public const int bgm_home		= 1;
+	public const int bgm_main		= 2;
+	public const int bgm_main01		= 3;
+	public const int bgm_main02		= 4;
+	public const int bgm_main03		= 5;
+	public const int bgm_minigame	= 6;
+	public const int bgm_play		= 7;
+	public const int bgm_title		= 8;
+	public const int se_ashiba		= 9;
+	public const int se_ball		= 10;
+	public const int se_bump		= 11;
+	public const int se_cancel		= 12;
+	public const int se_car_00		= 13;
+	public const int se_car_00_2	= 14;
+	public const int se_car_01		= 15;
+	public const int se_car_02		= 16;
+	public const int se_car_02_2	= 17;
+	public const int se_car_03		= 18;
+	public const int se_car_04		= 19;
+	public const int se_car_05		= 20;
+	public const int se_car_06		= 21;
+	public const int se_car_07		= 22;
+	public const int se_car_08		= 23;
+	public const int se_car_08_2	= 24;
+	public const int se_car_09		= 25;
+	public const int se_chakuti		= 26;
+	public const int se_charge		= 27;
+	public const int se_clear		= 28;
+	public const int se_coin		= 29;
+	public const int se_crane		= 30;
+	public const int se_down		= 31;
+	public const int se_fall		= 32;
+	public const int se_found		= 33;
+	public const int se_gameover	= 34;
+	public const int se_goal		= 35;
+	public const int se_gorogoro	= 36;
+	public const int se_humikiri00	= 37;
+	public const int se_humikiri01	= 38;
+	public const int se_humikiri02	= 39;
+	public const int se_humikiri03	= 40;
+	public const int se_item		= 41;
+	public const int se_keihin		= 42;
+	public const int se_kettei		= 43;
+	public const int se_korokoro	= 44;
+	public const int se_load		= 45;
+	public const int se_max			= 46;
+	public const int se_menu		= 47;
+	public const int se_minigame	= 48;
+	public const int se_miss_00		= 49;
+	public const int se_miss_01		= 50;
+	public const int se_miss_02		= 51;
+	public const int se_miss_03		= 52;
+	public const int se_mushroom	= 53;
+	public const int se_no			= 54;
+	public const int se_nodamage	= 55;
+	public const int se_page		= 56;
+	public const int se_rakka		= 57;
+	public const int se_ready		= 58;
+	public const int se_record		= 59;
+	public const int se_river		= 60;
+	public const int se_satuei		= 61;
+	public const int se_shake		= 62;
+	public const int se_shake_2		= 63;
+	public const int se_slow		= 64;
+	public const int se_stage		= 65;
+	public const int se_start		= 66;
+	public const int se_symbol		= 67;
+	public const int se_title		= 68;
+	public const int se_train00		= 69;
+	public const int se_wind		= 70;
+	public const int se_world_00	= 71;
+	public const int se_world_01	= 72;
+}

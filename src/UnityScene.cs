@@ -1,0 +1,80 @@
+/// <summary>
+/// Members are alphabetical with implicit values, so inserting one renumbers every member after it.
+/// Any stored integer would then name a different scene.
+/// </summary>
+public enum UnityScene
+{
+	ChallengeMode,
+	ComicScene,
+	EditGame,
+	Game,
+	Home,
+	KiyakuScene,
+	Loading,
+	Logo,
+	MiniGameBase,
+	OriginalStickerMaking,
+	QrMode,
+	QrStageImport,
+	ShopGame,
+	StageEditMode,
+	StickerEdit,
+	StoryMode,
+	Title,
+}
+
+/// <summary>
+/// Same ordering rule as UnityScene. TestUnityAnalytics and TestWebCam share names with the screens
+/// above.
+/// </summary>
+public enum UnityTestScene
+{
+	TestAdfurikun,
+	TestAdMob,
+	TestAlbumPhotoTaker,
+	TestCollision,
+	TestComicScene,
+	TestCryptography,
+	TestEffect,
+	TestEndlessMap,
+	TestFiler,
+	TestIap,
+	TestImage,
+	TestImagePicker,
+	TestInput,
+	TestItemImage,
+	TestLoadDataCsv,
+	TestLoadMapDataCsv,
+	TestLoadObject,
+	TestMapBg,
+	TestMapCube,
+	TestMapEffect,
+	TestMapStickerEdit,
+	TestMesh,
+	TestNumberImage,
+	TestObjectPool,
+	TestOffscreen,
+	TestPhotoShare,
+	TestPhotoShare2,
+	TestPingPong,
+	TestPlayerMotion,
+	TestPlayerMove,
+	TestQr,
+	TestQrBinary,
+	TestQrPhotoShare,
+	TestQrStageData,
+	TestQrWebCam,
+	TestRawImageScaler,
+	TestSave,
+	TestScreenshot,
+	TestSequentiallyNumberdFile,
+	TestShare,
+	TestSound,
+	TestStageQrRendering,
+	TestStickerImage,
+	TestTween,
+	TestTweenShake,
+	TestUi,
+	TestUnityAnalytics,
+	TestWebCam,
+}

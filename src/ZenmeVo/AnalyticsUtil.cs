@@ -12,7 +12,7 @@ namespace ZenmeVo
 		{
 			string typeName = string.Empty;
 			switch( type ) {
-			case ShareImageType.Photo:
+			case ShareImageType.AlbumPhoto:
 				typeName = "Photo";
 				break;
 			case ShareImageType.QrStage:

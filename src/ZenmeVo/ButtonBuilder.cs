@@ -76,39 +76,43 @@ namespace ZenmeVo {
             tb = text;
         }
 
-        public void SetLabel (string label, bool willWrap = false) {
+        public ButtonBuilder SetLabel (string label, bool willWrap = false) {
             tb = new TextBuilder(null);
             tb.SetAlinment(TextAnchor.MiddleCenter);
             tb.SetText(label);
             if (willWrap)
                 tb.SetWordWrap(HorizontalWrapMode.Wrap);
+            return this;
         }
 
-        public void SetAction (Func<bool> condition, UnityAction action) {
+        public ButtonBuilder SetAction (Func<bool> condition, UnityAction action) {
             this.condition = condition;
             this.action = action;
             actionWithButton = null;
+            return this;
         }
 
-        public void SetAction (Func<bool> condition, UnityAction<Button> action) {
+        public void SetActionWithButton (Func<bool> condition, UnityAction<Button> action) {
             this.condition = condition;
             this.actionWithButton = action;
             this.action = null;
         }
 
-        public void SetAction (UnityAction action) {
+        public ButtonBuilder SetAction (UnityAction action) {
             this.action = action;
             this.actionWithButton = null;
+            return this;
         }
 
-        public void SetAction (UnityAction<Button> action) {
+        public void SetActionWithButton (UnityAction<Button> action) {
             this.actionWithButton = action;
             this.action = null;
         }
 
-        public void SetPressAction (UnityAction<int, float> action) {
+        public ButtonBuilder SetPressAction (UnityAction<int, float> action) {
             this.pressAction = action;
             this.releaseAction = null;
+            return this;
         }
 
         public void SetPressAction (UnityAction<int, float> action, UnityAction<int, float> releaseAction) {
@@ -116,9 +120,10 @@ namespace ZenmeVo {
             this.releaseAction = releaseAction;
         }
 
-        public void SetAutoClickByPress (int startTime, int frequency) {
+        public ButtonBuilder SetAutoClickByPress (int startTime = 5, int frequency = 10) {
             autoClickStartTime = startTime;
             autoClickFrequency = frequency;
+            return this;
         }
 
         /// <summary>
@@ -137,9 +142,10 @@ namespace ZenmeVo {
         /// This resets the click sound from the image path, so call SetSound after SetImage to keep
         /// a custom sound.
         /// </summary>
-        public void SetImage (string resourcePath) {
+        public ButtonBuilder SetImage (string resourcePath) {
             this.sprite = ResourceManager.GetSprite(resourcePath);
             SetSoundByImage(resourcePath);
+            return this;
         }
 
         public void SetImageLazy (string resourcePath) {
@@ -154,13 +160,14 @@ namespace ZenmeVo {
         /// <summary>
         /// With a lazy path, resizing waits until Show has loaded the sprite.
         /// </summary>
-        public void SetSizeBySprite () {
+        public ButtonBuilder SetSizeBySprite () {
             if (spritePath != null) {
                 willResizeBySprite = true;
             }
             if (sprite == null)
-                return;
+                return this;
             SetSize(sprite.rect.width, sprite.rect.height);
+            return this;
         }
 
         public void SetSizeBySprite (Vector2 size) {
@@ -182,9 +189,18 @@ namespace ZenmeVo {
             this.fontSize = fontSize;
         }
 
-        public void SetSound (string soundId) {
+        public ButtonBuilder SetSound (string soundId) {
             this.soundId = soundId;
+            return this;
         }
+
+        // UIBuilder setters that chains call, returning this builder so the chain can go on.
+        public new ButtonBuilder SetParent (GameObject go) { base.SetParent(go); return this; }
+        public new ButtonBuilder SetPosition (float x, float y) { base.SetPosition(x, y); return this; }
+        public new ButtonBuilder SetSize (float w, float h) { base.SetSize(w, h); return this; }
+        public new ButtonBuilder SetPivot (float x, float y) { base.SetPivot(x, y); return this; }
+        public new ButtonBuilder SetAnchor (float x, float y) { base.SetAnchor(x, y); return this; }
+        public new ButtonBuilder SetOrigin (TextAnchor anchor) { base.SetOrigin(anchor); return this; }
 
         public void SetSoundByImage (string resourcePath) {
             if (resourcePath == null)

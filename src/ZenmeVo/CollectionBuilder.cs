@@ -5,7 +5,6 @@ namespace ZenmeVo
     using UnityEngine.Events;
     using UnityEngine.Assertions;
     using UniRx;
-    using RayId = ResourceManager.RayId;
     using Util = Utility;
     /// <summary>
     /// Paged carousel: each builder is one page, sc.page is 1-based while the page field is a
@@ -111,8 +110,16 @@ namespace ZenmeVo
             else return false;
         }
 
-        public void SetArrowPosition(float x, float y) => arrowPosition = new Vector2(x, y);
+        public CollectionBuilder SetArrowPosition(float x, float y) { arrowPosition = new Vector2(x, y); return this; }
         public void SetArrowPosition(float y) => arrowPosition = new Vector2(0, y);
+
+        // Inherited setters that chains call, returning this builder so the chain can go on.
+        public new CollectionBuilder SetUiSpacing(float w) { base.SetUiSpacing(w); return this; }
+        public new CollectionBuilder InfinityScroll(bool infinity = true) { base.InfinityScroll(infinity); return this; }
+        public new CollectionBuilder DisableBg(bool disable = true) { base.DisableBg(disable); return this; }
+        public new CollectionBuilder SetParent(GameObject go) { base.SetParent(go); return this; }
+        public new CollectionBuilder SetPosition(float x, float y) { base.SetPosition(x, y); return this; }
+        public new CollectionBuilder SetSize(float w, float h) { base.SetSize(w, h); return this; }
 
         /// <summary>
         /// With infinity, children start at page and wrap until their summed width passes the view

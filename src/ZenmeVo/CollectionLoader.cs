@@ -7,11 +7,9 @@ namespace ZenmeVo
     using UnityEngine.Purchasing;
     using UnityEngine.UI;
 
-    using Lpp;
 
     using UniRx;
 
-    using RayId = ResourceManager.RayId;
     using Util = Utility;
 
     /// <summary>

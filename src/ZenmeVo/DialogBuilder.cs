@@ -6,7 +6,6 @@ namespace ZenmeVo
     using UnityEngine.Events;
     using UnityEngine.Assertions;
 
-    using RayId = ResourceManager.RayId;
     using Util = Utility;
 
     public class DialogBuilder : UIBuilder
@@ -54,7 +53,7 @@ namespace ZenmeVo
         /// </summary>
         public void DisableWindow() => wb.SetSize(-1, -1);
 
-        public void SetText(string m) => wb.SetText(m);
+        public DialogBuilder SetText(string m) { wb.SetText(m); return this; }
         public void SetFontSize(int size) => wb.SetFontSize(size);
         public void SetFontColor(Color color) => wb.SetFontColor(color);
         public void SetTextOffset(float left, float top, float right, float bottom) => wb.SetTextOffset(left, top, right, bottom);
@@ -63,10 +62,11 @@ namespace ZenmeVo
         /// </summary>
         public void SetTextPosition(float left, float top, float right, float bottom) { }
 
-        public void SetBg(Color color, bool willDestroyOnClick)
+        public DialogBuilder SetBg(Color color, bool willDestroyOnClick = false)
         {
             pb.SetColor(color);
             pb.WillDestroyOnClick(willDestroyOnClick);
+            return this;
         }
         public void DisableBg() => SetBg(Color.clear, false);
         public void SetDialogType(DialogType type)
@@ -139,11 +139,16 @@ namespace ZenmeVo
         /// <summary>
         /// buttonId must be valid for the current type, e.g. only 0 for Ok and no ids for NoButton.
         /// </summary>
-        public void SetButtonListener(int buttonId, UnityAction act) => bbs[buttonId].SetAction(act);
+        public DialogBuilder SetButtonListener(int buttonId, UnityAction act) { bbs[buttonId].SetAction(act); return this; }
 
-        public void SetOnCancel(UnityAction action) => onCancel = action;
+        public DialogBuilder SetOnCancel(UnityAction action) { onCancel = action; return this; }
 
-        public void SetOnDestroy(UnityAction action) => onDestroy = action;
+        public DialogBuilder SetOnDestroy(UnityAction action) { onDestroy = action; return this; }
+
+        // UIBuilder setters that chains call, returning this builder so the chain can go on.
+        public new DialogBuilder SetName(string s) { base.SetName(s); return this; }
+        public new DialogBuilder SetChild(UIBuilder child) { base.SetChild(child); return this; }
+        public new DialogBuilder SetPosition(float x, float y) { base.SetPosition(x, y); return this; }
 
         public override GameObject Show()
         {

@@ -10,5 +10,9 @@ namespace ZenmeVo
         public EmptyBuilder() : base(ResourceManager.GetPrefab("prefabs/ui/DefaultEmptyUi"))
         {
         }
+
+        // UIBuilder setters that chains call, returning this builder so the chain can go on.
+        public new EmptyBuilder SetPosition(float x, float y) { base.SetPosition(x, y); return this; }
+        public new EmptyBuilder SetSize(float w, float h) { base.SetSize(w, h); return this; }
     }
 }

@@ -2,13 +2,6 @@ using UnityEngine;
 
 namespace ZenmeVo
 {
-    public enum FadeMeshType
-    {
-        PingPong,
-        AppearToBeClose,
-        HideToBeClose,
-    }
-
     /// <summary>
     /// Changes the mesh alpha either by a ping-pong timer or by the player's distance. When a
     /// VehicleController is present, it releases the player once the mesh is faded enough.

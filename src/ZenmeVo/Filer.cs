@@ -233,7 +233,7 @@ namespace ZenmeVo
 
                     // root
 
-                    buttonBuilder.SetLabel("Change\nRoot", isHalfSize: false);
+                    buttonBuilder.SetLabel("Change\nRoot");
                     buttonBuilder.SetAction(() =>
                     {
                         // Selector over indices 0 to the root count; a negative index means no
@@ -253,11 +253,11 @@ namespace ZenmeVo
                         }, (i, v) =>
                         {
                             return this.rootDirectorieLabels[i] + "\n" + this.rootDirectories[i];
-                        }, digit: 1);
+                        }, column: 1);
                     });
                     buttonBuilder.Show();
 
-                    buttonBuilder.SetLabel("上へ", isHalfSize: false);
+                    buttonBuilder.SetLabel("上へ");
                     buttonBuilder.SetAction(() =>
                     {
                         // At the top of the file system, if the parent is not a directory the call
@@ -266,7 +266,7 @@ namespace ZenmeVo
                     });
                     buttonBuilder.Show();
 
-                    buttonBuilder.SetLabel("クリア", isHalfSize: false);
+                    buttonBuilder.SetLabel("クリア");
                     buttonBuilder.SetAction(() =>
                     {
                         var dialogBuilder = new DialogBuilder(DialogType.YesNo, true);
@@ -283,7 +283,7 @@ namespace ZenmeVo
                     });
                     buttonBuilder.Show();
 
-                    buttonBuilder.SetLabel("閉じる", isHalfSize: false);
+                    buttonBuilder.SetLabel("閉じる");
                     buttonBuilder.SetAction(() =>
                     {
                         this.states.Change(this.state0);
@@ -492,7 +492,7 @@ namespace ZenmeVo
 
                     // 戻る
 
-                    buttonBuilder.SetLabel("戻る", isHalfSize: false);
+                    buttonBuilder.SetLabel("戻る");
                     buttonBuilder.SetAction(() =>
                     {
                         Object.Destroy(root);
@@ -501,7 +501,7 @@ namespace ZenmeVo
 
                     if (FileUtil.IsFile(info.FullName))
                     {
-                        buttonBuilder.SetLabel("削除", isHalfSize: false);
+                        buttonBuilder.SetLabel("削除");
                         buttonBuilder.SetAction(() =>
                         {
                             // The list is refreshed before the overlay is closed so the deleted
@@ -515,7 +515,7 @@ namespace ZenmeVo
 
                     if (FileUtil.IsDirectory(info.FullName))
                     {
-                        buttonBuilder.SetLabel("移動", isHalfSize: false);
+                        buttonBuilder.SetLabel("移動");
                         buttonBuilder.SetAction(() =>
                         {
                             this.ChangeDirectory(info.FullName);
@@ -527,7 +527,7 @@ namespace ZenmeVo
                     // ファイル選択
                     if (this.action != null)
                     {
-                        buttonBuilder.SetLabel("決定", isHalfSize: false);
+                        buttonBuilder.SetLabel("決定");
                         buttonBuilder.SetAction(() =>
                         {
                             this.action(info.FullName);

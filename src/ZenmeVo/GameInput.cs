@@ -128,7 +128,7 @@ namespace ZenmeVo
 		/// reversed, e.g. with 20 points (0, 0) gives point 19 minus point 0; an empty trace gives
 		/// zero.
 		/// </summary>
-		public Vector3 GetTraceVector(int offset_from_first, int offset_from_last)
+		public Vector3 GetTraceVector(int offset_from_first = 0, int offset_from_last = 0)
 		{
 			var arr = tracePositionQueue.ToArray();
 			if (arr.Length <= 0)

@@ -178,6 +178,14 @@ namespace ZenmeVo
             ClearChallengeGameMode();
         }
 
+        /// <summary>
+        /// Keeps the current global character.
+        /// </summary>
+        public static void ReadyToQrGameMode(QrStageData _qrStageData)
+        {
+            ReadyToQrGameMode(_qrStageData, character);
+        }
+
         public static void ClearQrGameMode()
         {
             qrStageData = null;

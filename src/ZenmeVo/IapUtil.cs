@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.Purchasing;
-using UnityEngine.Purchasing.IAPButton;
+using static UnityEngine.Purchasing.IAPButton;
 using UnityEngine.Purchasing.Security;
 using System.Text.RegularExpressions;
 
@@ -19,7 +19,7 @@ namespace ZenmeVo
 		{
 			int coin;
 			if( int.TryParse( Regex.Replace( p.defaultDescription.Title, "[^0-9]", "" ), out coin ) ) {
-				Util.AddCoin( coin );
+				SaveUtil.AddCoin( coin );
 			}
 		}
 

@@ -72,9 +72,10 @@ namespace ZenmeVo
             this.spritePath = spritePath;
         }
 
-        public void SetColor(Color color)
+        public ImageBuilder SetColor(Color color)
         {
             this.color = color;
+            return this;
         }
         public void SetColor(float r, float g, float b, float a=1.0f)
         {
@@ -90,7 +91,7 @@ namespace ZenmeVo
         /// When a lazy path is set, this only records the request and the real resize happens in
         /// Show once the sprite is loaded. Without a sprite it does nothing.
         /// </summary>
-        public void SetSizeBySprite()
+        public ImageBuilder SetSizeBySprite()
         {
             if (spritePath != null)
             {
@@ -98,10 +99,11 @@ namespace ZenmeVo
             }
             if (sprite == null)
             {
-                return;
+                return this;
             }
 
             SetSize(sprite.rect.width, sprite.rect.height);
+            return this;
         }
 
         public void SetSizeBySprite(Vector2 size)
@@ -124,6 +126,15 @@ namespace ZenmeVo
             var spriteSize = sprite.rect.size;
             SetSize(spriteSize / Mathf.Max(spriteSize.x / w, spriteSize.y / h));
         }
+
+        // UIBuilder setters that chains call, returning this builder so the chain can go on.
+        public new ImageBuilder SetParent(GameObject go) { base.SetParent(go); return this; }
+        public new ImageBuilder SetPosition(float x, float y) { base.SetPosition(x, y); return this; }
+        public new ImageBuilder SetSize(float w, float h) { base.SetSize(w, h); return this; }
+        public new ImageBuilder SetAnchorMin(float x, float y) { base.SetAnchorMin(x, y); return this; }
+        public new ImageBuilder SetAnchorMax(float x, float y) { base.SetAnchorMax(x, y); return this; }
+        public new ImageBuilder SetOrigin(TextAnchor anchor) { base.SetOrigin(anchor); return this; }
+        public new ImageBuilder SetScale(float w, float h) { base.SetScale(w, h); return this; }
 
         internal void SetImageType(Image.Type imageType)
         {

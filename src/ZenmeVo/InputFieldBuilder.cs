@@ -60,6 +60,11 @@ namespace ZenmeVo
             color = c;
         }
 
+        // UIBuilder setters that chains call, returning this builder so the chain can go on.
+        public new InputFieldBuilder SetOrigin(TextAnchor anchor) { base.SetOrigin(anchor); return this; }
+        public new InputFieldBuilder SetPosition(float x, float y) { base.SetPosition(x, y); return this; }
+        public new InputFieldBuilder SetSize(float w, float h) { base.SetSize(w, h); return this; }
+
         public override GameObject Show()
         {
             if (prefab == null)

@@ -24,9 +24,10 @@ namespace ZenmeVo
             this.type = type;
         }
 
-        public void SetChildAlignment(TextAnchor ta)
+        public LayoutGroupBuilder SetChildAlignment(TextAnchor ta)
         {
             childAlignment = ta;
+            return this;
         }
         public void SetControlChildSize(bool willControlWidth=true, bool willControlHeight=true)
         {
@@ -45,19 +46,26 @@ namespace ZenmeVo
         /// <summary>
         /// Calling this with no arguments makes both axes fit their preferred size.
         /// </summary>
-        public void SetFitMode(
+        public LayoutGroupBuilder SetFitMode(
             ContentSizeFitter.FitMode hFit = ContentSizeFitter.FitMode.PreferredSize,
             ContentSizeFitter.FitMode vFit = ContentSizeFitter.FitMode.PreferredSize
             )
         {
             horizontalFit = hFit;
             verticalFit = vFit;
+            return this;
         }
 
-        public void SetSpace(float space)
+        public LayoutGroupBuilder SetSpace(float space)
         {
             this.space = space;
+            return this;
         }
+
+        // UIBuilder setters that chains call, returning this builder so the chain can go on.
+        public new LayoutGroupBuilder SetOrigin(TextAnchor anchor) { base.SetOrigin(anchor); return this; }
+        public new LayoutGroupBuilder SetParent(GameObject go) { base.SetParent(go); return this; }
+        public new LayoutGroupBuilder SetPosition(float x, float y) { base.SetPosition(x, y); return this; }
 
         /// <summary>
         /// A negative value turns the override off, so the prefab's cell dimension is kept.

@@ -50,6 +50,11 @@ namespace ZenmeVo
 			return Create (0f, 0f, CalcGuiStringHeight ());
 		}
 
+		public static LinearLayoutDrawer Create(float x)
+		{
+			return Create (x, 0f);
+		}
+
 		public static LinearLayoutDrawer Create(float x, float y)
 		{
 			return Create (x, y, CalcGuiStringHeight ());

@@ -187,7 +187,7 @@ namespace ZenmeVo
         /// Writes the terrain, object and height maps of a cube with the same placement, so all
         /// three layers line up.
         /// </summary>
-        public bool SetCube(int baseX, int baseY, MapCube cube, float pivotX, float pivotY, int order)
+        public bool SetCube(int baseX, int baseY, MapCube cube, float pivotX, float pivotY, int order = 0)
         {
             this.SetTerrain(baseX, baseY, cube.TerrainMap, pivotX, pivotY, order);
             this.SetObject(baseX, baseY, cube.ObjectMap, pivotX, pivotY, order);
@@ -204,6 +204,10 @@ namespace ZenmeVo
             return Set(MapLayer.Terrain, baseX, baseY, tiles, pivotX, pivotY, order);
         }
 
+        public bool SetObject(int x, int y, int[,] tiles)
+        {
+            return this.SetObject(x, y, tiles, 0.5f, 0.5f, 0);
+        }
         public bool SetObject(int baseX, int baseY, int[,] tiles, float pivotX, float pivotY, int order)
         {
             return Set(MapLayer.Object, baseX, baseY, tiles, pivotX, pivotY, order);
@@ -240,6 +244,10 @@ namespace ZenmeVo
             return true;
         }
 
+        public bool SetHeight(int x, int y, float[,] tiles)
+        {
+            return this.SetHeight(x, y, tiles, 0.5f, 0.5f, 0);
+        }
         public bool SetHeight(int baseX, int baseY, float[,] tiles, float pivotX, float pivotY, int order)
         {
             foreach (var xy in IterTileXY(baseX, baseY, tiles.GetLength(0), tiles.GetLength(1), pivotX, pivotY, order))
@@ -338,12 +346,12 @@ namespace ZenmeVo
             return Set(layer, Mathf.RoundToInt(v.x), Mathf.RoundToInt(v.z), value, force);
         }
 
-        public bool SetTerrain(int x, int y, int value, bool force)
+        public bool SetTerrain(int x, int y, int value, bool force = true)
         {
             return Set(MapLayer.Terrain, x, y, value, force);
         }
 
-        public bool SetObject(int x, int y, int value, bool force)
+        public bool SetObject(int x, int y, int value, bool force = true)
         {
             return Set(MapLayer.Object, x, y, value, force);
         }
@@ -749,7 +757,7 @@ namespace ZenmeVo
             int h = objectData.GetIntTagParam(1);
             if (angle % 180 != 0 && angle % 90 == 0)
             {
-                Util.Swap(ref w, ref h);
+                WebCam.Swap(ref w, ref h);
             }
 
 
@@ -803,7 +811,7 @@ namespace ZenmeVo
             int h = objectData.GetIntTagParam(1);
             if (angle % 180 != 0 && angle % 90 == 0)
             {
-                Util.Swap(ref w, ref h);
+                WebCam.Swap(ref w, ref h);
             }
 
 

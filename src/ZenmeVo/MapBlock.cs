@@ -5,6 +5,8 @@ using System;
 
 namespace ZenmeVo
 {
+    using DataLayer = MapLayer;
+
     /// <summary>
     /// マップブロック
     /// </summary>
@@ -242,7 +244,7 @@ namespace ZenmeVo
         /// <returns>true:成功 false:失敗</returns>
         public bool DeleteObject(int gx, int gy)
         {
-            if (!Set((int)DataLayer.Object, gx, gy, (int)ID.InvalidValue))
+            if (!Set((int)DataLayer.Object, gx, gy, ObjectId.Empty))
                 return false;
 
             return true;

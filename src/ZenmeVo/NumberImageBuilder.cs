@@ -33,6 +33,11 @@ namespace ZenmeVo
             this.enableZeroPadding = enable;
         }
 
+        // UIBuilder setters that chains call, returning this builder so the chain can go on.
+        public new NumberImageBuilder SetPivot(float x, float y) { base.SetPivot(x, y); return this; }
+        public new NumberImageBuilder SetPosition(float x, float y) { base.SetPosition(x, y); return this; }
+        public new NumberImageBuilder SetSize(float w, float h) { base.SetSize(w, h); return this; }
+
         public override GameObject Show()
         {
 

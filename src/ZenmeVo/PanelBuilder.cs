@@ -45,10 +45,14 @@ namespace ZenmeVo
             enableImage = false;
         }
 
-        public void SetAction(UnityAction action)
+        public PanelBuilder SetAction(UnityAction action)
         {
             this.action = action;
+            return this;
         }
+
+        // UIBuilder setter that chains call, returning this builder so the chain can go on.
+        public new PanelBuilder SetName(string s) { base.SetName(s); return this; }
 
         public void ShowCloseButton( bool show=true)
         {

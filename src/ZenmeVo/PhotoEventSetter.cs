@@ -107,7 +107,7 @@ namespace ZenmeVo {
             return true;
         }
         public static bool Set(float x, float y) {
-            Map.Instance.SetEvent(Mathf.RoundToInt(x), Mathf.RoundToInt(y), (int)EventObjType.Photo);
+            Map.Instance.SetEvent(Mathf.RoundToInt(x), Mathf.RoundToInt(y), MapEvent.Photo);
             return true;
         }
     }

@@ -1424,8 +1424,8 @@ namespace ZenmeVo
             {
                 if (GameStatus.StageIndex == 3 && !GameStatus.isGameOver && Event.GetWorldComicProgress(GameStatus.WorldId) < 3)
                 {
-                    ComicScene.worldId = GameStatus.WorldId;
-                    ComicScene.comicId = 3;
+                    TestComicScene.worldId = GameStatus.WorldId;
+                    TestComicScene.comicId = 3;
                     return UnityScene.ComicScene.ToString();
 
                 }
@@ -1510,7 +1510,7 @@ namespace ZenmeVo
                     // Euler y is 0 to 360 here, so 0, 90, 180 and 270 all qualify.
                     if (parentRotation.y % 90f == 0)
                     {
-                        Util.Swap(ref w, ref h);
+                        WebCam.Swap(ref w, ref h);
                     }
                 }
 

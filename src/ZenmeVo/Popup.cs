@@ -212,19 +212,19 @@ namespace ZenmeVo
 
 				switch(tbl.GetItemType())
 				{
-					case ItemType.Sticker:
+					case ItemData.TypeSticker:
 					{
 						name = "ステッカー\n" + name;
 						break;
 					}
-					case ItemType.CookingMaterial:
+					case ItemData.TypeCharacter:
 					{
 						mes = "チャレンジモードで\n{0}が\n遊べるようになりました！";
 						didCookDish = true;
 						scale = 2.5f;
 						break;
 					}
-					case ItemType.None:
+					case ItemData.TypeStage:
 					{
 						scale = 9;
 						break;

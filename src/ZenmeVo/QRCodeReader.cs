@@ -27,7 +27,7 @@ namespace ZenmeVo
             return ReadString(tex.GetPixels32(), tex.width, tex.height, safely);
         }
 
-        public static string ReadString(Color32[] color, int width, int height, bool safely)
+        public static string ReadString(Color32[] color, int width, int height, bool safely = false)
         {
             if (color == null)
             {

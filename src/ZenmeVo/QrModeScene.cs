@@ -276,7 +276,7 @@ namespace ZenmeVo
 				delegate() {
 					var builder = new DialogBuilder(DialogType.YesNo);
 					builder.SetText("ステージを削除しますか?");
-					builder.SetButtonListener(CommonUI.YesNoButton.Yes, () => {
+					builder.SetButtonListener(DialogBuilder.YES, () => {
 						var dialog = new DialogBuilder(DialogType.NoButton);
 						dialog.SetText("削除しました");
 						dialog.Show();

@@ -230,7 +230,7 @@ namespace ZenmeVo
 
             qrTexture.filterMode = FilterMode.Point;
 
-            var rawImage = new RawImageBuilder(null);
+            var rawImage = new RawImageBuilder((GameObject)null);
             offscreen.BecomeParent(rawImage);
             rawImage.SetPosition(+138, +50);
             rawImage.SetOrigin(TextAnchor.MiddleCenter);
@@ -240,7 +240,7 @@ namespace ZenmeVo
 
             if(stageData.HasOriginalSticker)
             {
-                rawImage = new RawImageBuilder(null);
+                rawImage = new RawImageBuilder((GameObject)null);
                 offscreen.BecomeParent(rawImage);
                 rawImage.SetPosition(33, -32);
                 qrTexture = FileUtil.LoadOriginalSticker();
@@ -308,9 +308,9 @@ namespace ZenmeVo
 			fileManager.RenameAll(false);
 		}
 		
-		private const string IV = "YOUR_AES_IV_BASE64";
+		private const string IV = "KIw0MxVYxF/azfEPCJZJdw==";
 
-		private const string Key = "YOUR_AES_KEY_BASE64";
+		private const string Key = "CtA+fE9v1lhW+IKsaTHyKnj9rli5joLnvGkRRxSHZnU=";
 
 		private const bool EnableEncrypt = true;
 		private const int OffscreenWidth = 856;

@@ -35,9 +35,10 @@ namespace ZenmeVo
         {
             return ResourceManager.GetPrefab("prefabs/ui/DefaultRawImage");
         }
-        public void SetTexture(Texture2D t)
+        public RawImageBuilder SetTexture(Texture2D t)
         {
             texture = t;
+            return this;
         }
         public void SetTexture(string resourcePath, bool lazy = false)
         {
@@ -74,25 +75,32 @@ namespace ZenmeVo
         /// When a lazy path is set, the target size is stored and applied after loading. Integer
         /// texture sizes are divided by float values, so the result stays fractional.
         /// </summary>
-        public void SetSizeByTexture(float w, float h)
+        public RawImageBuilder SetSizeByTexture(float w, float h)
         {
             if( texturePath != null)
             {
                 willResizeByTexture = true;
                 willResizeW = w;
                 willResizeH = h;
-                return;
+                return this;
             }
 
             if (texture == null)
             {
                 SetSize(w, h);
-                return;
+                return this;
             }
 
             // Example: a 300x150 texture in a 100x100 box divides by 3, giving 100x50.
             SetSize(new Vector2( texture.width, texture.height) / Mathf.Max(texture.width / w, texture.height / h));
+            return this;
         }
+
+        // Inherited setters that chains call, returning this builder so the chain can go on.
+        public new RawImageBuilder SetName(string s) { base.SetName(s); return this; }
+        public new RawImageBuilder SetOrigin(TextAnchor anchor) { base.SetOrigin(anchor); return this; }
+        public new RawImageBuilder SetPosition(float x, float y) { base.SetPosition(x, y); return this; }
+        public new RawImageBuilder SetSize(float w, float h) { base.SetSize(w, h); return this; }
 
 
         public override GameObject Show()

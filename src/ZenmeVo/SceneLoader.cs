@@ -184,6 +184,11 @@ namespace ZenmeVo
         /// SetNextScene()で設定された 次のシーンをロードする
         /// 次のシーンがない場合 falseを返す
         /// </summary>
+        public bool LoadNextScene()
+        {
+            return LoadNextScene(defaultTransitionTime);
+        }
+
         public bool LoadNextScene(float time)
         {
             return LoadNextScene(time, time);

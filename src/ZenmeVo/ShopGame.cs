@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
-using LocalData;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using System;
-using SocialLib;
 using UnityEngine.Purchasing;
 using UniRx;
 using UniRx.Triggers;
@@ -122,7 +120,7 @@ namespace ZenmeVo
                 else if (tutorialIndex == text.Length)
                 {
                     Destroy(dialog);
-                    Util.AddCoin(5);
+                    SaveUtil.AddCoin(5);
                     Event.AdvanceTutorialProgress(true);
                     //7.コイン5枚受け取る (size=5)
                 }
@@ -159,7 +157,7 @@ namespace ZenmeVo
                     }
                     else if (tutorialIndex == 3)
                     {
-                        Util.AddCoin(5);
+                        SaveUtil.AddCoin(5);
                         Event.AdvanceTutorialProgress(true);
                         //6.コイン5枚をもらう (tuto_stepを1進める size=5)
                     }

@@ -6,6 +6,7 @@ using DG.Tweening;
 using Anchan828;
 using UniRx;
 using UniRx.Triggers;
+using com.valmeto.lib.core;
 
 namespace ZenmeVo
 {
@@ -133,7 +134,7 @@ namespace ZenmeVo
           }
 
           if (tutorialIndex == 5) {
-            var ids = OdsData.GetItemIds(OdsKey.ItemOdsData);
+            var ids = OdsData.GetItemIds(ItemData.TypeStage);
             // Ten cubes are handed out by cycling through the first six item ids, so at least six
             // ids must exist. The save and the progress advance follow.
             for (int i = 0; i < 10; i++) {
@@ -215,7 +216,7 @@ namespace ZenmeVo
       // Counts owned cubes of every kind and stops as soon as the total reaches 3, the minimum
       // needed to create a stage.
       int itemCount = 0;
-      foreach (var itemId in OdsData.IterItemIds(OdsKey.ItemOdsData)) {
+      foreach (var itemId in OdsData.IterItemIds(ItemData.TypeStage)) {
         itemCount += Singleton<SaveManager>.Instance.Data.GetItemCount(itemId);
         if (itemCount >= 3) {
           var dialog = new DialogBuilder(DialogType.YesNo)
@@ -280,7 +281,7 @@ namespace ZenmeVo
         });
 
       // ステージ参照用コレクション
-      var builder = new CollectionBuilder(OdsKey.Kind)
+      var builder = new CollectionBuilder(0)
         .SetParent(go)
         .SetSize(500f, 397f)
         .SetUiSpacing(50f)

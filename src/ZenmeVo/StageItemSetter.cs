@@ -320,10 +320,10 @@ namespace ZenmeVo
 		public bool IsValidItemId(int itemId){
 			int type = ItemData.GetItemType(itemId);
 			switch (type){
-				case ItemData.TypeCube:
-				case ItemData.TypeRareSticker:
-				case ItemData.TypeNormalSticker:
-				case ItemData.TypeOther:
+				case ItemData.TypeStage:
+				case ItemData.TypeCharacter:
+				case ItemData.TypeSticker:
+				case ItemData.TypeMisc:
 					return true;
 				default:
 					return false;
@@ -335,13 +335,13 @@ namespace ZenmeVo
 			string prefabId = "3d/object/101/gold_apple";
 			switch (type)
 			{
-				case ItemData.TypeCube:
+				case ItemData.TypeStage:
 					prefabId = "3d/object/101/cube";
 					break;
-				case ItemData.TypeRareSticker:
+				case ItemData.TypeCharacter:
 					prefabId = "3d/object/101/gold_apple";
 					break;
-				case ItemData.TypeOther:
+				case ItemData.TypeMisc:
 					switch (itemId)
 					{
 						case 1000:
@@ -361,7 +361,7 @@ namespace ZenmeVo
 							break;
 					}
 					break;
-				case ItemData.TypeNormalSticker:
+				case ItemData.TypeSticker:
 					var itemData = OdsData.GetItem(itemId);
 					if(itemData.IsRare()){
 						prefabId = "3d/object/101/rare_sticker";
@@ -565,19 +565,19 @@ namespace ZenmeVo
 		private bool SaveAquiredItem(int itemId, int count, bool isGoal){
 			int type = ItemData.GetItemType(itemId);
 			switch(type) {
-				case ItemData.TypeCube:
+				case ItemData.TypeStage:
 					SaveUtil.AddItem(itemId, count, false);
 					return true;
-				case ItemData.TypeRareSticker:
+				case ItemData.TypeCharacter:
 					SaveUtil.AddItem(itemId, count, false);
 					return true;
-				case ItemData.TypeOther:
+				case ItemData.TypeMisc:
 					if(itemId == 1000){
 						SaveUtil.AddCoin(count, false);
 						return true;
 					}
 					break;
-				case ItemData.TypeNormalSticker:
+				case ItemData.TypeSticker:
 					// At the goal every normal sticker is saved; before it, only non-rare ones
 					// are, and rare ones wait.
 					if(isGoal){
@@ -594,7 +594,7 @@ namespace ZenmeVo
 			return false;
 		}
 		private bool IsRareSticker(int itemId){
-			if(ItemData.GetItemType(itemId) != ItemData.TypeNormalSticker){
+			if(ItemData.GetItemType(itemId) != ItemData.TypeSticker){
 				return false;
 			}
 			var itemData = OdsData.GetItem(itemId);
@@ -703,7 +703,7 @@ namespace ZenmeVo
 		/// Each id is repeated count times, for example {5: 3} gives [5, 5, 5]. Passing -1 returns
 		/// every type.
 		/// </summary>
-		public int[] GetAqruiredItemIds(int type = ItemData.TypeOther){
+		public int[] GetAqruiredItemIds(int type = ItemData.TypeMisc){
 			List<int> itemIds = new List<int>();
 			foreach(int itemId in aquiredItemIds.Keys){
 				int count = aquiredItemIds[itemId];

@@ -266,7 +266,7 @@ public class StickerEditOperation
                 doSet = false;
             }
         }
-        else if (!OdsData.DoesItemExist(itemId, (int)OdsData.ID_KIND.ID_KIND_ITEM_STICKER))
+        else if (!OdsData.DoesItemExist(itemId, ItemData.TypeSticker))
         {
             doSet = false;
         }

@@ -937,7 +937,7 @@ namespace ZenmeVo
                     Singleton<StickerSetter>.Instance.Export(GameStatus.QrStageData);
 
                     // 保存する盤面のプレビュー画像を表示する。
-                    var builder = new RawImageBuilder(null);
+                    var builder = new RawImageBuilder((GameObject)null);
                     builder.SetOrigin(TextAnchor.MiddleCenter);
                     builder.SetPosition(0, 192);
                     // The preview keeps the 856:676 ratio with its longer side scaled to 512.
@@ -984,7 +984,7 @@ namespace ZenmeVo
                                 {
                                     // Collection refresh is turned off for each item; one Save
                                     // follows after all items are used.
-                                    SaveUtil.AddItem(id, -1, isRefreshCollection: false);
+                                    SaveUtil.AddItem(id, -1, doSave: false);
                                 }
                             }
                         }
@@ -992,7 +992,7 @@ namespace ZenmeVo
                         // 置いているステッカーを消費アイテムリストから消費。
                         foreach (var id in Singleton<StickerSetter>.Instance.EnumPlacedStickerIds())
                         {
-                            SaveUtil.AddItem(id, -1, isRefreshCollection: false);
+                            SaveUtil.AddItem(id, -1, doSave: false);
                         }
 
                         Singleton<SaveManager>.Instance.Save();

@@ -205,7 +205,7 @@ namespace ZenmeVo {
                     return false;
                 }
             }
-            else if(!OdsData.DoesItemExist(itemId, (int)OdsData.ID_KIND.ID_KIND_ITEM_STICKER))
+            else if(!OdsData.DoesItemExist(itemId, ItemData.TypeSticker))
             {
                 return false;
             }

@@ -1,4 +1,3 @@
-using Data;
 using UnityEngine;
 using UnityEngine.Events;
 using System;
@@ -84,7 +83,7 @@ namespace ZenmeVo
             {
                 // Coming back from a comic keeps the carousel on the world that comic belonged to.
                 // Otherwise the world last stored in GameStatus is used.
-                currentWorldId = Util.Clip(ComicScene.worldId, 0, OdsData.GetWorldCount());
+                currentWorldId = Util.Clip(TestComicScene.worldId, 0, OdsData.GetWorldCount());
             }
             else
             {
@@ -200,7 +199,7 @@ namespace ZenmeVo
                 {
                     color = Color.gray;
                 }
-                var world = new ImageBuilder(null);
+                var world = new ImageBuilder((GameObject)null);
                 world.SetName($"World_{worldId}");
                 world.SetSize(500, 670);
                 world.SetAlpha(0);
@@ -525,7 +524,7 @@ namespace ZenmeVo
             panelObjectGroup = c.Show();
 
             // 背面板
-            var board = new ImageBuilder(null);
+            var board = new ImageBuilder((GameObject)null);
             board.SetParent(panelObjectGroup);
             board.SetOrigin(TextAnchor.LowerCenter);
             board.SetColor(new Color32(252, 151, 196, 255));
@@ -610,8 +609,8 @@ namespace ZenmeVo
             // scene loads directly.
             if (isWinComic && comicId == Event.GetWorldComicProgress(worldId) + 1)
             {
-                ComicScene.worldId = worldId;
-                ComicScene.comicId = comicId;
+                TestComicScene.worldId = worldId;
+                TestComicScene.comicId = comicId;
                 sceneName = UnityScene.ComicScene;
             }
             // ゲームシーンへ
@@ -716,8 +715,8 @@ namespace ZenmeVo
                                 db.SetText("このコミックを読みますか？");
                                 db.SetButtonListener(0, () =>
                                 {
-                                    ComicScene.worldId = worldId;
-                                    ComicScene.comicId = num;
+                                    TestComicScene.worldId = worldId;
+                                    TestComicScene.comicId = num;
                                     Singleton<SceneLoader>.Instance.LoadScene(UnityScene.ComicScene, 0.15f, 0.15f);
                                 });
                                 db.Show();

@@ -1,5 +1,4 @@
 using com.valmeto.lib.core;
-using GameMaster;
 using UnityEngine;
 using UnityEngine.UI;
 using static UnityEngine.GUILayout;

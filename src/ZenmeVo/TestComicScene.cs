@@ -716,9 +716,9 @@ namespace ZenmeVo
 		/// </summary>
 		void Start ()
 		{
-            // These assignments replace any values set on the statics before the scene starts.
-            worldId = 0;
-            comicId = 1;
+            // World 0 / comic 1 only when no caller set the statics, so the test scene runs alone.
+            if( worldId < 0 ) worldId = 0;
+            if( comicId < 0 ) comicId = 1;
             SoundManager.Instance.PlayBgm("sound/bgm_title", true);
 			speechProgress = 0;
 			comic = ShowComic();
@@ -739,8 +739,8 @@ namespace ZenmeVo
 		void Update ()
 		{
 			// tapImage is null only while an unseen episode plays, so a first viewing cannot be
-			// skipped. After completion the script is finished, so taps on "tap next" do nothing
-			// here.
+			// skipped. After completion the script is finished, so a tap on "tap next" leaves the
+			// comic.
 			if( GameInput.Instance.IsDown( true ) && tapImage != null )
 			{
                 if( !Scripts.IsFinish )
@@ -749,6 +749,14 @@ namespace ZenmeVo
                     // view at scale 1 with its children, wipe container and mist removed.
                     Scripts.Exit( true );
                     new ResetComic().StartAction();
+                }
+                else
+                {
+                    // A tap after "tap next" records an unread comic as read, then goes on to the
+                    // stage it came before (comic 1, 2), or back to story mode after comic 3 or a re-read.
+                    var isNew = comicId > Event.GetWorldComicProgress( worldId );
+                    if( isNew ) Event.SetWorldComicProgress( worldId, comicId );
+                    Singleton<SceneLoader>.Instance.LoadScene( isNew && comicId < 3 ? UnityScene.Game : UnityScene.StoryMode, 0.15f, 0.15f );
                 }
 			}
 		}

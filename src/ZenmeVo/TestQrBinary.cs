@@ -49,7 +49,7 @@ namespace ZenmeVo
             buttonBuilder.SetOrigin(TextAnchor.UpperRight);
             buttonBuilder.SetPosition(left, bottom);
             buttonBuilder.SetSize(100f, 100f);
-            buttonBuilder.SetLabel("インポート", isHalfSize: false);
+            buttonBuilder.SetLabel("インポート");
             buttonBuilder.SetAction(() =>
             {
                 var id = TimeUtil.NowToString("yyyyMMdd_HHmmss");

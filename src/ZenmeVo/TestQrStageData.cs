@@ -479,7 +479,7 @@ namespace ZenmeVo {
 				bb.SetLabel("ステッカー編集\nシーンへ遷移");
 				bb.SetAction(() => {
 					GameStatus.ReadyToQrGameMode(stageData);
-					SceneLoader.Instance.LoadScene(ZenmeVo.UnityScene.StickerEdit, 0.2f);
+					SceneLoader.Instance.LoadScene(UnityScene.StickerEdit, 0.2f);
 				});
 				bb.Show();
 

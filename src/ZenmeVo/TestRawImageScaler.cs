@@ -83,7 +83,7 @@ namespace ZenmeVo
         
         private void InitUi()
         {
-            RawImageBuilder b1 = new RawImageBuilder(null);
+            RawImageBuilder b1 = new RawImageBuilder((GameObject)null);
             image = b1.Show<RawImage>();
 
             // Menu
@@ -253,7 +253,7 @@ namespace ZenmeVo
 			Texture2D tex;
 			RawImageBuilder b1;
 
-			b1 = new RawImageBuilder(null);
+			b1 = new RawImageBuilder((GameObject)null);
 			// Texture rows start at the bottom, so the crop at (0,0) is the lower-left quarter and
 			// is anchored lower-left. The other three crops follow the same mapping. An odd width
 			// or height loses its last column or row: 5 wide gives two tiles of 2.
@@ -264,7 +264,7 @@ namespace ZenmeVo
 			b1.SetOrigin(TextAnchor.LowerLeft);
 			b1.Show();
 			
-			b1 = new RawImageBuilder(null);
+			b1 = new RawImageBuilder((GameObject)null);
 			tex = TextureUtil.CropToTexture(pixels, width, height, 0, height / 2, width / 2, height / 2);
 			b1.SetTexture(tex);
 			b1.SetSizeByTexture(256, 256);
@@ -272,7 +272,7 @@ namespace ZenmeVo
 			b1.SetOrigin(TextAnchor.UpperLeft);
 			b1.Show();
 			
-			b1 = new RawImageBuilder(null);
+			b1 = new RawImageBuilder((GameObject)null);
 			tex = TextureUtil.CropToTexture(pixels, width, height, width / 2, 0, width / 2, height / 2);
 			b1.SetTexture(tex);
 			b1.SetSizeByTexture(256, 256);
@@ -280,7 +280,7 @@ namespace ZenmeVo
 			b1.SetOrigin(TextAnchor.LowerRight);
 			b1.Show();
 			
-			b1 = new RawImageBuilder(null);
+			b1 = new RawImageBuilder((GameObject)null);
 			tex = TextureUtil.CropToTexture(pixels, width, height, width / 2, height / 2, width / 2, height / 2);
 			b1.SetTexture(tex);
 			b1.SetSizeByTexture(256, 256);

@@ -169,7 +169,7 @@ namespace ZenmeVo
             {
 
 				var tex = FileUtil.LoadPng(pngPath);
-				var s = QRCodeReader.ReadString(tex, useBeginnerMode: false);
+				var s = QRCodeReader.ReadString(tex, safely: false);
 
                 // A null string means no QR code was found in the image.
                 if (s == null)
@@ -191,7 +191,7 @@ namespace ZenmeVo
 				var tex = FileUtil.LoadPng(pngPath);
                 // Unlike decode, this path has no null or decrypt check before importing and
                 // loading the game scene.
-                var s = QRCodeReader.ReadString(tex, useBeginnerMode: false);
+                var s = QRCodeReader.ReadString(tex, safely: false);
 
                 var sd = new QrStageData();
                 sd.ImportFromBase64(s);
@@ -211,7 +211,7 @@ namespace ZenmeVo
 			 			var tex = FileUtil.LoadPng(pngPath);
 			 			stageQrImage.texture = tex;
 
-                       var s = QRCodeReader.ReadString(tex, useBeginnerMode: false);
+                       var s = QRCodeReader.ReadString(tex, safely: false);
 
 		                if (s == null)
 		                {

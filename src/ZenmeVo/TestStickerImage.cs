@@ -53,7 +53,7 @@ namespace ZenmeVo
                 rt.localScale += new Vector3(delta, delta, 0);
             }
             else if (Singleton<GameInput>.Instance.IsButton(
-                 GameInput.Button.LEFT))
+                 0))
             {
                 float a = 0.25f;
                 // The multiplier is overwritten to 1.0, so drag deltas move the sticker unscaled.

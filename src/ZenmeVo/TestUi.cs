@@ -142,7 +142,7 @@ namespace ZenmeVo
                 GameObject go = panel.Show();
 
                 // 子画像生成
-                ImageBuilder child = new ImageBuilder(null);
+                ImageBuilder child = new ImageBuilder((GameObject)null);
                 // Parented to the invisible panel, so it goes away when the panel is clicked.
                 child.SetParent(go.transform);
                 child.Show();
@@ -888,7 +888,7 @@ namespace ZenmeVo
             PanelBuilder panelB = new PanelBuilder();
             GameObject panel = panelB.Show();
 
-            ImageBuilder imgB = new ImageBuilder(null);
+            ImageBuilder imgB = new ImageBuilder((GameObject)null);
             imgB.SetSize(1705, 1280);
             imgB.SetPosition(0, 0);
             imgB.SetSprite("2d/image/system/home_bg");

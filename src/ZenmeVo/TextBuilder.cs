@@ -48,21 +48,24 @@ namespace ZenmeVo {
             wrapMode = HorizontalWrapMode.Overflow;
         }
 
-        public void SetText(string text) {
+        public TextBuilder SetText(string text) {
             this.text = text;
+            return this;
         }
 
 		public void SetTextf(string format, params object[] args) {
 			text = string.Format(format, args);
         }
 
-        public void SetFontSize(int size) {
+        public TextBuilder SetFontSize(int size) {
             if (0 <= size) fontSize = size;
+            return this;
         }
 
-        public void SetAlinment(TextAnchor alignment) {
+        public TextBuilder SetAlinment(TextAnchor alignment) {
             enableAlignment = true;
             this.alignment = alignment;
+            return this;
         }
 
         public void SetColor(float r, float g, float b) {
@@ -72,9 +75,10 @@ namespace ZenmeVo {
             SetColor(r / 255f, g / 255f, b / 255f);
         }
 
-        public void SetColor(Color c) {
+        public TextBuilder SetColor(Color c) {
             enableColor = true;
             color = c;
+            return this;
         }
 
         public void SetWordWrap(HorizontalWrapMode wrapMode = HorizontalWrapMode.Wrap) {
@@ -89,9 +93,10 @@ namespace ZenmeVo {
             enableResizeFotPreffedSize = false;
         }
 
-        public void ResizeForPreffedSize() {
+        public TextBuilder ResizeForPreffedSize() {
             enableResizeFotPreffedSize = true;
             enableResizeFotBestFit = false;
+            return this;
         }
 
         public void SetFontStyle(FontStyle style) {
@@ -107,6 +112,14 @@ namespace ZenmeVo {
         public void SetOutline(Color color, int distance = 1) {
             SetOutline(color, new Vector2(distance, distance));
         }
+
+        // UIBuilder setters that chains call, returning this builder so the chain can go on.
+        public new TextBuilder SetAnchor(float x, float y) { base.SetAnchor(x, y); return this; }
+        public new TextBuilder SetOrigin(TextAnchor anchor) { base.SetOrigin(anchor); return this; }
+        public new TextBuilder SetParent(GameObject go) { base.SetParent(go); return this; }
+        public new TextBuilder SetPivot(float x, float y) { base.SetPivot(x, y); return this; }
+        public new TextBuilder SetPosition(float x, float y) { base.SetPosition(x, y); return this; }
+        public new TextBuilder SetSize(float w, float h) { base.SetSize(w, h); return this; }
 
         public override GameObject Show() {
             if (prefab == null) {

@@ -1,5 +1,4 @@
 using com.valmeto.lib.core;
-using com.valmeto.lib.Store.Scripts.Purchasing;
 using System;
 using System.Linq;
 using UniRx;

@@ -1,4 +1,3 @@
-using MyLib;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -63,7 +62,7 @@ namespace ZenmeVo {
             this.tag = tag;
         }
 
-        protected void Init(GameObject prefab) {
+        protected void Init(GameObject prefab = null) {
             this.prefab = prefab;
         }
 

@@ -33,7 +33,7 @@ namespace ZenmeVo {
         /// Hides UIBuilder.Init with list defaults. It must run before any Set/Insert/Append call,
         /// because those use builders.
         /// </summary>
-        public void Init(GameObject viewPrefab) {
+        public void Init(GameObject viewPrefab = null) {
             this.prefab = viewPrefab;
             this.builders = new List<UIBuilder>();
             barSize = 20;
@@ -135,7 +135,7 @@ namespace ZenmeVo {
             bb.SetImage(image);
             bb.SetSizeBySprite();
             if(label != null) bb.SetLabel(label, enableLabelWrap);
-            bb.SetAction(action);
+            bb.SetActionWithButton(action);
             AppendBuilder(bb);
         }
 
@@ -246,8 +246,8 @@ namespace ZenmeVo {
             this.viewPadding = padding;
         }
 
-        public void SetPadding(int l, int r, int t, int b) {
-            this.viewPadding = new RectOffset(l, r, t, b);
+        public void SetPadding(int left, int right, int top, int bottom) {
+            this.viewPadding = new RectOffset(left, right, top, bottom);
         }
 
         public void SetBarSize(int s) {

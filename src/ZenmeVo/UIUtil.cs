@@ -809,7 +809,7 @@ namespace ZenmeVo
                     // callback.
                     RxUtil.DoNextFrame(() => {
                         Popup.Instance.ShowAchievement("広告視聴報酬", 1000, 1);
-                        Util.AddCoin(1);
+                        SaveUtil.AddCoin(1);
                     });
                 }
             });
@@ -874,7 +874,7 @@ namespace ZenmeVo
 						}
 
                         Popup.Instance.ShowAchievement("広告視聴報酬", 1000, reward);
-                        Util.AddCoin(reward);
+                        SaveUtil.AddCoin(reward);
                     });
                 }
             });
@@ -1108,11 +1108,11 @@ namespace ZenmeVo
 
             //message panel
             {
-                WindowBuilder builder = new WindowBuilder("2d/image/system/window_info");
-                builder.SetParent(parent);
-                builder.SetPosition(0f, -50 + dy);
-                builder.SetSize(620, 450);
-                var window = builder.Show();
+                WindowBuilder windowBuilder = new WindowBuilder("2d/image/system/window_info");
+                windowBuilder.SetParent(parent);
+                windowBuilder.SetPosition(0f, -50 + dy);
+                windowBuilder.SetSize(620, 450);
+                var window = windowBuilder.Show();
 
                 var imgBuilder = new ImageBuilder("2d/image/system/message_window02");
                 imgBuilder.SetSizeBySprite();
@@ -1181,7 +1181,7 @@ namespace ZenmeVo
 					txtBuilder.Show();
 				}
 
-				int totalScore = Util.GetCurrentScore();
+				int totalScore = Util.GetPlayerController().GetScore();
 				int totalLen = Util.CountDigits(totalScore);
 				{
 					var builder = new NumberImageBuilder(totalLen, totalScore);
@@ -1470,7 +1470,7 @@ namespace ZenmeVo
                 ib.SetImageLazy("2d/image/system/collection_base_00");
                 ib.SetSize(150, 120);
                 ib.SetChild(iBuilder);
-                ib.SetAction((UnityEngine.UI.Button button) =>
+                ib.SetActionWithButton((UnityEngine.UI.Button button) =>
                 {
                     var builder = new DialogBuilder(DialogType.YesNo, true);
                     builder.SetPosition(0f,-64f);

@@ -50,7 +50,7 @@ namespace ZenmeVo
 			tb.SetText( text );
 		}
 
-		public void SetTextOffset( float left, float top, float right, float bottom )
+		public void SetTextOffset( float left, float top, float right = 0, float bottom = 0 )
 		{
 			tb.SetOffset( left, top, right, bottom );
 		}

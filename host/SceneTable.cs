@@ -76,16 +76,149 @@ namespace Host
 				};
 				break;
 			case "ShopGame":
+				// The crane game's floor: its top edge (the pivot) at y -400 of the canvas, where the
+				// dropped blocks come to rest; the prize icons and the line are placed from it.
 				def.Scaffold = () =>
 				{
 					UiObject("PrizeButtons");
-					UiObject("Ground");
+					var ground = (RectTransform)UiObject("Ground").transform;
+					ground.pivot = new Vector2(0.5f, 1f);
+					ground.sizeDelta = new Vector2(640, 100);
+					ground.anchoredPosition = new Vector2(0, -400);
+					var floor = (BoxCollider2D)Add(ground.gameObject, "UnityEngine.BoxCollider2D");
+					floor.size = new Vector2(640, 100);
+					floor.offset = new Vector2(0, -50);
 				};
 				def.Configure = d => Add(Field<Component>(d, "Line").gameObject, "ZenmeVo.FlashAnimation");
 				break;
 			case "MiniGameBase":
-				def.Scaffold = () => UiObject("Blocks");
-				def.Configure = d => Add(Field<GameObject>(d, "arm"), "UnityEngine.UI.Image");
+				// Dropped blocks are kept under Blocks, whose origin is the top of ShopGame's Ground,
+				// so a block's y over the block size is its stack height; the arm hangs above them.
+				def.Scaffold = () => ((RectTransform)UiObject("Blocks").transform).anchoredPosition = new Vector2(0, -400);
+				def.Configure = d =>
+				{
+					var arm = UiObject("arm");
+					((RectTransform)arm.transform).anchoredPosition = new Vector2(0, 330);
+					Add(arm, "UnityEngine.UI.Image");
+					Object.Destroy(Field<GameObject>(d, "arm"));
+					d.GetType().GetField("arm", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(d, arm);
+				};
+				break;
+			case "TestAlbumPhotoTaker":
+			case "TestCollision":
+			case "TestEndlessMap":
+			case "TestMapBg":
+			case "TestMapCube":
+			case "TestMapEffect":
+			case "TestPlayerMotion":
+			case "TestPlayerMove":
+			case "TestMapStickerEdit":
+			case "TestQrStageData":
+				// The map sandboxes: a game scene's camera, player and lights; the axis lines of the
+				// motion tests are drawn on the camera; the sticker test snaps a marker to the ground.
+				def.Scaffold = () =>
+				{
+					Add(Camera.main.gameObject, "ZenmeVo.CameraController");
+					if (name == "TestPlayerMotion" || name == "TestPlayerMove")
+					{
+						Add(Camera.main.gameObject, "ZenmeVo.GlLineDrawer");
+					}
+					if (name == "TestMapStickerEdit")
+					{
+						new GameObject("Marker");
+					}
+					else if (name != "TestQrStageData")
+					{
+						Prefab("prefabs/Player");
+						Prefab("prefabs/light/GameDirectionalLight");
+						Prefab("prefabs/light/GameSpotlight");
+					}
+				};
+				break;
+			case "TestInput":
+				def.Scaffold = () => Add(Camera.main.gameObject, "ZenmeVo.GlLineDrawer");
+				break;
+			case "TestEffect":
+				// The zoom buttons and the screen text work on the UI particle camera beside the main one.
+				def.Scaffold = () => Prefab("prefabs/UiParticleCamera");
+				break;
+			case "TestLoadObject":
+			case "TestMesh":
+				// The display stand the viewed model is put under.
+				def.Scaffold = () => new GameObject("Player").tag = "Player";
+				break;
+			case "TestItemImage":
+			case "TestStickerImage":
+				// The viewed item or sticker is shown on this image.
+				def.Scaffold = () =>
+				{
+					var stand = UiPrefab("DefaultImage", "Player", 0, 0);
+					if (stand != null)
+					{
+						stand.tag = "Player";
+					}
+				};
+				break;
+			case "TestAdfurikun":
+				def.Scaffold = () => new GameObject("AdfurikunManager").AddComponent<ZenmeVo.AdfurikunManager>();
+				break;
+			case "TestCryptography":
+				def.Scaffold = () =>
+				{
+					UiPrefab("DefaultInputField", "InputData", 0, 400);
+					UiPrefab("DefaultInputField", "CryptedData", 0, 250);
+					UiPrefab("DefaultInputField", "DecryptedData", 0, 100);
+					UiPrefab("DefaultText", "Text1", 0, -200);
+				};
+				break;
+			case "TestImagePicker":
+			case "TestPhotoShare":
+				def.Scaffold = () =>
+				{
+					UiPrefab("DefaultRawImage", "RawImage", 0, 100);
+					UiPrefab("DefaultText", "FilePathText", 0, 400);
+					if (name == "TestImagePicker")
+					{
+						UiPrefab("DefaultButton", "Button", 0, -400);
+					}
+				};
+				def.Configure = d => d.gameObject.AddComponent<Kakera.Unimgpicker>();
+				break;
+			case "TestQr":
+				def.Scaffold = () =>
+				{
+					UiPrefab("DefaultRawImage", "RawImage", 0, 100);
+					UiPrefab("DefaultInputField", "InputField", 0, 450);
+					// The slider sets the text length, up to what one code holds (inferred); its child
+					// named Slider carries the component that is looked up by that name.
+					var slider = UiPrefab("DefaultSlider", "DefaultSlider", 0, -300);
+					if (slider != null)
+					{
+						var s = slider.GetComponentInChildren<UnityEngine.UI.Slider>();
+						s.wholeNumbers = true;
+						s.maxValue = 1000f;
+					}
+				};
+				break;
+			case "TestQrBinary":
+				def.Scaffold = () =>
+				{
+					UiPrefab("DefaultRawImage", "InputImage", -160, 200);
+					UiPrefab("DefaultRawImage", "QrImage", 160, 200);
+					UiPrefab("DefaultRawImage", "OutputImage", 0, -200);
+					UiPrefab("DefaultText", "Text1", 0, 450);
+				};
+				def.Configure = d => d.gameObject.AddComponent<Kakera.Unimgpicker>();
+				break;
+			case "TestQrWebCam":
+				def.Scaffold = () =>
+				{
+					UiPrefab("DefaultRawImage", "WebcamView", 0, 200);
+					UiPrefab("DefaultInputField", "InputField", 0, 450);
+					UiPrefab("DefaultButton", "Button", 0, -450);
+					UiPrefab("DefaultInputField", "CaptureInputField", 0, -100);
+					UiPrefab("DefaultRawImage", "CaptureImage", 0, -300);
+				};
 				break;
 			}
 			return def;
@@ -101,6 +234,20 @@ namespace Host
 			}
 			var go = Object.Instantiate(prefab);
 			go.name = prefab.name;
+			return go;
+		}
+
+		/// <summary>A named UI object under the main canvas made from one of prefabs/ui, at a point from the canvas centre.</summary>
+		static GameObject UiPrefab(string prefab, string name, float x, float y)
+		{
+			var go = Prefab("prefabs/ui/" + prefab);
+			if (go == null)
+			{
+				return null;
+			}
+			go.name = name;
+			go.transform.SetParent(GameObject.FindGameObjectWithTag("MainCanvas").transform, false);
+			((RectTransform)go.transform).anchoredPosition = new Vector2(x, y);
 			return go;
 		}
 

@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -14,6 +17,9 @@ namespace Tests
 	/// </summary>
 	public sealed class Play : IDisposable
 	{
+		/// <summary>The game's static fields as a new process has them, taken before the first test ran.</summary>
+		static Dictionary<FieldInfo, object> freshStatics;
+
 		readonly StringWriter output = new StringWriter();
 		public readonly string DataPath;
 
@@ -23,6 +29,7 @@ namespace Tests
 			Environment.SetEnvironmentVariable("ZENMEVO_DATA", DataPath);
 			Environment.SetEnvironmentVariable("ZENMEVO_CACHE", Path.Combine(DataPath, "cache"));
 			EngineHost.Reset();
+			RestoreStatics();
 			EngineHost.Out = output;
 			SceneTable.Install();
 			EngineHost.Start(scene);
@@ -38,6 +45,24 @@ namespace Tests
 			var text = output.ToString();
 			output.GetStringBuilder().Clear();
 			return text;
+		}
+
+		/// <summary>Each test starts the game as a new process would: its static fields back at their first values.</summary>
+		static void RestoreStatics()
+		{
+			var fields = typeof(UnityScene).Assembly.GetTypes()
+				.Where(t => !t.ContainsGenericParameters)
+				.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				.Where(f => !f.IsLiteral && !f.IsInitOnly);
+			if (freshStatics == null)
+			{
+				freshStatics = fields.ToDictionary(f => f, f => f.GetValue(null));
+				return;
+			}
+			foreach (var field in freshStatics)
+			{
+				field.Key.SetValue(null, field.Value);
+			}
 		}
 
 		public void Dispose()

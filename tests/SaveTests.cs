@@ -14,7 +14,7 @@ namespace Tests
 			{
 				dataPath = play.DataPath;
 				SaveUtil.AddCoin(7);
-				SaveManager.Instance.Data.AddItem(501, 2);
+				SaveManager.Instance.Data.AddItem(0, 2);
 				SaveManager.Instance.Data.SetProgress(3, 4);
 				SaveManager.Instance.Data.UpdateTopScore(1, 120);
 				SaveManager.Instance.Data.ConsumeAdTicket(SaveManager.Instance.Data.FindAdTicket());
@@ -25,7 +25,7 @@ namespace Tests
 			{
 				var data = SaveManager.Instance.Data;
 				Assert.Equal(7, data.Coin);
-				Assert.Equal(2, data.GetItemCount(501));
+				Assert.Equal(2, data.GetItemCount(0));
 				Assert.Equal(4, data.GetProgress(3));
 				Assert.Equal(120, data.GetTopScore(1));
 				// The ticket used today stays used: its time came back from the file.

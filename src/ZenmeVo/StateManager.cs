@@ -5,8 +5,11 @@ namespace ZenmeVo
 	/// <summary>
 	/// ステートマシン。
 	/// The owner calls Update every frame. The initial state is entered on the first Update, not
-	/// in the constructor. Change, Back, Push and Pop take effect inside the call: the current
-	/// state's Exit runs, then the next state's Enter.
+	/// in the constructor. Change, Back, Push and Pop are carried out at the owner's next Update,
+	/// in the order they were asked for: the current state's Exit runs, then the next state's
+	/// Enter. So a caller can still release the objects of the state it leaves after asking for
+	/// the change without releasing what the next state's Enter builds (QrModeScene's 決定 button
+	/// asks for the character state and then destroys its release pool).
 	/// </summary>
 	public class StateManager
 	{
@@ -33,6 +36,11 @@ namespace ZenmeVo
 		/// </summary>
 		private bool started;
 
+		/// <summary>
+		/// Switches asked for since the last Update.
+		/// </summary>
+		private readonly Queue<System.Action> pending = new Queue<System.Action>();
+
 		public StateManager(IState initial)
 		{
 			Current = initial;
@@ -54,11 +62,17 @@ namespace ZenmeVo
 		public IState Next { get; private set; }
 
 		/// <summary>
-		/// Enters the initial state on the first call, then runs the current state's update
-		/// handler.
+		/// Carries out the switches asked for since the last call (or, on the first call with none
+		/// asked for, enters the initial state), then runs the current state's update handler.
 		/// </summary>
 		public void Update()
 		{
+			// A switch asked for by an Enter or Exit handler run here is carried out here too, as
+			// it would be inside the handler's own call.
+			while (pending.Count > 0)
+			{
+				pending.Dequeue()();
+			}
 			if (!started)
 			{
 				started = true;
@@ -80,6 +94,11 @@ namespace ZenmeVo
 		/// </summary>
 		public void Change(IState next, bool keep = false, bool resume = false)
 		{
+			pending.Enqueue(() => ChangeNow(next, keep, resume));
+		}
+
+		private void ChangeNow(IState next, bool keep, bool resume)
+		{
 			var prev = Current;
 			if (prev != null)
 			{
@@ -97,6 +116,11 @@ namespace ZenmeVo
 		/// current one resumes without a new Enter. Does nothing when there is no history.
 		/// </summary>
 		public void Back()
+		{
+			pending.Enqueue(BackNow);
+		}
+
+		private void BackNow()
 		{
 			if (history.Count == 0)
 			{
@@ -122,6 +146,11 @@ namespace ZenmeVo
 		/// kept.
 		/// </summary>
 		public void Pop()
+		{
+			pending.Enqueue(PopNow);
+		}
+
+		private void PopNow()
 		{
 			for (var i = history.Count - 1; i >= 0; i--)
 			{

@@ -55,6 +55,7 @@ namespace ZenmeVo {
 
 		void InitWebCam() {
 			this.webCam = new WebCam();
+			this.webCam.Init();
 			this.webCam.ConnectImage(webcamView);
 			this.webCam.Play();
 		}//InitWebCam

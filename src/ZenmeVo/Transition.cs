@@ -84,7 +84,12 @@ namespace ZenmeVo
 			ApplyCover();
 		}
 
-		void Update()
+		/// <summary>
+		/// Stepped after every Update, so a fade-out's callback (SceneLoader's load) comes after the
+		/// scene's own Updates of that frame: the Logo and Loading scenes ask for their next scene
+		/// every frame, and a request in the frame the fade ended would start a second load.
+		/// </summary>
+		void LateUpdate()
 		{
 			if (!fading)
 			{

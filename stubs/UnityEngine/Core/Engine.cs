@@ -78,9 +78,14 @@ namespace UnityEngine
             old.destroyed = true;
         }
 
+        /// <summary>While a scene's scaffold is built, wakes wait until all its objects exist, as the
+        /// objects of a scene file are all there before the first Awake.</summary>
+        static List<Component> deferredWakes;
+
         static void Wake(Component c)
         {
             if (c.destroyed) return;
+            if (deferredWakes != null) { deferredWakes.Add(c); return; }
             if (!c.awoken)
             {
                 c.awoken = true;
@@ -741,7 +746,13 @@ namespace UnityEngine
             try
             {
                 if (!additive) BuildScaffold();
+                var outerWakes = deferredWakes;
+                deferredWakes = new List<Component>();
                 try { def.Scaffold?.Invoke(); } catch (Exception e) { Report(e); }
+                var wakes = deferredWakes;
+                deferredWakes = outerWakes;
+                foreach (var c in wakes)
+                    if (!c.destroyed && c.m_gameObject.activeInHierarchy) Wake(c);
                 if (def.Driver != null)
                 {
                     var go = new GameObject(def.Driver.Name);
@@ -875,7 +886,10 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            foreach (var go in Objects()) if (go.m_transform.m_parent is null) DestroyNow(go);
+            // Objects made while the sweep runs OnDisable/OnDestroy (a singleton fetched by a closing
+            // dialog's handler) are destroyed by further passes, so none outlives the reset.
+            for (int pass = 0; pass < 10 && Objects().Count > 0; pass++)
+                foreach (var go in Objects()) if (pass > 0 || go.m_transform.m_parent is null) DestroyNow(go);
             objects.Clear();
             behaviours.Clear();
             coroutines.Clear();
@@ -885,6 +899,7 @@ namespace UnityEngine
             loadedScenes.Clear();
             activeScene = null;
             buildingScene = null;
+            deferredWakes = null;
             inFrame = endOfFramePhase = false;
             Time.Reset();
             Input.Reset();

@@ -141,7 +141,9 @@ namespace UnityEngine
         [NonSerialized] internal int restFrames;
         public Vector2 velocity { get; set; }
         public float angularVelocity { get; set; }
-        public float gravityScale { get; set; } = 1f;
+        // A changed gravity wakes the body, as the engine does for a body put to sleep while it had none.
+        public float gravityScale { get => m_gravityScale; set { if (value != m_gravityScale) { m_gravityScale = value; WakeUp(); } } }
+        float m_gravityScale = 1f;
         public float mass { get; set; } = 1f;
         public float drag { get; set; }
         public float angularDrag { get; set; } = 0.05f;

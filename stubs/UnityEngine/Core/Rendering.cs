@@ -144,6 +144,8 @@ namespace UnityEngine
                 }
             }
             if (canvases.Count == 0 && cam.gameObject.m_tag == "OffscreenCamera") canvases = tagged;
+            // The engine sizes a camera's canvas to its target each frame; the target may have been set after the canvas got its camera.
+            foreach (var canvasRt in canvases) canvasRt.GetComponent<Canvas>()?.Drive();
             foreach (var canvasRt in canvases) DrawTree(canvasRt, canvasRt, target);
         }
 

@@ -395,16 +395,29 @@ namespace UnityEngine
     public enum HorizontalWrapMode { Wrap = 0, Overflow = 1 }
     public enum VerticalWrapMode { Truncate = 0, Overflow = 1 }
 
-    /// <summary>No network: finishes at once with no data.</summary>
+    /// <summary>No network: finishes at once with no data; a file:// address reads that local file.</summary>
     public class WWW : CustomYieldInstruction, IDisposable
     {
-        public WWW(string url) { this.url = url; }
+        readonly byte[] m_bytes;
+        public WWW(string url)
+        {
+            this.url = url;
+            if (url != null && url.StartsWith("file://") && System.IO.File.Exists(url.Substring(7))) m_bytes = System.IO.File.ReadAllBytes(url.Substring(7));
+        }
         public string url { get; }
         public bool isDone => true;
-        public string error => "no network";
-        public Texture2D texture => null;
-        public byte[] bytes => new byte[0];
-        public string text => "";
+        public string error => m_bytes != null ? null : "no network";
+        /// <summary>The data decoded as a PNG or JPEG image; null when it is none.</summary>
+        public Texture2D texture
+        {
+            get
+            {
+                var tex = new Texture2D(2, 2);
+                return m_bytes != null && tex.LoadImage(m_bytes) ? tex : null;
+            }
+        }
+        public byte[] bytes => m_bytes ?? new byte[0];
+        public string text => m_bytes != null ? System.Text.Encoding.UTF8.GetString(m_bytes) : "";
         public override bool keepWaiting => false;
         public void Dispose() { }
     }

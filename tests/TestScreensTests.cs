@@ -25,28 +25,10 @@ namespace Tests
 			return names;
 		}
 
-		/// <summary>
-		/// The game mode and stage that GameStatus holds as a new process starts: a test screen is
-		/// started alone, not after the stage another test played in this process.
-		/// </summary>
-		static void FreshGameStatus()
-		{
-			var type = typeof(ZenmeVo.GameStatus);
-			foreach (var f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-			{
-				if (!f.IsLiteral && !f.IsInitOnly)
-				{
-					f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-				}
-			}
-			type.TypeInitializer?.Invoke(null, null);
-		}
-
 		[Theory]
 		[MemberData(nameof(Names))]
 		public void EveryTestScreenStartsByNameAndRuns(string name)
 		{
-			FreshGameStatus();
 			using (var play = new Play(name))
 			{
 				var output = play.Run("wait 120", "scene", "dump");

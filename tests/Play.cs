@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -47,18 +48,20 @@ namespace Tests
 			return text;
 		}
 
+		/// <summary>Takes the game's static fields as the test process loads, before any test touched them.</summary>
+		[ModuleInitializer]
+		internal static void TakeFreshStatics()
+		{
+			freshStatics = typeof(UnityScene).Assembly.GetTypes()
+				.Where(t => !t.ContainsGenericParameters)
+				.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				.Where(f => !f.IsLiteral && !f.IsInitOnly)
+				.ToDictionary(f => f, f => f.GetValue(null));
+		}
+
 		/// <summary>Each test starts the game as a new process would: its static fields back at their first values.</summary>
 		static void RestoreStatics()
 		{
-			var fields = typeof(UnityScene).Assembly.GetTypes()
-				.Where(t => !t.ContainsGenericParameters)
-				.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				.Where(f => !f.IsLiteral && !f.IsInitOnly);
-			if (freshStatics == null)
-			{
-				freshStatics = fields.ToDictionary(f => f, f => f.GetValue(null));
-				return;
-			}
 			foreach (var field in freshStatics)
 			{
 				field.Key.SetValue(null, field.Value);

@@ -5,29 +5,33 @@
 using System.Collections;
 using UnityEngine;
 
-public class AdfurikunMovieRewardUtility : MonoBehaviour
+/// <summary>What the rewarded and the interstitial utility share; each has its own status enum.</summary>
+public abstract class AdfurikunMovieUtility<T> : MonoBehaviour where T : AdfurikunMovieUtility<T>
 {
     public enum ADF_MovieStatus { NotPrepared, PrepareSuccess, StartPlaying, FinishedPlaying, FailedPlaying, AdClose }
 
-    static AdfurikunMovieRewardUtility live;
+    static T live;
     GameObject observer;
 
     /// <summary>The live utility (a prefab's or one made on first use, kept across scenes).</summary>
-    public static AdfurikunMovieRewardUtility Instance
+    public static T Instance
     {
         get
         {
             if (live == null)
             {
-                var go = new GameObject("AdfurikunMovieRewardUtility");
+                var go = new GameObject(typeof(T).Name);
                 DontDestroyOnLoad(go);
-                live = go.AddComponent<AdfurikunMovieRewardUtility>();
+                live = go.AddComponent<T>();
             }
             return live;
         }
     }
 
-    void Awake() { live = this; }
+    /// <summary>The observer's method that receives the statuses.</summary>
+    protected abstract string Callback { get; }
+
+    void Awake() { live = (T)this; }
 
     public void SetObserver(GameObject observer) { this.observer = observer; }
 
@@ -36,43 +40,18 @@ public class AdfurikunMovieRewardUtility : MonoBehaviour
     public void Play()
     {
         foreach (var status in new[] { ADF_MovieStatus.StartPlaying, ADF_MovieStatus.FinishedPlaying, ADF_MovieStatus.AdClose })
-            if (observer != null) observer.SendMessage("MovieRewardCallback", new ArrayList { status });
+            if (observer != null) observer.SendMessage(Callback, new ArrayList { status });
     }
 }
 
-public class AdfurikunMovieInterstitialUtility : MonoBehaviour
+public class AdfurikunMovieRewardUtility : AdfurikunMovieUtility<AdfurikunMovieRewardUtility>
 {
-    public enum ADF_MovieStatus { NotPrepared, PrepareSuccess, StartPlaying, FinishedPlaying, FailedPlaying, AdClose }
+    protected override string Callback => "MovieRewardCallback";
+}
 
-    static AdfurikunMovieInterstitialUtility live;
-    GameObject observer;
-
-    /// <summary>The live utility (a prefab's or one made on first use, kept across scenes).</summary>
-    public static AdfurikunMovieInterstitialUtility Instance
-    {
-        get
-        {
-            if (live == null)
-            {
-                var go = new GameObject("AdfurikunMovieInterstitialUtility");
-                DontDestroyOnLoad(go);
-                live = go.AddComponent<AdfurikunMovieInterstitialUtility>();
-            }
-            return live;
-        }
-    }
-
-    void Awake() { live = this; }
-
-    public void SetObserver(GameObject observer) { this.observer = observer; }
-
-    public bool IsPrepared() { return true; }
-
-    public void Play()
-    {
-        foreach (var status in new[] { ADF_MovieStatus.StartPlaying, ADF_MovieStatus.FinishedPlaying, ADF_MovieStatus.AdClose })
-            if (observer != null) observer.SendMessage("MovieInterstitialCallback", new ArrayList { status });
-    }
+public class AdfurikunMovieInterstitialUtility : AdfurikunMovieUtility<AdfurikunMovieInterstitialUtility>
+{
+    protected override string Callback => "MovieInterstitialCallback";
 }
 
 /// <summary>Named by the game only for its status enum.</summary>

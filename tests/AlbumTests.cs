@@ -52,7 +52,6 @@ namespace Tests
 				SaveManager.Instance.Save();
 				SaveUtil.AddCoin(1);
 			}
-			GameStatus.ClearStage();
 			using (var play = new Play("StoryMode", dataPath))
 			{
 				// EASY 1-3 (map 001) has photo spots two tiles ahead of the start and on the left lane.

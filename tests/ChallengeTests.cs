@@ -21,15 +21,6 @@ namespace Tests
 			Util.GetRandom(1).SetSeed((ulong)seed + 1);
 		}
 
-		/// <summary>
-		/// The carousel opens on the character of the last challenge run (GameStatus, kept for the
-		/// process); a new process has none, so each test starts from there.
-		/// </summary>
-		static void NewProcess()
-		{
-			GameStatus.ClearStage();
-		}
-
 		/// <summary>Reads the four tutorial messages of tutorial id 2 away.</summary>
 		static void SkipTutorial(Play play)
 		{
@@ -58,7 +49,6 @@ namespace Tests
 		[Fact]
 		public void ARunToGameOverKeepsTheTopScoreThroughRetryAndBack()
 		{
-			NewProcess();
 			int record;
 			string dataPath;
 			using (var play = new Play("ChallengeMode"))
@@ -111,7 +101,6 @@ namespace Tests
 				SaveUtil.AddItem(Event.CharIdToItemId(1), 1);
 				SaveUtil.UpdateTopScore(0, 5);
 			}
-			NewProcess();
 			using (var play = new Play("ChallengeMode", dataPath))
 			{
 				Assert.Contains("所持数 2 / 8", play.Run("wait 30", "dump"));

@@ -135,24 +135,33 @@ namespace Tests
 			Directory.CreateDirectory(dir);
 			var frame = Path.Combine(dir, "frame.png");
 			var plain = Path.Combine(dir, "plain.png");
+			var notStage = Path.Combine(dir, "text.png");
 			string dataPath;
 			using (var play = new Play("Logo"))
 			{
 				dataPath = play.DataPath;
-				File.WriteAllBytes(frame, CameraFrame(card));
+				File.WriteAllBytes(frame, CameraFrame(FileUtil.LoadPng(card)));
 				var noQr = new Texture2D(800, 600);
 				noQr.SetPixels32(Enumerable.Range(0, 800 * 600).Select(i => new Color32((byte)(i % 800 / 4), 90, (byte)(i / 800 / 3), 255)).ToArray());
 				File.WriteAllBytes(plain, noQr.EncodeToPNG());
+				var textQr = new Texture2D(856, 676);
+				QRCodeWriter.WriteToTexture("https://example.com/", textQr);
+				File.WriteAllBytes(notStage, CameraFrame(textQr));
 				// QR tutorial done: the photo and device buttons work.
 				Event.SetTutorialProgress(UnityScene.QrMode, 2);
 			}
 			try
 			{
-				// Camera: a frame without a QR keeps the shot button off.
-				Environment.SetEnvironmentVariable("ZENMEVO_WEBCAM", plain);
-				using (var play = new Play("QrStageImport", dataPath))
+				// Camera: a frame without a QR, or with a QR that is not a stage, keeps the shot button off.
+				foreach (var file in new[] { plain, notStage })
 				{
-					Assert.Contains("(DefaultButton(Clone)) [not interactable]", play.Run("wait 30", "dump").Split('\n').First(l => l.Contains("icon_satsuei_00")));
+					Environment.SetEnvironmentVariable("ZENMEVO_WEBCAM", file);
+					using (var play = new Play("QrStageImport", dataPath))
+					{
+						var shown = play.Run("wait 30", "dump");
+						Assert.DoesNotContain("exception", shown);
+						Assert.Contains("(DefaultButton(Clone)) [not interactable]", shown.Split('\n').First(l => l.Contains("icon_satsuei_00")));
+					}
 				}
 				Environment.SetEnvironmentVariable("ZENMEVO_WEBCAM", frame);
 				using (var play = new Play("QrMode", dataPath))
@@ -165,10 +174,14 @@ namespace Tests
 					Assert.Equal(856, saved.width);
 					Assert.Equal(676, saved.height);
 
-					// Picker: an image without a QR is refused with the game's message and nothing is added.
-					Environment.SetEnvironmentVariable("ZENMEVO_PICKER", plain);
-					Assert.Contains("ステージ情報を\\n上手く読み取れませんでした", play.Run("click importButton", "wait 30", "dump"));
-					play.Run("click icon_yes", "wait 30");
+					// Picker: an image without a QR, or with a QR that is not a stage, is refused with
+					// the game's message and nothing is added.
+					foreach (var file in new[] { plain, notStage })
+					{
+						Environment.SetEnvironmentVariable("ZENMEVO_PICKER", file);
+						Assert.Contains("ステージ情報を\\n上手く読み取れませんでした", play.Run("click importButton", "wait 30", "dump"));
+						play.Run("click icon_yes", "wait 30");
+					}
 					Assert.Single(Directory.GetFiles(AppPath.GetExternalQrDirectory()));
 					Environment.SetEnvironmentVariable("ZENMEVO_PICKER", frame);
 					Assert.Contains("ステージ情報を\\n読み込みました", play.Run("click importButton", "wait 30", "dump"));
@@ -190,12 +203,38 @@ namespace Tests
 			}
 		}
 
+		[Fact]
+		public void AStageImportedWithTheCameraListOpenIsListedAtOnceAndPlays()
+		{
+			string dataPath;
+			using (var play = new Play("Logo"))
+			{
+				dataPath = play.DataPath;
+				Event.SetTutorialProgress(UnityScene.QrMode, 2);
+			}
+			Environment.SetEnvironmentVariable("ZENMEVO_PICKER", Path.Combine(AppContext.BaseDirectory, "Resources", "Readable", "QrStage", "000.png"));
+			try
+			{
+				using (var play = new Play("QrMode", dataPath))
+				{
+					// The 撮影 list is built empty, then the import comes in while it is open.
+					play.Run("wait 30", "click arrow_r_01", "wait 60", "click importButton", "wait 30", "click icon_yes", "wait 30");
+					play.Run("click icon_kettei", "wait 60", "click icon_start", "wait 120");
+					Assert.Equal("Game", EngineHost.ActiveScene);
+					Assert.Equal(1000u, GameStatus.QrStageData.seedX);
+				}
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("ZENMEVO_PICKER", null);
+			}
+		}
+
 		/// <summary>
 		/// A 1280x720 camera frame: grey, with the stage card shrunk into the middle.
 		/// </summary>
-		static byte[] CameraFrame(string cardPath)
+		static byte[] CameraFrame(Texture2D card)
 		{
-			var card = FileUtil.LoadPng(cardPath);
 			var src = card.GetPixels32();
 			int w = 1280, h = 720, cw = 640, ch = 505, ox = (w - cw) / 2, oy = (h - ch) / 2;
 			var px = new Color32[w * h];

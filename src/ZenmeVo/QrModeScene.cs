@@ -322,6 +322,9 @@ namespace ZenmeVo
 				bool isComplete = ImportExternalQrImage(path);
 				var nowState = states.Current;
 				nowState.Exit();
+				releasePool.Destroy();
+				privateList = null;
+				externalList = null;
 				nowState.Enter();
 
 				Destroy(GetComponent<Unimgpicker>());

@@ -271,11 +271,14 @@ namespace ZenmeVo
 				return;
 			}
 
-			if(qrStageData.ImportFromBase64(base64Str))
-			{
-				canImport = true;
-				return;
-            }
+			try {
+				if(qrStageData.ImportFromBase64(base64Str))
+				{
+					canImport = true;
+					return;
+				}
+			}
+			catch { }
 		}
 
 		public bool CanImport()

@@ -24,7 +24,7 @@ namespace Host
 			{ "Home", "HomeScene" },
 			{ "StoryMode", "StoryModeScene" },
 			{ "ComicScene", "TestComicScene" },
-			{ "EditGame", "StickerEditScene" },
+			{ "EditGame", "EditGameScene" },
 			{ "Game", "GameScene" },
 			{ "ChallengeMode", "ChallengeModeScene" },
 			{ "QrMode", "QrModeScene" },
@@ -63,7 +63,6 @@ namespace Host
 				break;
 			case "Game":
 			case "StickerEdit":
-			case "EditGame":
 				def.Scaffold = () =>
 				{
 					Add(Camera.main.gameObject, "ZenmeVo.CameraController");

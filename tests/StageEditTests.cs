@@ -9,8 +9,8 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Stage edit: create a stage (EditGame, driven by StickerEditScene), place stickers, save it
-	/// as a QR stage image.
+	/// Stage edit: create a stage (EditGame, from the player's cubes), place stickers (StickerEdit),
+	/// save it as a QR stage image.
 	/// </summary>
 	public class StageEditTests
 	{
@@ -44,14 +44,27 @@ namespace Tests
 					Assert.Equal(10, Enumerable.Range(0, 6).Sum(id => SaveUtil.GetItemCount(id)));
 					play.Run("click icon_yes", "wait 200");
 					Assert.Equal("OriginalStickerMaking", EngineHost.ActiveScene);
-					play.Run("click icon_satsuei_00", "wait 30", "click icon_yes", "wait 30", "click icon_yes", "wait 60", "click ステージを作成しましょう！", "wait 200");
-					Assert.Equal("EditGame", EngineHost.ActiveScene);
+					play.Run("click icon_satsuei_00", "wait 30", "click icon_yes", "wait 30", "click icon_yes", "wait 60");
+					var log = play.Run("click ステージを作成しましょう！", "wait 200");
+					Assert.Contains("scene: EditGame", log);
+					Assert.Equal("StickerEdit", EngineHost.ActiveScene);
 					Assert.True(FileUtil.OriginalStickerExists());
 					var stage = GameStatus.QrStageData;
+					var owned = Enumerable.Range(0, 6).Select(id => SaveUtil.GetItemCount(id)).ToArray();
+
+					// EditGame moved the tutorial on: the photo sticker is placed, then the tutorial ends.
+					Assert.Contains("ステージが生成されました！", play.Run("dump"));
+					log += play.Run("wait 40", "click tutorial", "wait 40", "click tutorial", "wait 40", "click tutorial", "wait 40", "click tutorial", "wait 40", "click tutorial");
+					log += play.Run("wait 40", "click icon_sticker", "wait 40", "click tutorial", "wait 30", "click Toggle_2", "wait 30", "click ∞ ");
+					log += play.Run("wait 40", "click tutorial", "wait 40", "click tutorial", "wait 30", "tap 320 700", "wait 30");
+					log += play.Run("wait 80", "click tutorial", "wait 80", "click tutorial", "wait 80", "click tutorial", "wait 80", "click tutorial", "wait 80", "dump");
+					Assert.Contains("エディットモードのチュートリアルは\\nこれで終わりです\\nステッカーをプレゼント！", log);
+					Assert.DoesNotContain("exception", log);
+					Assert.Equal(3, Event.GetTutorialProgress(UnityScene.StageEditMode));
 
 					// Three photo stickers on the floor, then one peeled off again.
-					play.Run("click icon_sticker", "wait 30", "click Toggle_2", "wait 30", "click ∞ ", "wait 30");
-					play.Run("tap 320 700", "wait 30", "tap 200 400", "wait 30", "tap 440 900", "wait 30");
+					play.Run("click tutorial", "wait 30", "click icon_sticker", "wait 30", "click Toggle_2", "wait 30", "click ∞ ", "wait 30");
+					play.Run("tap 200 400", "wait 30", "tap 440 900", "wait 30");
 					Assert.Equal(3, Singleton<StickerSetter>.Instance.Count(100000));
 					play.Run("click icon_close01", "wait 30", "click icon_hagasu", "wait 30", "tap 200 400", "wait 30");
 					Assert.Equal(2, Singleton<StickerSetter>.Instance.Count(100000));
@@ -68,10 +81,11 @@ namespace Tests
 					Assert.Equal(stage.Export(), back.Export());
 					Assert.True(back.HasOriginalSticker);
 					Assert.Equal(new[] { 100000, 100000 }, back.stickerId);
-					Assert.Equal(new[] { "0,1", "1", "2" }, back.stageCubes.Select(r => string.Join(",", r)));
-
-					// One cube used per listed cube id (the tutorial gave two of each of 0..3).
-					Assert.Equal(new[] { 1, 0, 1, 2 }, Enumerable.Range(0, 4).Select(id => SaveUtil.GetItemCount(id)));
+					// Three rows of one owned cube each, each used up once.
+					Assert.Equal(new[] { 1, 1, 1 }, back.stageCubes.Select(r => r.Length));
+					var after = Enumerable.Range(0, 6).Select(id => SaveUtil.GetItemCount(id)).ToArray();
+					Assert.Equal(7, after.Sum());
+					Assert.Equal(owned, Enumerable.Range(0, 6).Select(id => after[id] + back.stageCubes.Count(r => r[0] == id)));
 					Assert.False(FileUtil.OriginalStickerExists());
 				}
 			}
@@ -99,7 +113,7 @@ namespace Tests
 				play.Run("click icon_yes", "wait 30");
 				SaveUtil.AddItem(1, 1, true);
 				play.Run("click icon_create", "wait 30", "click icon_no", "wait 200");
-				Assert.Equal("EditGame", EngineHost.ActiveScene);
+				Assert.Equal("StickerEdit", EngineHost.ActiveScene);
 
 				play.Run("click icon_sticker", "wait 30", "click Toggle_0", "wait 30", "click ×", "wait 30", "tap 320 700", "wait 30");
 				Assert.Equal(1, Singleton<StickerSetter>.Instance.Count(101000));
@@ -108,7 +122,7 @@ namespace Tests
 				Assert.Equal("StageEditMode", EngineHost.ActiveScene);
 				Assert.Equal(2, Directory.GetFiles(AppPath.GetPrivateQrDirectory()).Length);
 				Assert.Equal(1, SaveUtil.GetItemCount(101000));
-				Assert.Equal(1, SaveUtil.GetItemCount(0));
+				Assert.Equal(0, SaveUtil.GetItemCount(0));
 
 				// The shown stage is shared as its image; a delete leaves the other, which stays.
 				Assert.Contains("share: text=#ころこれ url= image=" + Path.Combine(AppPath.GetPrivateQrDirectory(), "000.png"), play.Run("wait 30", "click icon_shere"));

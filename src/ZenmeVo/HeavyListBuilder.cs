@@ -133,7 +133,7 @@ namespace ZenmeVo
 
         private void ChangeDatas()
         {
-            var sc = go.GetComponentInChildren<ScrollController>();
+            var sc = go.GetComponentInChildren<ScrollController>(true);
             // Goes backwards so destroying surplus rows does not shift the indices still to visit.
             for (int i = sc.content.childCount - 1; i >= 0; i--)
             {

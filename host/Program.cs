@@ -2,6 +2,8 @@ using System;
 using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
+using ZenmeVo;
+using Object = UnityEngine.Object;
 
 namespace Host
 {
@@ -49,6 +51,11 @@ namespace Host
 			case "flick":
 				EngineHost.Flick(rest);
 				break;
+			case "drag":
+				var d = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+				UIHost.Drag(new Vector2(float.Parse(d[0], CultureInfo.InvariantCulture), float.Parse(d[1], CultureInfo.InvariantCulture)),
+					new Vector2(float.Parse(d[2], CultureInfo.InvariantCulture), float.Parse(d[3], CultureInfo.InvariantCulture)));
+				break;
 			case "click":
 				if (!UIHost.Click(rest))
 				{
@@ -67,6 +74,11 @@ namespace Host
 				break;
 			case "dump":
 				UIHost.Dump(EngineHost.Out);
+				// The numbers that the game's number images show.
+				foreach (var n in Object.FindObjectsOfType<NumberImageController>())
+				{
+					EngineHost.Out.WriteLine("number " + n.Number + " (" + n.gameObject.name + ")");
+				}
 				break;
 			case "scene":
 				EngineHost.Out.WriteLine(EngineHost.ActiveScene);

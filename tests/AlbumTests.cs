@@ -78,7 +78,7 @@ namespace Tests
 				Assert.Equal(new[] { "000.png" }, Pngs(PhotoDir(play)));
 				Assert.Equal(File.ReadAllBytes(Path.Combine(TmpDir(play), "000.png")), File.ReadAllBytes(Path.Combine(PhotoDir(play), "000.png")));
 
-				// The second photo with no coin left is refused.
+				// The bought photo is sold out; the other, unsold, is refused with no coin left.
 				var refused = play.Run("click icon_yes", "wait 10", "click collection_base_00", "wait 10", "click icon_yes", "wait 10", "dump");
 				Assert.Contains("コインが足りません…", refused);
 				Assert.Single(Pngs(PhotoDir(play)));
@@ -125,6 +125,10 @@ namespace Tests
 				Assert.Contains("写真を購入しました", bought);
 				Assert.Equal(4, SaveManager.Instance.Data.Coin);
 				Assert.Equal("119.png", Pngs(PhotoDir(play)).Last());
+
+				// Its SOLD OUT cover takes the next press: the photo is not bought twice.
+				Assert.Contains("is covered by", play.Run("click icon_yes", "wait 10", "click collection_base_00"));
+				Assert.Equal(4, SaveManager.Instance.Data.Coin);
 			}
 		}
 

@@ -66,8 +66,11 @@ namespace Tests
 				Assert.Contains("OpenURL: http", output);
 				var sliders = Object.FindObjectsOfType<Slider>();
 				Assert.Equal(2, sliders.Length);
-				// A drag on the upper slider (BGM) to a quarter.
-				sliders.OrderByDescending(s => s.transform.position.y).First().value = 0.25f;
+				// A drag on the upper slider (BGM) from its middle to a quarter of its length.
+				var c = new Vector3[4];
+				((RectTransform)sliders.OrderByDescending(s => s.transform.position.y).First().transform).GetWorldCorners(c);
+				var mid = (c[0] + c[2]) / 2;
+				play.Run(FormattableString.Invariant($"drag {mid.x} {mid.y} {c[0].x + (c[2].x - c[0].x) / 4} {mid.y}"));
 				Assert.Equal(0.25f, SoundSettings.BgmVolume);
 				play.Run("wait 1");
 				Assert.Contains(Object.FindObjectsOfType<AudioSource>(), a => a.isPlaying && a.clip.name.EndsWith("bgm_home") && a.volume == 0.25f);

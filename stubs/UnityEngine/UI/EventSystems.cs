@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.EventSystems: the event system (pointer-over state from the host's
-// `click`), pointer event data, the handler interfaces, UIBehaviour and EventTrigger.
+// `click` and `drag`), pointer event data, the handler interfaces, UIBehaviour and EventTrigger.
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
@@ -57,9 +57,9 @@ namespace UnityEngine.EventSystems
     }
 
     /// <summary>
-    /// The scene's event system. Presses reach the UI only through the host's `click` (UIHost);
-    /// IsPointerOverGameObject is true while such a press is under way and false otherwise (a `tap`
-    /// presses the game world).
+    /// The scene's event system. Presses reach the UI only through the host's `click` and `drag`
+    /// (UIHost); IsPointerOverGameObject is true while such a press on the UI is under way and false
+    /// otherwise (a `tap` presses the game world).
     /// </summary>
     public class EventSystem : UIBehaviour
     {
@@ -75,7 +75,7 @@ namespace UnityEngine.EventSystems
             set { s_current = value; }
         }
 
-        /// <summary>True while the host's click holds a press on the UI, until its release frame has run.</summary>
+        /// <summary>True while the host's click or drag holds a press on the UI, until its release frame has run.</summary>
         public bool IsPointerOverGameObject() { return EngineHost.PointerOverUI; }
         public bool IsPointerOverGameObject(int pointerId) { return EngineHost.PointerOverUI; }
 

@@ -1,6 +1,7 @@
 // Stand-in for the UnityEngine.UI controls: Selectable, Button, Toggle, ToggleGroup, Slider,
-// Scrollbar and InputField. Presses come from the host's `click` (UIHost) through the pointer
-// handler interfaces; values are clamped and their events fire on change, as in the engine.
+// Scrollbar and InputField. Presses and drags come from the host's `click` and `drag` (UIHost)
+// through the pointer handler interfaces; values are clamped and their events fire on change, as in
+// the engine.
 using System.Collections.Generic;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -148,7 +149,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Slider : Selectable
+    public class Slider : Selectable, IDragHandler
     {
         public class SliderEvent : UnityEvent<float> { }
 
@@ -183,6 +184,25 @@ namespace UnityEngine.UI
         {
             get { return Mathf.Approximately(m_MinValue, m_MaxValue) ? 0 : Mathf.InverseLerp(m_MinValue, m_MaxValue, value); }
             set { this.value = Mathf.Lerp(m_MinValue, m_MaxValue, value); }
+        }
+
+        /// <summary>A press or a drag takes the value from the pointer's place along the handle's area (or
+        /// the fill's, or the slider's own rect), left to right.</summary>
+        public override void OnPointerDown(PointerEventData eventData)
+        {
+            base.OnPointerDown(eventData);
+            UpdateDrag(eventData);
+        }
+
+        public virtual void OnDrag(PointerEventData eventData) { UpdateDrag(eventData); }
+
+        private void UpdateDrag(PointerEventData eventData)
+        {
+            if (eventData.button != PointerEventData.InputButton.Left || !IsActive() || !IsInteractable()) return;
+            var area = (m_HandleRect != null ? m_HandleRect.parent : m_FillRect != null ? m_FillRect.parent : transform) as RectTransform;
+            var r = area.rect;
+            Vector2 local = area.InverseTransformPoint(new Vector3(eventData.position.x, eventData.position.y, 0));
+            if (r.width > 0) normalizedValue = Mathf.Clamp01((local.x - r.xMin) / r.width);
         }
 
         private void Set(float input)

@@ -13,10 +13,10 @@ namespace UnityEngine.UI
         /// label text or sprite path ends with the text, as a finger would. False when there is none.</summary>
         /// <remarks>
         /// The finger lands on the centre of the part of the control that its masks leave visible; a
-        /// control under a later raycast target of its canvas (a panel, a dialog) cannot be reached. The
-        /// press runs two frames, as a tap does: pointer enter and down, a frame held (the pointer is over
-        /// the UI, EventSystem.IsPointerOverGameObject() is true), then pointer up, click (onClick, or the
-        /// toggle flips) and exit, and the release frame.
+        /// control under a later raycast target of its canvas (a panel, a dialog, a child with a button of
+        /// its own) cannot be reached. The press runs two frames, as a tap does: pointer enter and down, a
+        /// frame held (the pointer is over the UI, EventSystem.IsPointerOverGameObject() is true), then
+        /// pointer up, click (onClick, or the toggle flips) and exit, and the release frame.
         /// </remarks>
         public static bool Click(string text)
         {
@@ -52,6 +52,51 @@ namespace UnityEngine.UI
             }
             Press(best.gameObject, bestPoint);
             return true;
+        }
+
+        /// <summary>Presses the pointer at one screen point, moves it in four even steps and releases it at
+        /// the other (runs those frames): the pointer as for a tap (IsPointerOverGameObject() is true when the
+        /// press lands on a raycast target), and the UI's events as the engine's event system sends them:
+        /// down to the press handler under the first point, begin-drag, drag and end-drag to the drag
+        /// handler there, then up.</summary>
+        public static void Drag(Vector2 from, Vector2 to)
+        {
+            var order = Preorder();
+            DriveCanvases(order);
+            var index = new Dictionary<GameObject, int>();
+            for (int i = 0; i < order.Count; i++) index[order[i]] = i;
+            var hit = Hit(from, order, index);
+            var ped = new PointerEventData(EventSystem.current)
+            {
+                button = PointerEventData.InputButton.Left,
+                pointerId = -1,
+                position = from,
+                pressPosition = from,
+                pointerEnter = hit,
+                rawPointerPress = hit,
+            };
+            EngineHost.PointerDown(from.x, from.y, hit != null);
+            ped.pointerPress = ExecuteEvents.ExecuteHierarchy(hit, ped, ExecuteEvents.pointerDownHandler);
+            ped.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(hit);
+            EngineHost.RunFrames(1);
+            for (int i = 1; i <= 4; i++)
+            {
+                var p = Vector2.Lerp(from, to, i / 4f);
+                ped.delta = p - ped.position;
+                ped.position = p;
+                EngineHost.PointerMove(p.x, p.y);
+                if (i == 1)
+                {
+                    ExecuteEvents.Execute(ped.pointerDrag, ped, ExecuteEvents.beginDragHandler);
+                    ped.dragging = true;
+                }
+                ExecuteEvents.Execute(ped.pointerDrag, ped, ExecuteEvents.dragHandler);
+                EngineHost.RunFrames(1);
+            }
+            EngineHost.PointerUp();
+            ExecuteEvents.Execute(ped.pointerPress, ped, ExecuteEvents.pointerUpHandler);
+            ExecuteEvents.Execute(ped.pointerDrag, ped, ExecuteEvents.endDragHandler);
+            EngineHost.RunFrames(1);
         }
 
         /// <summary>Fills the active InputField whose object name ends with the name. False when there is none.</summary>
@@ -260,8 +305,8 @@ namespace UnityEngine.UI
         }
 
         /// <summary>Where a finger pressing the object lands, and whether the press reaches it there: the
-        /// centre of its visible rect, unless a raycast target drawn above it (later in its canvas, or in a
-        /// screen canvas sorted above) covers that point.</summary>
+        /// centre of its visible rect, unless the topmost raycast target there is drawn above it (later in its
+        /// canvas, or in a screen canvas sorted above) and passes the click to another handler.</summary>
         private static bool Reach(GameObject go, List<GameObject> order, Dictionary<GameObject, int> index, out Vector2 point, out string why)
         {
             why = null;
@@ -270,20 +315,34 @@ namespace UnityEngine.UI
             if (canvas == null || !canvas.OnScreen || !(go.transform is RectTransform)) return true;
             if (!VisibleRect(go, out var visible)) { why = "is outside its mask (" + Path(go) + ")"; return false; }
             point = visible.center;
+            var hit = Hit(point, order, index);
+            if (hit == null || ReferenceEquals(ExecuteEvents.GetEventHandler<IPointerClickHandler>(hit), go) || !Over(hit, go, index)) return true;
+            why = "is covered by " + Path(hit);
+            return false;
+        }
+
+        /// <summary>The topmost raycast target under a screen point (null: none, the press goes to the game
+        /// world).</summary>
+        private static GameObject Hit(Vector2 point, List<GameObject> order, Dictionary<GameObject, int> index)
+        {
+            GameObject top = null;
             foreach (var other in order)
             {
-                if (other.transform.IsChildOf(go.transform)) continue;
                 var g = other.GetComponent<Graphic>();
                 if (g == null || !g.raycastTarget || !g.isActiveAndEnabled) continue;
                 var oc = RootCanvas(other);
                 if (oc == null || !oc.OnScreen) continue;
-                bool above = ReferenceEquals(oc, canvas) ? index[other] > index[go] : Above(oc, canvas, index);
-                if (!above) continue;
                 if (!VisibleRect(other, out var r) || !r.Contains(point)) continue;
-                why = "is covered by " + Path(other);
-                return false;
+                if (top == null || Over(other, top, index)) top = other;
             }
-            return true;
+            return top;
+        }
+
+        /// <summary>Whether a is drawn above b: later in the same canvas, or in a screen canvas sorted above.</summary>
+        private static bool Over(GameObject a, GameObject b, Dictionary<GameObject, int> index)
+        {
+            Canvas ca = RootCanvas(a), cb = RootCanvas(b);
+            return ReferenceEquals(ca, cb) ? index[a] > index[b] : Above(ca, cb, index);
         }
 
         /// <summary>Whether screen canvas a is drawn above b: overlay canvases above camera ones, then by

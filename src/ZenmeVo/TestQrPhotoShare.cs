@@ -267,6 +267,7 @@ namespace ZenmeVo {
 			releasePool.Add(cameraViewImage);
 
 			webCam = new WebCam();
+			webCam.Init();
 			webCam.ConnectImage(cameraViewImage);
 			webCam.Play();
 

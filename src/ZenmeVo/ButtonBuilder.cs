@@ -85,14 +85,13 @@ namespace ZenmeVo {
             return this;
         }
 
-        public ButtonBuilder SetAction (Func<bool> condition, UnityAction action) {
+        public void SetAction (Func<bool> condition, UnityAction action) {
             this.condition = condition;
             this.action = action;
             actionWithButton = null;
-            return this;
         }
 
-        public void SetActionWithButton (Func<bool> condition, UnityAction<Button> action) {
+        public void SetAction (Func<bool> condition, UnityAction<Button> action) {
             this.condition = condition;
             this.actionWithButton = action;
             this.action = null;

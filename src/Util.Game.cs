@@ -122,8 +122,8 @@ public static partial class Util
 	}
 
 	/// <summary>
-	/// Per-world colour behind the 3D view (world ids from WorldId.cs; the values are this
-	/// project's choice). Other ids use world 0's.
+	/// Per-world colour behind the 3D view, indexed by the world ids of WorldId.cs. Other ids use
+	/// world 0's.
 	/// </summary>
 	private static readonly Color[] WorldBackgroundColors =
 	{
@@ -152,8 +152,7 @@ public static partial class Util
 	/// Limits the player's moves (GameStatus.playerMinPos/playerMaxPos, read by MapUtil, 0 = no
 	/// limit on that side) to a map width wide centred on x = 0 that starts at the back edge of a
 	/// depth long first section centred on z = 0 (as EndlessMapGenerator lays it), with front
-	/// as the far z limit. The meaning of the three numbers is inferred from the one caller,
-	/// (21, 20, 0): x -10..10, z from -9, no far limit.
+	/// as the far z limit: (21, 20, 0) gives x -10..10, z from -9 and no far limit.
 	/// </summary>
 	public static void SetPlayerMovableRange(int width, int depth, int front)
 	{

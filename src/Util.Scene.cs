@@ -575,8 +575,8 @@ public static partial class Util
 	/// Builds the object of an ObjectData row (OdsData.GetObject): an instance of the Resources
 	/// prefab named by its prefab column, at the world position pos, under parent. With
 	/// applyRowPlacement the row's offset (x, y, z), rotation (rx, ry, rz) and scale (sx, sy, sz)
-	/// are applied as well (the flag's meaning is inferred: map tiles pass true, while the
-	/// generators pass false and orient their spawns themselves).
+	/// are applied as well (map tiles pass true; the generators pass false and orient their
+	/// spawns themselves).
 	/// Map tiles call this for every cell, so ids with no object give null: 0 and below (empty),
 	/// the map event codes 1300-1499, the obstacle marker 5000 and rows without a prefab.
 	/// </summary>

@@ -1,5 +1,5 @@
-// Five files write "using Util = Utility;" inside namespace ZenmeVo, so the class lives in the
-// global namespace and also answers to that second name.
+// Util lives in the global namespace; Utility names the same class for the files that write
+// "using Util = Utility;" inside namespace ZenmeVo.
 global using Utility = Util;
 
 using System;

@@ -982,7 +982,7 @@ namespace ZenmeVo
                             {
                                 foreach (var id in cube)
                                 {
-                                    // Collection refresh is turned off for each item; one Save
+                                    // Saving is turned off for each item; one Save
                                     // follows after all items are used.
                                     SaveUtil.AddItem(id, -1, doSave: false);
                                 }

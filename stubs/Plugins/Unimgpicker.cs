@@ -1,5 +1,6 @@
 // Stand-in for the Unimgpicker plugin (Kakera; the phone's photo picker): Show "picks" the image file
-// named by the setting ZENMEVO_PICKER, copies it to the output path and reports Completed(outputPath);
+// named by the setting ZENMEVO_PICKER, copies it to the output path (a picture larger than maxSize as a
+// PNG scaled down to fit maxSize on its longer side, keeping its aspect) and reports Completed(outputPath);
 // with no setting or no such file it reports Failed(message). Results go, as on the device, by method
 // name to the listener GameObject given to SetListener.
 using System;
@@ -33,8 +34,26 @@ namespace Kakera
                 return;
             }
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(outputFilePath)));
-            File.Copy(picked, outputFilePath, true);
+            var tex = new Texture2D(2, 2);
+            int longer = tex.LoadImage(File.ReadAllBytes(picked)) ? Math.Max(tex.width, tex.height) : 0;
+            if (longer <= maxSize)
+                File.Copy(picked, outputFilePath, true);
+            else
+                File.WriteAllBytes(outputFilePath, Scaled(tex, Math.Max(1, tex.width * maxSize / longer), Math.Max(1, tex.height * maxSize / longer)).EncodeToPNG());
             target.SendMessage(onCompleteMethod, outputFilePath);
+        }
+
+        // Nearest-neighbour copy of src at w x h.
+        static Texture2D Scaled(Texture2D src, int w, int h)
+        {
+            var from = src.GetPixels32();
+            var to = new Color32[w * h];
+            for (int y = 0; y < h; y++)
+                for (int x = 0; x < w; x++)
+                    to[y * w + x] = from[y * src.height / h * src.width + x * src.width / w];
+            var tex = new Texture2D(w, h);
+            tex.SetPixels32(to);
+            return tex;
         }
 
         void OnComplete(string path)

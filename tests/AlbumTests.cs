@@ -99,8 +99,12 @@ namespace Tests
 		[Fact]
 		public void AFullAlbumRefusesAPurchaseWithoutTakingACoin()
 		{
-			using (var play = new Play("Home"))
+			using (var play = new Play("StoryMode"))
 			{
+				// A player past the story tutorial starts EASY 1-1.
+				ZenmeVo.Event.SetTutorialProgress(UnityScene.StoryMode, 1);
+				ZenmeVo.Event.SetWorldComicProgress(0, 1);
+				Assert.Contains("scene: Game", play.Run("wait 60", "click Stage_0", "wait 10", "click icon_start", "wait 60"));
 				Directory.CreateDirectory(TmpDir(play));
 				Directory.CreateDirectory(PhotoDir(play));
 				var png = Png(246, 164, new Color32(10, 20, 30, 255));
@@ -110,11 +114,12 @@ namespace Tests
 					File.WriteAllBytes(Path.Combine(PhotoDir(play), i.ToString("000") + ".png"), png);
 				}
 				SaveUtil.AddCoin(5);
-				play.Run("wait 30");
 
-				// The goal's list of this play's photos, on a panel as the result screen builds it.
-				UIUtil.CreateAlbumPhotoPurchaseList(new PanelBuilder().Show());
-				var full = play.Run("wait 2", "click collection_base_00", "wait 10", "click icon_yes", "wait 10", "dump");
+				// With a photo of this play, the player is put past the goal line: the result offers it.
+				var player = Util.GetPlayerController();
+				var p = player.transform.position;
+				player.transform.position = new Vector3(p.x, p.y, GameStatus.goalLineY + 1);
+				var full = play.Run("wait 200", "click collection_base_00", "wait 10", "click icon_yes", "wait 10", "dump");
 				Assert.Contains("アルバムが一杯です", full);
 				Assert.Equal(5, SaveManager.Instance.Data.Coin);
 				Assert.Equal(GameConst.AlbumPhotoMax, Pngs(PhotoDir(play)).Length);

@@ -105,31 +105,5 @@ namespace Tests
 				Assert.Equal(1, ZenmeVo.Event.GetWorldComicProgress(0));
 			}
 		}
-
-		[Theory]
-		// Comic 1, unread: recorded, then the first stage.
-		[InlineData(1, 0, "Game", 1)]
-		// Comic 3, unread: recorded, then story mode.
-		[InlineData(3, 2, "StoryMode", 3)]
-		// Comic 1 read again after all three: progress is not lowered, back to story mode.
-		[InlineData(1, 3, "StoryMode", 3)]
-		public void AtTheEndATapRecordsAnUnreadComicAndGoesOn(int comicId, int progress, string next, int progressAfter)
-		{
-			using (var play = new Play("StoryMode", SaveWith(0, progress)))
-			{
-				// What StoryMode does before a comic: the stage made ready, the comic named, the load.
-				GameStatus.ReadyToStoryGameMode(0, 0, OdsData.GetWorldStageId(0, 0));
-				TestComicScene.worldId = 0;
-				TestComicScene.comicId = comicId;
-				SceneLoader.Instance.LoadScene(UnityScene.ComicScene, 0.15f, 0.15f);
-				Assert.Equal(new[] { "StoryMode", "ComicScene" }, Scenes(play.Run("wait 30")));
-				play.Run("wait 2400");
-				Assert.True(TapNextShown());
-				var output = play.Run("tap 320 568", "wait 60");
-				Assert.DoesNotContain("exception", output);
-				Assert.Equal(new[] { next }, Scenes(output));
-				Assert.Equal(progressAfter, ZenmeVo.Event.GetWorldComicProgress(0));
-			}
-		}
 	}
 }

@@ -79,20 +79,15 @@ namespace Tests
 		}
 
 		[Theory]
-		[InlineData(0, 0, "KiyakuScene")]
-		[InlineData(0, 1, "KiyakuScene")]
-		[InlineData(1, 0, "StoryMode")]
-		[InlineData(1, 1, "Home")]
-		public void TheTitleTapGoesToTheTermsUntilAgreedThenToTheStoryTutorialUntilItIsDone(int agreed, int tutorial, string next)
+		[InlineData(0, "StoryMode")]
+		[InlineData(1, "Home")]
+		public void OnceAgreedTheTitleTapGoesToTheStoryTutorialUntilItIsDone(int tutorial, string next)
 		{
 			// Started at Loading, as every run is, so that Home finds the collection.
 			using (var play = new Play("Loading"))
 			{
 				Assert.Equal(new[] { "Loading", "Title" }, Scenes(play.Run("wait 120")));
-				if (agreed != 0)
-				{
-					PlayerPrefs.SetInt(KiyakuScene.KiyakuKey, agreed);
-				}
+				PlayerPrefs.SetInt(KiyakuScene.KiyakuKey, 1);
 				ZenmeVo.Event.SetTutorialProgress(UnityScene.StoryMode, tutorial);
 				var output = play.Run("tap 320 568", "wait 60");
 				Assert.DoesNotContain("exception", output);

@@ -92,13 +92,30 @@ namespace Tests
 			return (Mathf.RoundToInt(p.x), Mathf.RoundToInt(p.z));
 		}
 
-		/// <summary>The Game scene of a story stage, as StoryMode starts it: the stage is made ready
-		/// before the first frame, when GameScene reads it.</summary>
-		static Play StartStage(int worldId, int stageIndex)
+		/// <summary>A save past the story tutorials with world 0's comics read and the given EASY
+		/// stages of world 0 cleared, their rewards taken.</summary>
+		static string SaveWithEasyCleared(params int[] stageIds)
 		{
-			var play = new Play("Game");
-			GameStatus.ReadyToStoryGameMode(worldId, stageIndex, OdsData.GetWorldStageId(worldId, stageIndex));
-			GameStatus.previousSceneName = UnityScene.StoryMode.ToString();
+			using (var play = new Play("Logo"))
+			{
+				var data = SaveManager.Instance.Data;
+				data.SetProgress(1, 3);
+				data.SetProgress(200, 3);
+				foreach (var stageId in stageIds)
+				{
+					data.SetProgress(100, data.GetProgress(100) | 1 << stageId);
+					data.SetProgress(1000 + stageId, 2);
+				}
+				SaveManager.Instance.Save();
+				return play.DataPath;
+			}
+		}
+
+		/// <summary>Stage 1-4 (map 3), started from StoryMode after EASY 1-3.</summary>
+		static Play StartStage4()
+		{
+			var play = new Play("StoryMode", SaveWithEasyCleared(0, 1, 2));
+			play.Run("wait 120", "click Stage_3", "wait 20", "click icon_start", "wait 120");
 			return play;
 		}
 
@@ -185,7 +202,7 @@ namespace Tests
 		public void ObstaclesAndTheMapEdgeStopAMove()
 		{
 			// Stage 1-4 (map 3): walls across z 7, 11 and 15 with gaps, the map's side walls at x ±5.
-			using (var play = StartStage(0, 3))
+			using (var play = StartStage4())
 			{
 				var d = new Driver(play);
 				d.Run("wait 30");
@@ -208,7 +225,7 @@ namespace Tests
 		[Fact]
 		public void FallsCostHpAndEachKindOfContinueIsLimitedToThree()
 		{
-			using (var play = StartStage(0, 3))
+			using (var play = StartStage4())
 			{
 				var d = new Driver(play);
 				SaveUtil.AddCoin(5);
@@ -292,25 +309,10 @@ namespace Tests
 		[Fact]
 		public void OnlyEasyClearsCountTowardsOpeningTheNextWorld()
 		{
-			string dataPath;
-			using (var play = new Play("Logo"))
+			using (var play = new Play("StoryMode", SaveWithEasyCleared(0, 1, 3)))
 			{
-				// Tutorials and comics seen; EASY 1, 2 and 4 of world 0 cleared, their rewards taken.
-				dataPath = play.DataPath;
-				var data = SaveManager.Instance.Data;
-				data.SetProgress(1, 3);
-				data.SetProgress(100, 0b1011);
-				data.SetProgress(200, 3);
-				foreach (var stageId in new[] { 0, 1, 3 })
-				{
-					data.SetProgress(1000 + stageId, 2);
-				}
-				SaveManager.Instance.Save();
 				Assert.Equal(3, Event.GetWorldStageProgress(0));
 				Assert.False(Event.IsWorldPlayable(1));
-			}
-			using (var play = new Play("StoryMode", dataPath))
-			{
 				var d = new Driver(play);
 				// HARD of stage 3 is open (an earlier stage is cleared); its clear sets HARD's flag only.
 				d.Run("wait 120", "click Stage_2", "wait 20", "click Toggle_1", "wait 5", "click icon_start");

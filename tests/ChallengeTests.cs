@@ -16,7 +16,6 @@ namespace Tests
 		/// </summary>
 		static void Seed(int seed)
 		{
-			UnityEngine.Random.InitState(seed);
 			Util.GetRandom(0).SetSeed((ulong)seed);
 			Util.GetRandom(1).SetSeed((ulong)seed + 1);
 		}

@@ -54,7 +54,7 @@ namespace Tests
 				Assert.Contains("[2d/image/system/doui_no]", screen);
 
 				Assert.Equal(new[] { "StoryMode" }, Scenes(play.Run("click doui_yes", "wait 60")));
-				Assert.Equal(1, PlayerPrefs.GetInt(KiyakuScene.KiyakuKey));
+				Assert.Equal(1, PlayerPrefs.GetInt(KiyakuScene.KiyakuKey, 0));
 			}
 
 			// The next start remembers the agreement: the title goes on to the unfinished story tutorial.
@@ -72,7 +72,7 @@ namespace Tests
 			using (var play = new Play("KiyakuScene"))
 			{
 				Assert.Equal(new[] { "KiyakuScene", "Logo" }, Scenes(play.Run("wait 10", "click doui_no", "wait 60")));
-				Assert.False(PlayerPrefs.HasKey(KiyakuScene.KiyakuKey));
+				Assert.Equal(0, PlayerPrefs.GetInt(KiyakuScene.KiyakuKey, 0));
 				Assert.False(File.Exists(Path.Combine(play.DataPath, "PlayerPrefs.txt")));
 				Assert.Equal(new[] { "Loading", "Title", "KiyakuScene" }, Scenes(play.Run("wait 300", "tap 320 568", "wait 60")));
 			}

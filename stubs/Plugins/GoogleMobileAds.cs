@@ -15,7 +15,6 @@ namespace GoogleMobileAds.Api
 
     public class AdSize
     {
-        public static readonly AdSize Banner = new AdSize(320, 50);
         public static readonly AdSize SmartBanner = new AdSize(-1, -2);
 
         public int Width { get; }
@@ -30,7 +29,6 @@ namespace GoogleMobileAds.Api
 
     public class AdFailedToLoadEventArgs : EventArgs
     {
-        public string Message { get; set; }
     }
 
     public class CustomNativeEventArgs : EventArgs { }

@@ -7,7 +7,6 @@ namespace UniRx
 {
     public interface IReadOnlyReactiveProperty<T> : IObservable<T>
     {
-        T Value { get; }
     }
 
     [Serializable]

@@ -13,8 +13,5 @@ namespace UniRx
         public override bool Equals(object obj) => obj is Unit;
         public override int GetHashCode() => 0;
         public override string ToString() => "()";
-
-        public static bool operator ==(Unit a, Unit b) => true;
-        public static bool operator !=(Unit a, Unit b) => false;
     }
 }

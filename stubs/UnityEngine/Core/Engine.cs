@@ -16,11 +16,8 @@ namespace UnityEngine
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
-        static readonly List<Invocation> invocations = new List<Invocation>();
         static readonly List<KeyValuePair<string, LoadSceneMode>> pendingLoads = new List<KeyValuePair<string, LoadSceneMode>>();
         internal static string activeScene;
-        internal static string buildingScene;
-        internal static readonly List<string> loadedScenes = new List<string>();
         internal static bool inFrame, endOfFramePhase;
         static readonly HashSet<MethodInfo> initialisersRun = new HashSet<MethodInfo>();
 
@@ -44,7 +41,6 @@ namespace UnityEngine
         internal static void Register(GameObject go)
         {
             objects.Add(go);
-            go.sceneName = buildingScene ?? activeScene;
         }
 
         /// <summary>Live scene objects in creation order (a snapshot).</summary>
@@ -196,7 +192,7 @@ namespace UnityEngine
             var m = FindMethod(c.GetType(), message, 0);
             if (m == null) return;
             var r = Invoke(m, c, null);
-            if (r is IEnumerator e && c is MonoBehaviour mb && !mb.destroyed) StartCoroutine(mb, e, message);
+            if (r is IEnumerator e && c is MonoBehaviour mb && !mb.destroyed) StartCoroutine(mb, e);
         }
 
         internal static bool Send(Component c, string message, object arg)
@@ -204,7 +200,7 @@ namespace UnityEngine
             var m = FindMethod(c.GetType(), message, 1);
             if (m == null) return false;
             var r = Invoke(m, c, new[] { arg });
-            if (r is IEnumerator e && c is MonoBehaviour mb && !mb.destroyed) StartCoroutine(mb, e, message);
+            if (r is IEnumerator e && c is MonoBehaviour mb && !mb.destroyed) StartCoroutine(mb, e);
             return true;
         }
 
@@ -252,7 +248,6 @@ namespace UnityEngine
             Pass("FixedUpdate");
             Physics.Step();
             Pass("Update");
-            InvokePass();
             CoroutinePass(false);
             Pass("LateUpdate");
             Pass("OnGUI");
@@ -270,7 +265,7 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- coroutines
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) throw new NullReferenceException("routine is null");
             if (owner.destroyed || owner.m_gameObject == null || !owner.m_gameObject.activeInHierarchy)
@@ -278,7 +273,7 @@ namespace UnityEngine
                 EngineHost.Out.WriteLine("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { owner = owner, root = routine, methodName = methodName };
+            var co = new Coroutine { owner = owner };
             co.stack.Push(routine);
             coroutines.Add(co);
             Step(co);
@@ -289,7 +284,7 @@ namespace UnityEngine
 
         static void Step(Coroutine co)
         {
-            co.waitFor = null; co.waitOp = null; co.resumeTime = -1; co.endOfFrame = -1; co.resumeFrame = 0;
+            co.waitFor = null; co.resumeTime = -1; co.endOfFrame = -1; co.resumeFrame = 0;
             for (int guard = 0; guard < 100000; guard++)
             {
                 if (co.done) return;
@@ -324,9 +319,6 @@ namespace UnityEngine
                     case Coroutine c:
                         if (c.done) continue;
                         co.waitFor = c; return;
-                    case AsyncOperation op:
-                        if (op.isDone) continue;
-                        co.waitOp = op; return;
                     case IEnumerator e:
                         co.stack.Push(e); continue;
                     default:
@@ -350,50 +342,14 @@ namespace UnityEngine
                 }
                 if (co.endOfFrame >= 0) continue;
                 if (co.waitFor != null) { if (co.waitFor.done) Step(co); continue; }
-                if (co.waitOp != null) { if (co.waitOp.isDone) Step(co); continue; }
                 if (co.resumeTime >= 0) { if (Time.time >= co.resumeTime - 1e-5f && co.resumeFrame <= frame) Step(co); continue; }
                 if (co.resumeFrame <= frame) Step(co);
-            }
-        }
-
-        internal static void StopCoroutine(MonoBehaviour owner, Coroutine co, IEnumerator routine, string name)
-        {
-            foreach (var c in coroutines)
-            {
-                if (c.owner != (object)owner || c.done) continue;
-                if ((co != null && c == co) || (routine != null && c.root == routine) || (name != null && c.methodName == name)) c.done = true;
             }
         }
 
         internal static void StopAllCoroutines(MonoBehaviour owner)
         {
             foreach (var c in coroutines) if (ReferenceEquals(c.owner, owner)) c.done = true;
-        }
-
-        // ---------------------------------------------------------------- Invoke
-
-        class Invocation { public MonoBehaviour target; public string method; public float at, repeat; public bool done; }
-
-        internal static void Invoke(MonoBehaviour mb, string method, float time, float repeat)
-        {
-            invocations.Add(new Invocation { target = mb, method = method, at = Time.time + time, repeat = repeat });
-        }
-        internal static void CancelInvoke(MonoBehaviour mb, string method)
-        {
-            foreach (var i in invocations) if (ReferenceEquals(i.target, mb) && (method == null || i.method == method)) i.done = true;
-        }
-        internal static bool IsInvoking(MonoBehaviour mb, string method) => invocations.Any(i => !i.done && ReferenceEquals(i.target, mb) && i.method == method);
-        static void InvokePass()
-        {
-            foreach (var i in invocations.ToArray())
-            {
-                if (i.done) continue;
-                if (i.target.destroyed) { i.done = true; continue; }
-                if (Time.time + 1e-5f < i.at || !i.target.isActiveAndEnabled) continue;
-                if (i.repeat > 0) i.at += i.repeat; else i.done = true;
-                Send(i.target, i.method);
-            }
-            invocations.RemoveAll(i => i.done);
         }
 
         // ---------------------------------------------------------------- destroy
@@ -714,13 +670,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void UnloadScene(string name)
-        {
-            foreach (var go in Objects())
-                if (go.m_transform.m_parent is null && !go.dontDestroy && go.sceneName == name) DestroyNow(go);
-            loadedScenes.Remove(name);
-        }
-
         internal static void BuildScene(string name, bool additive)
         {
             var def = EngineHost.SceneTable?.Invoke(name);
@@ -735,38 +684,27 @@ namespace UnityEngine
                     if (go.m_transform.m_parent is null && !go.dontDestroy) DestroyNow(go);
                 pendingDestroy.RemoveAll(kv => !Object.IsAlive(kv.Key));
                 objects.RemoveAll(g => g.destroyed);
-                loadedScenes.Clear();
                 activeScene = name;
                 Time.m_levelTime = 0;
             }
-            loadedScenes.Add(name);
-            string outer = buildingScene;
-            buildingScene = name;
             EngineHost.Out.WriteLine("scene: " + name);
-            try
+            if (!additive) BuildScaffold();
+            var outerWakes = deferredWakes;
+            deferredWakes = new List<Component>();
+            try { def.Scaffold?.Invoke(); } catch (Exception e) { Report(e); }
+            var wakes = deferredWakes;
+            deferredWakes = outerWakes;
+            foreach (var c in wakes)
+                if (!c.destroyed && c.m_gameObject.activeInHierarchy) Wake(c);
+            if (def.Driver != null)
             {
-                if (!additive) BuildScaffold();
-                var outerWakes = deferredWakes;
-                deferredWakes = new List<Component>();
-                try { def.Scaffold?.Invoke(); } catch (Exception e) { Report(e); }
-                var wakes = deferredWakes;
-                deferredWakes = outerWakes;
-                foreach (var c in wakes)
-                    if (!c.destroyed && c.m_gameObject.activeInHierarchy) Wake(c);
-                if (def.Driver != null)
-                {
-                    var go = new GameObject(def.Driver.Name);
-                    go.m_tag = "Main";
-                    go.m_active = false;
-                    var driver = (MonoBehaviour)go.AddComponent(def.Driver);
-                    Placeholders(driver);
-                    try { def.Configure?.Invoke(driver); } catch (Exception e) { Report(e); }
-                    go.SetActive(true);
-                }
-            }
-            finally
-            {
-                buildingScene = outer;
+                var go = new GameObject(def.Driver.Name);
+                go.m_tag = "Main";
+                go.m_active = false;
+                var driver = (MonoBehaviour)go.AddComponent(def.Driver);
+                Placeholders(driver);
+                try { def.Configure?.Invoke(driver); } catch (Exception e) { Report(e); }
+                go.SetActive(true);
             }
             SceneBuilt?.Invoke();
             SceneManager.RaiseLoaded(name, additive);
@@ -894,11 +832,8 @@ namespace UnityEngine
             behaviours.Clear();
             coroutines.Clear();
             pendingDestroy.Clear();
-            invocations.Clear();
             pendingLoads.Clear();
-            loadedScenes.Clear();
             activeScene = null;
-            buildingScene = null;
             deferredWakes = null;
             inFrame = endOfFramePhase = false;
             Time.Reset();

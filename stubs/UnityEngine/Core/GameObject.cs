@@ -14,7 +14,6 @@ namespace UnityEngine
         internal bool m_active = true;
         internal bool isAsset;            // a prefab loaded from Resources: not in any scene, never run
         internal bool dontDestroy;        // DontDestroyOnLoad (set on the root)
-        internal string sceneName;
         internal string m_tag = "Untagged";
         int m_layer;
 
@@ -45,8 +44,6 @@ namespace UnityEngine
         public bool CompareTag(string tag) => m_tag == tag;
         public bool activeSelf => m_active;
         public bool activeInHierarchy => !isAsset && !destroyed && m_active && (m_transform.parent is null || m_transform.parent.gameObject.activeInHierarchy);
-        public bool isStatic { get; set; }
-        public SceneManagement.Scene scene => new SceneManagement.Scene(dontDestroy || Root().dontDestroy ? "DontDestroyOnLoad" : sceneName);
 
         internal GameObject Root()
         {
@@ -100,22 +97,10 @@ namespace UnityEngine
             foreach (var c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
             return null;
         }
-        public Component GetComponent(string type)
-        {
-            foreach (var c in components) if (c.GetType().Name == type && !c.destroyed) return c;
-            return null;
-        }
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public T[] GetComponents<T>()
         {
             var list = new List<T>();
             foreach (var c in components) if (c is T t && !c.destroyed) list.Add(t);
-            return list.ToArray();
-        }
-        public Component[] GetComponents(Type type)
-        {
-            var list = new List<Component>();
-            foreach (var c in components) if (type.IsInstanceOfType(c) && !c.destroyed) list.Add(c);
             return list.ToArray();
         }
 
@@ -126,23 +111,12 @@ namespace UnityEngine
             Collect(this, list, includeInactive, true);
             return list.Count > 0 ? list[0] : default;
         }
-        public Component GetComponentInChildren(Type type) => GetComponentInChildren(type, false);
-        public Component GetComponentInChildren(Type type, bool includeInactive)
-        {
-            foreach (var c in GetComponentsInChildren<Component>(includeInactive)) if (type.IsInstanceOfType(c)) return c;
-            return null;
-        }
         public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             var list = new List<T>();
             Collect(this, list, includeInactive, false);
             return list.ToArray();
-        }
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result)
-        {
-            result.Clear();
-            Collect(this, result, includeInactive, false);
         }
 
         static bool Collect<T>(GameObject go, List<T> list, bool includeInactive, bool firstOnly)
@@ -176,23 +150,9 @@ namespace UnityEngine
             }
             return default;
         }
-        public T[] GetComponentsInParent<T>() => GetComponentsInParent<T>(false);
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            var list = new List<T>();
-            for (var t = m_transform; !(t is null); t = t.parent)
-            {
-                var go = t.gameObject;
-                if (!includeInactive && !go.activeInHierarchy && !go.isAsset) continue;
-                list.AddRange(go.GetComponents<T>());
-            }
-            return list.ToArray();
-        }
 
         /// <summary>Calls the named method on every component of the object that has it.</summary>
-        public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
         public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool found = false;
@@ -206,11 +166,6 @@ namespace UnityEngine
             }
             if (!found && options == SendMessageOptions.RequireReceiver)
                 EngineHost.Out.WriteLine("SendMessage " + methodName + " has no receiver!");
-        }
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-            foreach (var child in m_transform.children.ToArray()) child.gameObject.BroadcastMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
         }
 
         /// <summary>An active object by name, or by path "parent/child".</summary>

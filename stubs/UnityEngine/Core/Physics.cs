@@ -11,7 +11,6 @@ namespace UnityEngine
         bool m_enabled = true;
         public bool enabled { get => m_enabled; set => m_enabled = value; }
         public bool isTrigger { get; set; }
-        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
         internal bool Live => !destroyed && m_enabled && gameObject != null && gameObject.activeInHierarchy;
 
@@ -83,15 +82,8 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public Vector3 velocity { get; set; }
-        public Vector3 angularVelocity { get; set; }
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
-        public float mass { get; set; } = 1f;
-        public void Sleep() { }
-        public void WakeUp() { }
-        public bool IsSleeping() => true;
-        public void AddForce(Vector3 force) { }
     }
 
     public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
@@ -101,8 +93,6 @@ namespace UnityEngine
         public bool isTrigger { get; set; }
         public Vector2 offset { get; set; }
         internal virtual Rect WorldRect => new Rect((Vector2)transform.position + offset, Vector2.zero);
-        public Bounds bounds { get { var r = WorldRect; return new Bounds(new Vector3(r.center.x, r.center.y, transform.position.z), new Vector3(r.width, r.height, 0)); } }
-        public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
     }
 
     public sealed class BoxCollider2D : Collider2D
@@ -144,21 +134,12 @@ namespace UnityEngine
         // A changed gravity wakes the body, as the engine does for a body put to sleep while it had none.
         public float gravityScale { get => m_gravityScale; set { if (value != m_gravityScale) { m_gravityScale = value; WakeUp(); } } }
         float m_gravityScale = 1f;
-        public float mass { get; set; } = 1f;
-        public float drag { get; set; }
-        public float angularDrag { get; set; } = 0.05f;
         public bool simulated { get; set; } = true;
         public RigidbodyType2D bodyType { get; set; } = RigidbodyType2D.Dynamic;
-        public bool isKinematic { get => bodyType == RigidbodyType2D.Kinematic; set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
         public bool freezeRotation { get; set; }
-        public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
-        public float rotation { get => transform.eulerAngles.z; set { var e = transform.eulerAngles; transform.eulerAngles = new Vector3(e.x, e.y, value); } }
         public bool IsSleeping() => sleeping;
-        public bool IsAwake() => !sleeping;
         public void Sleep() { sleeping = true; velocity = Vector2.zero; angularVelocity = 0; }
         public void WakeUp() { sleeping = false; restFrames = 0; }
-        public void MovePosition(Vector2 p) { position = p; }
-        public void AddForce(Vector2 force) { if (bodyType == RigidbodyType2D.Dynamic) { velocity += force / Math.Max(mass, 1e-4f) * Time.fixedDeltaTime; WakeUp(); } }
     }
 
     public static class Physics2D
@@ -169,18 +150,7 @@ namespace UnityEngine
     public struct LayerMask
     {
         static readonly string[] Names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Offscreen", "UiParticle" };
-        int m_Mask;
-        public int value { get => m_Mask; set => m_Mask = value; }
-        public static implicit operator int(LayerMask mask) => mask.m_Mask;
-        public static implicit operator LayerMask(int intVal) => new LayerMask { m_Mask = intVal };
         public static int NameToLayer(string layerName) => Array.IndexOf(Names, layerName) is int i && i >= 0 && layerName.Length > 0 ? i : -1;
-        public static string LayerToName(int layer) => layer >= 0 && layer < Names.Length ? Names[layer] : "";
-        public static int GetMask(params string[] layerNames)
-        {
-            int m = 0;
-            foreach (var n in layerNames) { int l = NameToLayer(n); if (l >= 0) m |= 1 << l; }
-            return m;
-        }
     }
 
     public enum QueryTriggerInteraction { UseGlobal = 0, Ignore = 1, Collide = 2 }
@@ -188,12 +158,7 @@ namespace UnityEngine
     public static class Physics
     {
         public const int DefaultRaycastLayers = ~4;
-        public const int AllLayers = -1;
-        public const int IgnoreRaycastLayer = 4;
-        public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
 
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) => Raycast(ray, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) => Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers);
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) => Raycast(ray, out hitInfo, maxDistance, layerMask, QueryTriggerInteraction.UseGlobal);
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask, QueryTriggerInteraction q)
         {
@@ -203,11 +168,6 @@ namespace UnityEngine
             hitInfo = all[0];
             return true;
         }
-        public static bool Raycast(Ray ray, float maxDistance) => Raycast(ray, out _, maxDistance, DefaultRaycastLayers);
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) => Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) => Raycast(new Ray(origin, direction), out hitInfo, maxDistance, DefaultRaycastLayers);
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) => Raycast(new Ray(origin, direction), out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) => Raycast(new Ray(origin, direction), out _, maxDistance, DefaultRaycastLayers);
 
         /// <summary>Hits on live colliders of the mask's layers, nearest first.</summary>
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)

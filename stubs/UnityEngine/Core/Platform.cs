@@ -12,23 +12,17 @@ namespace UnityEngine
     public static class Time
     {
         public const float FrameStep = 1f / 60f;
-        internal static float m_time, m_unscaledTime, m_levelTime, m_delta, m_realtime;
+        internal static float m_time, m_unscaledTime, m_levelTime, m_delta;
         internal static int m_frameCount;
         static float m_timeScale = 1f;
 
         public static float deltaTime => m_delta;
         public static float unscaledDeltaTime => FrameStep;
-        public static float smoothDeltaTime => m_delta;
-        public static float fixedDeltaTime { get => FrameStep * m_timeScale; set { } }
-        public static float fixedUnscaledDeltaTime => FrameStep;
         public static float time => m_time;
-        public static float fixedTime => m_time;
         public static float unscaledTime => m_unscaledTime;
-        public static float realtimeSinceStartup => m_unscaledTime;
         public static float timeSinceLevelLoad => m_levelTime;
         public static int frameCount => m_frameCount;
         public static float timeScale { get => m_timeScale; set => m_timeScale = value < 0 ? 0 : value; }
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
 
         internal static void Reset() { m_time = m_unscaledTime = m_levelTime = m_delta = 0; m_frameCount = 0; m_timeScale = 1f; }
         internal static void Step()
@@ -53,9 +47,7 @@ namespace UnityEngine
         public float deltaTime { get; set; }
         public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
-        public float pressure { get; set; }
         public float radius { get; set; }
-        public float radiusVariance { get; set; }
         public TouchType type { get; set; }
     }
 
@@ -91,16 +83,11 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) => button == 0 && m_up;
         public static bool GetKey(KeyCode key) => keysHeld.Contains(key);
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => keysUp.Contains(key);
-        public static bool anyKey => keysHeld.Count > 0 || m_held;
-        public static bool anyKeyDown => keysDown.Count > 0 || m_down;
         public static int touchCount => 0;
         public static bool touchSupported => false;
         public static bool multiTouchEnabled { get; set; }
         public static Touch[] touches => new Touch[0];
         public static Touch GetTouch(int index) => throw new ArgumentException("Index out of bounds.");
-        public static float GetAxis(string axisName) => 0f;
-        public static bool GetButtonDown(string buttonName) => false;
 
         internal static void Reset()
         {
@@ -119,10 +106,7 @@ namespace UnityEngine
         public const int Width = 640, Height = 1136;
         public static int width => Width;
         public static int height => Height;
-        public static float dpi => 326f;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
-        public static int sleepTimeout { get; set; }
-        public static Rect safeArea => new Rect(0, 0, Width, Height);
     }
 
     public enum RuntimePlatform
@@ -131,8 +115,6 @@ namespace UnityEngine
     }
 
     public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
-
-    public enum SystemLanguage { Japanese = 22, English = 10, Unknown = 42 }
 
     public static class Application
     {
@@ -147,21 +129,10 @@ namespace UnityEngine
         public static string persistentDataPath => Setting("ZENMEVO_DATA", "data");
         /// <summary>ZENMEVO_CACHE, default ~/.zenmevo/cache.</summary>
         public static string temporaryCachePath => Setting("ZENMEVO_CACHE", "cache");
-        public static string dataPath => AppContext.BaseDirectory;
-        public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static bool isMobilePlatform => false;
-        public static bool isEditor => false;
-        public static bool isPlaying => true;
         public static string version => "1.0.0";
-        public static string identifier => "com.valmeto.zenmevo";
-        public static string productName => "ZenmeVo";
-        public static SystemLanguage systemLanguage => SystemLanguage.Japanese;
         public static NetworkReachability internetReachability => NetworkReachability.NotReachable;
-        public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
         public static void OpenURL(string url) { EngineHost.Out.WriteLine("OpenURL: " + url); }
-        public static void Quit() { EngineHost.Out.WriteLine("Application.Quit"); }
         public static event Action<string, string, LogType> logMessageReceived;
         internal static void RaiseLog(string message, string stack, LogType type) => logMessageReceived?.Invoke(message, stack, type);
     }
@@ -217,15 +188,8 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) { Values[key] = value; Save(); }
         public static void SetFloat(string key, float value) { Values[key] = value; Save(); }
-        public static void SetString(string key, string value) { Values[key] = value ?? ""; Save(); }
-        public static int GetInt(string key) => GetInt(key, 0);
         public static int GetInt(string key, int defaultValue) => Values.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key) => GetFloat(key, 0f);
         public static float GetFloat(string key, float defaultValue) => Values.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
-        public static string GetString(string key) => GetString(key, "");
-        public static string GetString(string key, string defaultValue) => Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
-        public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
         public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save()
         {
@@ -245,27 +209,10 @@ namespace UnityEngine
     /// <summary>Prints to EngineHost.Out.</summary>
     public static class Debug
     {
-        public static bool isDebugBuild => true;
         public static void Log(object message) => Write(LogType.Log, "", message);
-        public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Write(LogType.Warning, "warning: ", message);
-        public static void LogWarning(object message, Object context) => LogWarning(message);
-        public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
         public static void LogError(object message) => Write(LogType.Error, "error: ", message);
-        public static void LogError(object message, Object context) => LogError(message);
-        public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
         public static void LogException(Exception exception) => Engine.Report(exception);
-        public static void LogException(Exception exception, Object context) => Engine.Report(exception);
-        public static void Assert(bool condition) { if (!condition) LogError("Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) LogError(message); }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-        public static void Break() { }
 
         static void Write(LogType type, string prefix, object message)
         {

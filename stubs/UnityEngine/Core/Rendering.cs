@@ -11,7 +11,6 @@ namespace UnityEngine.Rendering
     public enum AmbientMode { Skybox = 0, Trilight = 1, Flat = 3, Custom = 4 }
     public enum BlendMode { Zero = 0, One = 1, DstColor = 2, SrcColor = 3, OneMinusDstColor = 4, SrcAlpha = 5, OneMinusSrcColor = 6, DstAlpha = 7, OneMinusDstAlpha = 8, SrcAlphaSaturate = 9, OneMinusSrcAlpha = 10 }
     public enum ShadowCastingMode { Off = 0, On = 1, TwoSided = 2, ShadowsOnly = 3 }
-    public enum CompareFunction { Disabled = 0, Never = 1, Less = 2, Equal = 3, LessEqual = 4, Greater = 5, NotEqual = 6, GreaterEqual = 7, Always = 8 }
 }
 
 namespace UnityEngine
@@ -30,14 +29,10 @@ namespace UnityEngine
         public Color backgroundColor { get; set; } = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
         public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
         public RenderTexture targetTexture { get; set; }
-        public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
-        public bool allowHDR { get; set; }
-        public bool allowMSAA { get; set; }
         public int pixelWidth => targetTexture != null ? targetTexture.width : Screen.width;
         public int pixelHeight => targetTexture != null ? targetTexture.height : Screen.height;
         public float aspect { get => (float)pixelWidth / pixelHeight; set { } }
         public Matrix4x4 projectionMatrix { get; set; } = Matrix4x4.identity;
-        public Matrix4x4 worldToCameraMatrix => Matrix4x4.identity;
 
         /// <summary>The first enabled camera tagged MainCamera.</summary>
         public static Camera main
@@ -53,16 +48,6 @@ namespace UnityEngine
                 return null;
             }
         }
-        public static Camera[] allCameras
-        {
-            get
-            {
-                var list = new List<Camera>();
-                foreach (var o in Engine.FindObjectsOfType(typeof(Camera))) if (((Camera)o).enabled) list.Add((Camera)o);
-                return list.ToArray();
-            }
-        }
-        public static int allCamerasCount => allCameras.Length;
 
         float HalfHeight(float z) => orthographic ? orthographicSize : Math.Abs(z) * (float)Math.Tan(fieldOfView * Math.PI / 360.0);
 
@@ -72,17 +57,6 @@ namespace UnityEngine
             var local = new Vector3((p.x / pixelWidth - 0.5f) * 2 * hw, (p.y / pixelHeight - 0.5f) * 2 * hh, p.z);
             return transform.position + transform.rotation * local;
         }
-        public Vector3 WorldToScreenPoint(Vector3 p)
-        {
-            var local = Quaternion.Inverse(transform.rotation) * (p - transform.position);
-            float hh = HalfHeight(local.z), hw = hh * aspect;
-            if (hh == 0) return new Vector3(pixelWidth / 2f, pixelHeight / 2f, local.z);
-            return new Vector3((local.x / (2 * hw) + 0.5f) * pixelWidth, (local.y / (2 * hh) + 0.5f) * pixelHeight, local.z);
-        }
-        public Vector3 ScreenToViewportPoint(Vector3 p) => new Vector3(p.x / pixelWidth, p.y / pixelHeight, p.z);
-        public Vector3 ViewportToScreenPoint(Vector3 p) => new Vector3(p.x * pixelWidth, p.y * pixelHeight, p.z);
-        public Vector3 WorldToViewportPoint(Vector3 p) => ScreenToViewportPoint(WorldToScreenPoint(p));
-        public Vector3 ViewportToWorldPoint(Vector3 p) => ScreenToWorldPoint(ViewportToScreenPoint(p));
         public Ray ScreenPointToRay(Vector3 p)
         {
             if (orthographic)
@@ -90,7 +64,6 @@ namespace UnityEngine
             var far = ScreenToWorldPoint(new Vector3(p.x, p.y, 1f));
             return new Ray(transform.position, far - transform.position);
         }
-        public Ray ViewportPointToRay(Vector3 p) => ScreenPointToRay(ViewportToScreenPoint(p));
 
         /// <summary>Renders into targetTexture: composes the RawImages and Images of the canvases that this
         /// camera renders (Canvas.worldCamera) at their rects; nothing else is drawn.</summary>
@@ -232,23 +205,15 @@ namespace UnityEngine
     public sealed class Light : Behaviour
     {
         public float intensity { get; set; } = 1f;
-        public Color color { get; set; } = Color.white;
         public LightType type { get; set; } = LightType.Directional;
         public float range { get; set; } = 10f;
         public float spotAngle { get; set; } = 30f;
-        public LightShadows shadows { get; set; }
-        public float shadowStrength { get; set; } = 1f;
-        public int cullingMask { get; set; } = -1;
     }
 
     public static class RenderSettings
     {
         public static Color ambientLight { get; set; } = new Color(0.2f, 0.2f, 0.2f, 1f);
         public static Rendering.AmbientMode ambientMode { get; set; } = Rendering.AmbientMode.Skybox;
-        public static Color ambientSkyColor { get; set; }
-        public static float ambientIntensity { get; set; } = 1f;
-        public static bool fog { get; set; }
-        public static Color fogColor { get; set; }
     }
 
     public class Renderer : Component
@@ -267,15 +232,7 @@ namespace UnityEngine
             }
             set { m_material = value; m_shared = value; }
         }
-        public Material sharedMaterial { get => m_material ?? m_shared; set { m_shared = value; m_material = null; } }
-        public Material[] materials { get => new[] { material }; set { if (value != null && value.Length > 0) material = value[0]; } }
-        public Material[] sharedMaterials { get => new[] { sharedMaterial }; set { if (value != null && value.Length > 0) sharedMaterial = value[0]; } }
         public Rendering.ShadowCastingMode shadowCastingMode { get; set; } = Rendering.ShadowCastingMode.On;
-        public bool receiveShadows { get; set; } = true;
-        public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public bool isVisible => m_enabled && gameObject.activeInHierarchy;
-        public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
     }
 
     public class MeshRenderer : Renderer { }
@@ -284,16 +241,12 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
-        public Vector2 size { get; set; } = Vector2.one;
     }
 
     public sealed class MeshFilter : Component
     {
         Mesh m_mesh;
         public Mesh mesh { get => m_mesh ?? (m_mesh = new Mesh()); set => m_mesh = value; }
-        public Mesh sharedMesh { get => m_mesh; set => m_mesh = value; }
     }
 
     /// <summary>Keeps the arrays it is given; computes nothing but bounds.</summary>
@@ -303,15 +256,9 @@ namespace UnityEngine
         public Vector3[] vertices { get; set; } = new Vector3[0];
         public int[] triangles { get; set; } = new int[0];
         public Vector2[] uv { get; set; } = new Vector2[0];
-        public Vector2[] uv2 { get; set; } = new Vector2[0];
         public Color[] colors { get; set; } = new Color[0];
-        public Color32[] colors32 { get; set; } = new Color32[0];
         public Vector3[] normals { get; set; } = new Vector3[0];
-        public Vector4[] tangents { get; set; } = new Vector4[0];
-        public int vertexCount => vertices.Length;
-        public int subMeshCount { get; set; } = 1;
         public Bounds bounds { get; set; }
-        public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; colors = new Color[0]; normals = new Vector3[0]; }
         public void RecalculateNormals() { normals = new Vector3[vertices.Length]; }
         public void RecalculateBounds()
         {
@@ -320,14 +267,6 @@ namespace UnityEngine
             foreach (var v in vertices) { mn = Vector3.Min(mn, v); mx = Vector3.Max(mx, v); }
             bounds = new Bounds((mn + mx) * 0.5f, mx - mn);
         }
-        public void RecalculateTangents() { }
-        public void MarkDynamic() { }
-        public void SetVertices(List<Vector3> v) { vertices = v.ToArray(); }
-        public void SetTriangles(int[] t, int submesh) { triangles = t; }
-        public void SetTriangles(List<int> t, int submesh) { triangles = t.ToArray(); }
-        public void SetUVs(int channel, List<Vector2> u) { if (channel == 0) uv = u.ToArray(); }
-        public void SetColors(List<Color> c) { colors = c.ToArray(); }
-        public void SetIndices(int[] indices, MeshTopology topology, int submesh) { triangles = indices; }
         internal override Object CloneAsset()
         {
             var m = (Mesh)ShallowCopy();
@@ -336,12 +275,9 @@ namespace UnityEngine
         }
     }
 
-    public enum MeshTopology { Triangles = 0, Quads = 2, Lines = 3, LineStrip = 4, Points = 5 }
-
     public sealed class Shader : Object
     {
         public static Shader Find(string name) => new Shader { m_name = name };
-        public static int PropertyToID(string name) => name.GetHashCode();
     }
 
     /// <summary>Display state only; color and the values set are kept and read back.</summary>
@@ -360,23 +296,15 @@ namespace UnityEngine
         public Shader shader { get; set; }
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-        public Vector2 mainTextureScale { get; set; } = Vector2.one;
-        public Vector2 mainTextureOffset { get; set; }
         public int renderQueue { get; set; } = 2000;
-        public string[] shaderKeywords { get { var a = new string[keywords.Count]; keywords.CopyTo(a); return a; } set { keywords.Clear(); foreach (var k in value) keywords.Add(k); } }
         public void SetColor(string name, Color value) => props[name] = value;
         public Color GetColor(string name) => props.TryGetValue(name, out var v) && v is Color c ? c : Color.white;
         public void SetTexture(string name, Texture value) => props[name] = value;
         public Texture GetTexture(string name) => props.TryGetValue(name, out var v) ? v as Texture : null;
         public void SetFloat(string name, float value) => props[name] = value;
-        public float GetFloat(string name) => props.TryGetValue(name, out var v) && v is float f ? f : 0f;
         public void SetInt(string name, int value) => props[name] = value;
-        public int GetInt(string name) => props.TryGetValue(name, out var v) && v is int i ? i : 0;
-        public void SetVector(string name, Vector4 value) => props[name] = value;
-        public bool HasProperty(string name) => true;
         public void EnableKeyword(string k) => keywords.Add(k);
         public void DisableKeyword(string k) => keywords.Remove(k);
-        public bool IsKeywordEnabled(string k) => keywords.Contains(k);
         public bool SetPass(int pass) => true;
         internal override Object CloneAsset() => new Material(this);
     }
@@ -384,19 +312,15 @@ namespace UnityEngine
     /// <summary>Immediate-mode drawing: no effect.</summary>
     public static class GL
     {
-        public const int TRIANGLES = 4, TRIANGLE_STRIP = 5, QUADS = 7, LINES = 1, LINE_STRIP = 2;
+        public const int LINES = 1;
         public static void PushMatrix() { }
         public static void PopMatrix() { }
-        public static void LoadOrtho() { }
-        public static void LoadIdentity() { }
         public static void LoadProjectionMatrix(Matrix4x4 mat) { }
         public static Matrix4x4 GetGPUProjectionMatrix(Matrix4x4 proj, bool renderIntoTexture) => proj;
         public static void Begin(int mode) { }
         public static void End() { }
         public static void Vertex(Vector3 v) { }
-        public static void Vertex3(float x, float y, float z) { }
         public static void Color(Color c) { }
-        public static void Clear(bool clearDepth, bool clearColor, Color backgroundColor) { }
     }
 
     public static class GeometryUtility
@@ -462,40 +386,18 @@ namespace UnityEngine
 
         float Elapsed => Time.time - startedAt;
         public bool isPlaying => playing && (loop || Elapsed < duration);
-        public bool isEmitting => isPlaying;
-        public bool isStopped => !IsAlive();
-        public bool isPaused => false;
-        public int particleCount => isPlaying ? 1 : 0;
-        public float time => Elapsed;
         public void Play() { playing = true; startedAt = Time.time; stoppedAt = -1; }
         public void Play(bool withChildren) => Play();
         public void Stop() { if (playing) { stoppedAt = Time.time; } playing = false; }
         public void Stop(bool withChildren) => Stop();
-        public void Pause() { playing = false; }
-        public void Clear() { stoppedAt = -1; }
-        public void Clear(bool withChildren) => Clear();
-        public void Emit(int count) { }
         [NonSerialized] float stoppedAt = -1;
         public bool IsAlive() => isPlaying || (!loop && playing && Elapsed < duration + startLifetime) || (stoppedAt >= 0 && Time.time - stoppedAt < startLifetime);
-        public bool IsAlive(bool withChildren) => IsAlive();
     }
-
-    public class RuntimeAnimatorController : Object { }
 
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public float speed { get; set; } = 1f;
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public bool applyRootMotion { get; set; }
         public void SetTrigger(string name) => parameters[name] = true;
-        public void ResetTrigger(string name) => parameters.Remove(name);
-        public void SetBool(string name, bool value) => parameters[name] = value;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
-        public void SetInteger(string name, int value) => parameters[name] = value;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
-        public void SetFloat(string name, float value) => parameters[name] = value;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out var v) && v is float f ? f : 0f;
         public void Play(string stateName) { }
         public void Play(string stateName, int layer) { }
         public void Play(string stateName, int layer, float normalizedTime) { }
@@ -505,10 +407,6 @@ namespace UnityEngine
     public sealed class AudioClip : Object
     {
         public float length { get; internal set; } = 1f;
-        public int frequency => 44100;
-        public int channels => 2;
-        public int samples => (int)(length * 44100);
-        public bool LoadAudioData() => true;
     }
 
     /// <summary>Keeps its state (clip, playing, volume, loop); plays nothing.</summary>
@@ -518,34 +416,14 @@ namespace UnityEngine
         [NonSerialized] float startedAt;
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
-        public float spatialBlend { get; set; }
-        public int priority { get; set; } = 128;
-        public float panStereo { get; set; }
-        public float minDistance { get; set; } = 1f;
-        public float maxDistance { get; set; } = 500f;
-        public bool ignoreListenerPause { get; set; }
-        public bool ignoreListenerVolume { get; set; }
-        public float time { get => playing ? Time.time - startedAt : 0f; set => startedAt = Time.time - value; }
         public bool isPlaying => playing && enabled && gameObject.activeInHierarchy && clip != null && (loop || Time.time - startedAt < clip.length);
         public void Play() { playing = true; startedAt = Time.time; }
         public void Play(ulong delay) => Play();
         public void PlayDelayed(float delay) => Play();
-        public void PlayOneShot(AudioClip c) { }
-        public void PlayOneShot(AudioClip c, float volumeScale) { }
         public void Stop() { playing = false; }
         public void Pause() { playing = false; }
         public void UnPause() { playing = clip != null; }
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
-    }
-
-    public sealed class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
     }
 }

@@ -18,8 +18,6 @@ namespace UnityEngine
         public virtual int height { get => m_height; set => m_height = value; }
         public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
         public TextureWrapMode wrapMode { get; set; } = TextureWrapMode.Repeat;
-        public int anisoLevel { get; set; }
-        public float mipMapBias { get; set; }
 
         /// <summary>The pixel store of textures that hold pixels (Texture2D, RenderTexture, WebCamTexture).</summary>
         internal Color32[] m_pixels;
@@ -59,8 +57,6 @@ namespace UnityEngine
     public sealed class Texture2D : Texture
     {
         public TextureFormat format { get; private set; }
-        public int mipmapCount => 1;
-        public bool isReadable => true;
 
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
@@ -70,33 +66,13 @@ namespace UnityEngine
             // A new texture is not blank in the engine either; fill white so a placeholder shows.
             for (int i = 0; i < m_pixels.Length; i++) m_pixels[i] = new Color32(255, 255, 255, 255);
         }
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain, bool linear) : this(width, height, textureFormat, mipChain) { }
-
-        public static Texture2D whiteTexture => new Texture2D(4, 4) { name = "UnityWhite" };
-        public static Texture2D blackTexture { get { var t = new Texture2D(4, 4) { name = "UnityBlack" }; t.Fill(new Color32(0, 0, 0, 255)); return t; } }
-
-        internal void Fill(Color32 c) { var p = Pixels; for (int i = 0; i < p.Length; i++) p[i] = c; }
 
         public Color32[] GetPixels32() => (Color32[])Pixels.Clone();
-        public Color32[] GetPixels32(int miplevel) => GetPixels32();
         public void SetPixels32(Color32[] colors) => SetPixels32(colors, 0);
         public void SetPixels32(Color32[] colors, int miplevel)
         {
             if (colors.Length != m_width * m_height) throw new ArgumentException("Array size must be at least width*height");
             Array.Copy(colors, Pixels, colors.Length);
-        }
-        public void SetPixels32(int x, int y, int blockWidth, int blockHeight, Color32[] colors)
-        {
-            var p = Pixels;
-            for (int j = 0; j < blockHeight; j++)
-                for (int i = 0; i < blockWidth; i++)
-                    p[(y + j) * m_width + x + i] = colors[j * blockWidth + i];
-        }
-        public Color[] GetPixels()
-        {
-            var p = Pixels; var r = new Color[p.Length];
-            for (int i = 0; i < p.Length; i++) r[i] = p[i];
-            return r;
         }
         public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
         {
@@ -113,30 +89,18 @@ namespace UnityEngine
             var p = Pixels;
             for (int i = 0; i < colors.Length; i++) p[i] = colors[i];
         }
-        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
-        {
-            var p = Pixels;
-            for (int j = 0; j < blockHeight; j++)
-                for (int i = 0; i < blockWidth; i++)
-                    p[(y + j) * m_width + x + i] = colors[j * blockWidth + i];
-        }
         public Color GetPixel(int x, int y) => m_width == 0 || m_height == 0 ? Color.clear : (Color)Pixels[Index(x, y)];
         public void SetPixel(int x, int y, Color color)
         {
             if (x < 0 || y < 0 || x >= m_width || y >= m_height) return;
             Pixels[y * m_width + x] = color;
         }
-        public Color GetPixelBilinear(float u, float v) => GetPixel((int)(u * m_width), (int)(v * m_height));
         public void Apply() { }
-        public void Apply(bool updateMipmaps) { }
-        public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
         public bool Resize(int width, int height)
         {
             m_width = width; m_height = height; m_pixels = new Color32[width * height];
             return true;
         }
-        public bool Resize(int width, int height, TextureFormat format, bool hasMipMap) { this.format = format; return Resize(width, height); }
-        public void Reinitialize(int width, int height) => Resize(width, height);
 
         /// <summary>Copies from RenderTexture.active (rect in its pixels) into this texture at x, y.</summary>
         public void ReadPixels(Rect source, int destX, int destY) => ReadPixels(source, destX, destY, false);
@@ -168,18 +132,6 @@ namespace UnityEngine
                     dp[dy * m_width + dx] = sp[sy * src.m_width + sx];
                 }
             }
-        }
-
-        public byte[] GetRawTextureData()
-        {
-            var p = Pixels; var b = new byte[p.Length * 4];
-            for (int i = 0; i < p.Length; i++) { b[i * 4] = p[i].r; b[i * 4 + 1] = p[i].g; b[i * 4 + 2] = p[i].b; b[i * 4 + 3] = p[i].a; }
-            return b;
-        }
-        public void LoadRawTextureData(byte[] data)
-        {
-            var p = Pixels;
-            for (int i = 0; i < p.Length && i * 4 + 3 < data.Length; i++) p[i] = new Color32(data[i * 4], data[i * 4 + 1], data[i * 4 + 2], data[i * 4 + 3]);
         }
 
         /// <summary>Decodes PNG/JPEG bytes into pixels (rows turned bottom-up); the texture takes the image's size.</summary>
@@ -237,10 +189,7 @@ namespace UnityEngine
     public static class ImageConversion
     {
         public static byte[] EncodeToPNG(this Texture2D tex) => tex.Encode();
-        public static byte[] EncodeToJPG(this Texture2D tex) => tex.Encode();
-        public static byte[] EncodeToJPG(this Texture2D tex, int quality) => tex.Encode();
         public static bool LoadImage(this Texture2D tex, byte[] data) => tex.Decode(data);
-        public static bool LoadImage(this Texture2D tex, byte[] data, bool markNonReadable) => tex.Decode(data);
     }
 
     /// <summary>A render target holding pixels; a camera rendering a canvas composes its images into it.</summary>
@@ -251,21 +200,13 @@ namespace UnityEngine
         public RenderTextureFormat format { get; set; }
         public RenderTexture(int width, int height, int depth) { m_width = width; m_height = height; this.depth = depth; }
         public RenderTexture(int width, int height, int depth, RenderTextureFormat format) : this(width, height, depth) { this.format = format; }
-        public bool Create() => true;
-        public bool IsCreated() => true;
         public void Release() { m_pixels = null; }
-        public void DiscardContents() { }
-        public static RenderTexture GetTemporary(int width, int height) => new RenderTexture(width, height, 0);
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer) => new RenderTexture(width, height, depthBuffer);
-        public static void ReleaseTemporary(RenderTexture temp) { }
     }
 
     public sealed class Sprite : Object
     {
         Texture2D m_texture;
         Rect m_rect;
-        Vector2 m_pivot;
-        float m_ppu = 100;
         internal Vector4 m_border;
         /// <summary>The Resources path it was loaded from (the UI stand-in matches `click` text against it).</summary>
         internal string resourcePath;
@@ -274,23 +215,16 @@ namespace UnityEngine
 
         public Texture2D texture => m_texture;
         public Rect rect => m_rect;
-        public Rect textureRect => m_rect;
-        public Vector2 pivot => m_pivot;
         public Vector4 border => m_border;
-        public float pixelsPerUnit => m_ppu;
-        public Bounds bounds => new Bounds(new Vector3((m_rect.width / 2 - m_pivot.x) / m_ppu, (m_rect.height / 2 - m_pivot.y) / m_ppu, 0), new Vector3(m_rect.width / m_ppu, m_rect.height / m_ppu, 0.2f));
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => Create(texture, rect, pivot, 100f);
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) => Create(texture, rect, pivot, pixelsPerUnit, 0, SpriteMeshType.Tight, Vector4.zero);
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude) => Create(texture, rect, pivot, pixelsPerUnit, extrude, SpriteMeshType.Tight, Vector4.zero);
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType) => Create(texture, rect, pivot, pixelsPerUnit, extrude, meshType, Vector4.zero);
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit, uint extrude, SpriteMeshType meshType, Vector4 border)
         {
             if (texture == null) throw new ArgumentException("texture is null");
             return new Sprite
             {
-                m_texture = texture, m_rect = rect, m_pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height),
-                m_ppu = pixelsPerUnit, m_border = border, m_name = texture.name,
+                m_texture = texture, m_rect = rect, m_border = border, m_name = texture.name,
             };
         }
 
@@ -309,7 +243,6 @@ namespace UnityEngine
     {
         internal string m_name;
         public string name => m_name;
-        public bool isFrontFacing => false;
     }
 
     /// <summary>A camera texture serving the image file named by ZENMEVO_WEBCAM (no setting: no device).</summary>
@@ -328,22 +261,16 @@ namespace UnityEngine
             }
         }
 
-        public WebCamTexture() : this("Camera", 640, 480, 30) { }
         public WebCamTexture(string deviceName) : this(deviceName, 640, 480, 30) { }
-        public WebCamTexture(int requestedWidth, int requestedHeight) : this("Camera", requestedWidth, requestedHeight, 30) { }
-        public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight) : this(deviceName, requestedWidth, requestedHeight, 30) { }
         public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight, int requestedFPS)
         {
-            this.deviceName = deviceName; this.requestedWidth = requestedWidth; this.requestedHeight = requestedHeight; requestedFPS_ = requestedFPS;
+            this.deviceName = deviceName; this.requestedWidth = requestedWidth; this.requestedHeight = requestedHeight;
             m_width = 16; m_height = 16;
         }
-        float requestedFPS_;
         public string deviceName { get; set; }
         public int requestedWidth { get; set; }
         public int requestedHeight { get; set; }
-        public float requestedFPS { get => requestedFPS_; set => requestedFPS_ = value; }
         public bool isPlaying => playing;
-        public bool didUpdateThisFrame => playing;
         public int videoRotationAngle => 0;
         public bool videoVerticallyMirrored => false;
 
@@ -360,16 +287,8 @@ namespace UnityEngine
             m_width = t.m_width; m_height = t.m_height; m_pixels = t.m_pixels;
             playing = true;
         }
-        public void Pause() { playing = false; }
         public void Stop() { playing = false; }
         public Color32[] GetPixels32() => (Color32[])Pixels.Clone();
-        public Color32[] GetPixels32(Color32[] colors) { var p = Pixels; if (colors == null || colors.Length != p.Length) return (Color32[])p.Clone(); Array.Copy(p, colors, p.Length); return colors; }
-        public Color[] GetPixels()
-        {
-            var p = Pixels; var r = new Color[p.Length];
-            for (int i = 0; i < p.Length; i++) r[i] = p[i];
-            return r;
-        }
         public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
         {
             var p = Pixels; var r = new Color[blockWidth * blockHeight];
@@ -378,16 +297,11 @@ namespace UnityEngine
                     r[j * blockWidth + i] = p[Index(x + i, y + j)];
             return r;
         }
-        public Color GetPixel(int x, int y) => Pixels[Index(x, y)];
     }
 
     public sealed class Font : Object
     {
-        public Font() { }
         public Font(string name) { m_name = name; }
-        public int fontSize => 16;
-        public bool dynamic => true;
-        public static Font CreateDynamicFontFromOSFont(string fontname, int size) => new Font(fontname);
     }
 
     public enum FontStyle { Normal = 0, Bold = 1, Italic = 2, BoldAndItalic = 3 }
@@ -405,8 +319,6 @@ namespace UnityEngine
             if (url != null && url.StartsWith("file://") && System.IO.File.Exists(url.Substring(7))) m_bytes = System.IO.File.ReadAllBytes(url.Substring(7));
         }
         public string url { get; }
-        public bool isDone => true;
-        public string error => m_bytes != null ? null : "no network";
         /// <summary>The data decoded as a PNG or JPEG image; null when it is none.</summary>
         public Texture2D texture
         {
@@ -416,8 +328,6 @@ namespace UnityEngine
                 return m_bytes != null && tex.LoadImage(m_bytes) ? tex : null;
             }
         }
-        public byte[] bytes => m_bytes ?? new byte[0];
-        public string text => m_bytes != null ? System.Text.Encoding.UTF8.GetString(m_bytes) : "";
         public override bool keepWaiting => false;
         public void Dispose() { }
     }

@@ -45,7 +45,6 @@ namespace UnityEngine
             var local = m_localRotation * Vector3.Scale(m_localScale, p) + localPosition;
             return m_parent is null ? local : m_parent.TransformPoint(local);
         }
-        public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             if (!(m_parent is null)) p = m_parent.InverseTransformPoint(p);
@@ -54,15 +53,12 @@ namespace UnityEngine
         }
         static float Div(float a, float b) => b == 0 ? 0 : a / b;
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
-        public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
 
         public Transform parent
         {
             get => m_parent;
             set => SetParent(value, true);
         }
-        public Transform root { get { var t = this; while (!(t.m_parent is null)) t = t.m_parent; return t; } }
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
@@ -101,8 +97,6 @@ namespace UnityEngine
             if (index > list.Count) index = list.Count;
             list.Insert(index, this);
         }
-        public int GetSiblingIndex() => m_parent is null ? 0 : m_parent.children.IndexOf(this);
-        public void DetachChildren() { foreach (var c in children.ToArray()) c.SetParent(null, true); }
         public bool IsChildOf(Transform p) { for (var t = this; !(t is null); t = t.m_parent) if (ReferenceEquals(t, p)) return true; return false; }
 
         /// <summary>A direct child by name, or a path "a/b"; inactive children too.</summary>
@@ -119,28 +113,18 @@ namespace UnityEngine
             }
             return cur;
         }
-        public Transform FindChild(string name) => Find(name);
 
         public void Translate(Vector3 t) => Translate(t, Space.Self);
         public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z), Space.Self);
-        public void Translate(float x, float y, float z, Space space) => Translate(new Vector3(x, y, z), space);
         public void Translate(Vector3 t, Space space) { position = position + (space == Space.World ? t : TransformDirection(t)); }
-        public void Translate(Vector3 t, Transform relativeTo) { position = position + (relativeTo is null ? t : relativeTo.TransformDirection(t)); }
 
         public void Rotate(Vector3 euler) => Rotate(euler, Space.Self);
         public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z), Space.Self);
-        public void Rotate(float x, float y, float z, Space space) => Rotate(new Vector3(x, y, z), space);
         public void Rotate(Vector3 euler, Space space)
         {
             var q = Quaternion.Euler(euler);
             if (space == Space.Self) m_localRotation = m_localRotation * q;
             else rotation = q * rotation;
-        }
-        public void Rotate(Vector3 axis, float angle) => Rotate(axis, angle, Space.Self);
-        public void Rotate(Vector3 axis, float angle, Space space)
-        {
-            if (space == Space.Self) m_localRotation = m_localRotation * Quaternion.AngleAxis(angle, axis);
-            else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
         }
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
         {
@@ -154,16 +138,12 @@ namespace UnityEngine
             var d = worldPosition - position;
             if (d.sqrMagnitude > 0) rotation = Quaternion.LookRotation(d, worldUp);
         }
-        public void LookAt(Transform target) => LookAt(target.position, Vector3.up);
-
-        public void SetPositionAndRotation(Vector3 p, Quaternion r) { position = p; rotation = r; }
     }
 
     /// <summary>The transform of every UI object: a rect from anchors, pivot and sizeDelta in the parent's rect.</summary>
     public sealed class RectTransform : Transform
     {
         public enum Axis { Horizontal = 0, Vertical = 1 }
-        public enum Edge { Left = 0, Right = 1, Top = 2, Bottom = 3 }
 
         internal Vector2 m_anchorMin = new Vector2(0.5f, 0.5f), m_anchorMax = new Vector2(0.5f, 0.5f), m_pivot = new Vector2(0.5f, 0.5f);
         internal Vector2 m_sizeDelta = new Vector2(100, 100), m_anchoredPosition;
@@ -176,7 +156,6 @@ namespace UnityEngine
         public Vector2 pivot { get => m_pivot; set => m_pivot = value; }
         public Vector2 sizeDelta { get => m_sizeDelta; set => m_sizeDelta = value; }
         public Vector2 anchoredPosition { get => m_anchoredPosition; set => m_anchoredPosition = value; }
-        public Vector3 anchoredPosition3D { get => new Vector3(m_anchoredPosition.x, m_anchoredPosition.y, m_z); set { m_anchoredPosition = value; m_z = value.z; } }
 
         Rect ParentRect => m_parent is RectTransform prt ? prt.rect : new Rect(0, 0, 0, 0);
 
@@ -239,19 +218,6 @@ namespace UnityEngine
             m_sizeDelta = sd;
         }
 
-        public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
-        {
-            int axis = (edge == Edge.Top || edge == Edge.Bottom) ? 1 : 0;
-            bool end = edge == Edge.Top || edge == Edge.Right;
-            float a = end ? 1 : 0;
-            var amin = m_anchorMin; var amax = m_anchorMax; amin[axis] = a; amax[axis] = a;
-            m_anchorMin = amin; m_anchorMax = amax;
-            var sd = m_sizeDelta; sd[axis] = size; m_sizeDelta = sd;
-            var ap = m_anchoredPosition;
-            ap[axis] = end ? -inset - size * (1 - m_pivot[axis]) : inset + size * m_pivot[axis];
-            m_anchoredPosition = ap;
-        }
-
         /// <summary>The rect's corners in world space: lower-left, upper-left, upper-right, lower-right.</summary>
         public void GetWorldCorners(Vector3[] corners)
         {
@@ -260,14 +226,6 @@ namespace UnityEngine
             corners[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
             corners[2] = TransformPoint(new Vector3(r.xMax, r.yMax));
             corners[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
-        }
-        public void GetLocalCorners(Vector3[] corners)
-        {
-            var r = rect;
-            corners[0] = new Vector3(r.xMin, r.yMin);
-            corners[1] = new Vector3(r.xMin, r.yMax);
-            corners[2] = new Vector3(r.xMax, r.yMax);
-            corners[3] = new Vector3(r.xMax, r.yMin);
         }
     }
 }

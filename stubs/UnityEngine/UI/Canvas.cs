@@ -16,23 +16,6 @@ namespace UnityEngine
         public Camera worldCamera { get { return m_Camera; } set { m_Camera = value; Drive(); } }
         public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
 
-        /// <summary>The outermost enabled Canvas above this one (itself when none).</summary>
-        public Canvas rootCanvas
-        {
-            get
-            {
-                Canvas root = this;
-                for (var t = transform.parent; t != null; t = t.parent)
-                {
-                    var c = t.GetComponent<Canvas>();
-                    if (c != null && c.enabled) root = c;
-                }
-                return root;
-            }
-        }
-
-        public bool isRootCanvas => ReferenceEquals(rootCanvas, this);
-
         /// <summary>
         /// What the engine does to a root canvas in screen space: its rect spans the screen (or the
         /// camera's target texture), from 0,0 at the lower left, unscaled. Called when its mode or

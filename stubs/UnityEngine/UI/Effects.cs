@@ -6,18 +6,15 @@ namespace UnityEngine.UI
 {
     public abstract class BaseMeshEffect : UIBehaviour
     {
-        public Graphic graphic => GetComponent<Graphic>();
     }
 
     public class Shadow : BaseMeshEffect
     {
         [SerializeField] private Color m_EffectColor = new Color(0f, 0f, 0f, 0.5f);
         [SerializeField] private Vector2 m_EffectDistance = new Vector2(1f, -1f);
-        [SerializeField] private bool m_UseGraphicAlpha = true;
 
         public Color effectColor { get { return m_EffectColor; } set { m_EffectColor = value; } }
         public Vector2 effectDistance { get { return m_EffectDistance; } set { m_EffectDistance = value; } }
-        public bool useGraphicAlpha { get { return m_UseGraphicAlpha; } set { m_UseGraphicAlpha = value; } }
     }
 
     public class Outline : Shadow
@@ -28,9 +25,6 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform))]
     public class Mask : UIBehaviour
     {
-        [SerializeField] private bool m_ShowMaskGraphic = true;
-        public bool showMaskGraphic { get { return m_ShowMaskGraphic; } set { m_ShowMaskGraphic = value; } }
-        public RectTransform rectTransform => transform as RectTransform;
     }
 
     /// <summary>Clips its children to its rect.</summary>

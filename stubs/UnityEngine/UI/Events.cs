@@ -15,48 +15,27 @@ namespace UnityEngine.Events
         private List<System.Delegate> listeners = new List<System.Delegate>();
 
         protected void AddDelegate(System.Delegate d) { if (d != null) listeners.Add(d); }
-        protected void RemoveDelegate(System.Delegate d) { listeners.Remove(d); }
         public void RemoveAllListeners() { listeners.Clear(); }
 
         /// <summary>A snapshot, so listeners added or removed while the event runs take effect next time.</summary>
         protected System.Delegate[] Snapshot() { return listeners.ToArray(); }
-
-        /// <summary>A fresh copy with the same listeners; the engine's Instantiate uses it so that copies never share one list.</summary>
-        internal UnityEventBase CloneEvent()
-        {
-            var copy = (UnityEventBase)MemberwiseClone();
-            copy.listeners = new List<System.Delegate>(listeners);
-            return copy;
-        }
-
-        internal int ListenerCount => listeners.Count;
     }
 
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { AddDelegate(call); }
-        public void RemoveListener(UnityAction call) { RemoveDelegate(call); }
         public void Invoke() { foreach (var d in Snapshot()) ((UnityAction)d)(); }
     }
 
     public abstract class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { AddDelegate(call); }
-        public void RemoveListener(UnityAction<T0> call) { RemoveDelegate(call); }
         public void Invoke(T0 arg0) { foreach (var d in Snapshot()) ((UnityAction<T0>)d)(arg0); }
     }
 
     public abstract class UnityEvent<T0, T1> : UnityEventBase
     {
         public void AddListener(UnityAction<T0, T1> call) { AddDelegate(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { RemoveDelegate(call); }
         public void Invoke(T0 arg0, T1 arg1) { foreach (var d in Snapshot()) ((UnityAction<T0, T1>)d)(arg0, arg1); }
-    }
-
-    public abstract class UnityEvent<T0, T1, T2> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1, T2> call) { AddDelegate(call); }
-        public void RemoveListener(UnityAction<T0, T1, T2> call) { RemoveDelegate(call); }
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2) { foreach (var d in Snapshot()) ((UnityAction<T0, T1, T2>)d)(arg0, arg1, arg2); }
     }
 }

@@ -12,7 +12,6 @@ namespace UnityEngine.UI
     public class VertexHelper
     {
         private readonly List<Vector3> positions = new List<Vector3>();
-        public int currentVertCount => positions.Count;
         public void Clear() { positions.Clear(); }
     }
 
@@ -26,11 +25,7 @@ namespace UnityEngine.UI
         public virtual bool raycastTarget { get { return m_RaycastTarget; } set { m_RaycastTarget = value; } }
         public RectTransform rectTransform => transform as RectTransform;
 
-        /// <summary>The texture the graphic shows (null for none); the offscreen compositor reads it.</summary>
-        public virtual Texture mainTexture => null;
-
         public virtual void SetNativeSize() { }
-        public virtual void SetAllDirty() { SetVerticesDirty(); SetMaterialDirty(); }
         public virtual void SetVerticesDirty() { }
         public virtual void SetMaterialDirty() { }
         protected virtual void OnPopulateMesh(VertexHelper vh) { vh.Clear(); }
@@ -49,8 +44,6 @@ namespace UnityEngine.UI
 
         public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
         public Type type { get { return m_Type; } set { m_Type = value; } }
-
-        public override Texture mainTexture => m_Sprite != null ? m_Sprite.texture : null;
 
         /// <summary>Sizes the rect to the sprite's pixel size.</summary>
         public override void SetNativeSize()
@@ -71,8 +64,6 @@ namespace UnityEngine.UI
         public Texture texture { get { return m_Texture; } set { m_Texture = value; } }
         public Rect uvRect { get { return m_UVRect; } set { m_UVRect = value; } }
 
-        public override Texture mainTexture => m_Texture;
-
         /// <summary>Sizes the rect to the part of the texture that uvRect shows.</summary>
         public override void SetNativeSize()
         {
@@ -92,27 +83,21 @@ namespace UnityEngine.UI
     public class Text : MaskableGraphic
     {
         [SerializeField] private string m_Text = "";
-        [SerializeField] private Font m_Font;
         [SerializeField] private int m_FontSize = 14;
         [SerializeField] private FontStyle m_FontStyle = FontStyle.Normal;
         [SerializeField] private TextAnchor m_Alignment = TextAnchor.UpperLeft;
         [SerializeField] private float m_LineSpacing = 1f;
         [SerializeField] private bool m_RichText = true;
         [SerializeField] private bool m_BestFit;
-        [SerializeField] private int m_MinSize = 10;
         [SerializeField] private int m_MaxSize = 40;
         [SerializeField] private HorizontalWrapMode m_HorizontalOverflow = HorizontalWrapMode.Wrap;
         [SerializeField] private VerticalWrapMode m_VerticalOverflow = VerticalWrapMode.Truncate;
 
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
-        public Font font { get { return m_Font; } set { m_Font = value; } }
         public int fontSize { get { return m_FontSize; } set { m_FontSize = value; } }
         public FontStyle fontStyle { get { return m_FontStyle; } set { m_FontStyle = value; } }
         public TextAnchor alignment { get { return m_Alignment; } set { m_Alignment = value; } }
-        public float lineSpacing { get { return m_LineSpacing; } set { m_LineSpacing = value; } }
-        public bool supportRichText { get { return m_RichText; } set { m_RichText = value; } }
         public bool resizeTextForBestFit { get { return m_BestFit; } set { m_BestFit = value; } }
-        public int resizeTextMinSize { get { return m_MinSize; } set { m_MinSize = value; } }
         public int resizeTextMaxSize { get { return m_MaxSize; } set { m_MaxSize = value; } }
         public HorizontalWrapMode horizontalOverflow { get { return m_HorizontalOverflow; } set { m_HorizontalOverflow = value; } }
         public VerticalWrapMode verticalOverflow { get { return m_VerticalOverflow; } set { m_VerticalOverflow = value; } }

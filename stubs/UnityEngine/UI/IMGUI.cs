@@ -7,7 +7,6 @@ namespace UnityEngine
 {
     public class GUIContent
     {
-        public GUIContent() { }
         public GUIContent(string text) { this.text = text; }
         public string text { get; set; }
     }
@@ -50,7 +49,6 @@ namespace UnityEngine
         /// <summary>The labels drawn in the latest frame that drew any.</summary>
         internal static IList<string> RecentLabels => labels;
         internal static int RecentLabelFrame => labelFrame;
-        internal static void ClearLabels() { labels.Clear(); labelFrame = -1; }
     }
 
     /// <summary>Empty on purpose: a test screen imports it with `using static`, and no member is called.</summary>

@@ -178,8 +178,6 @@ namespace UnityEngine.UI
 
         public Vector2 cellSize { get { return m_CellSize; } set { m_CellSize = value; } }
         public Vector2 spacing { get { return m_Spacing; } set { m_Spacing = value; } }
-        public Constraint constraint { get { return m_Constraint; } set { m_Constraint = value; } }
-        public int constraintCount { get { return m_ConstraintCount; } set { m_ConstraintCount = Mathf.Max(1, value); } }
 
         /// <summary>Columns for n children: fixed, from a fixed row count, or as many as fit the current width.</summary>
         private int Columns(int n, bool forPreferred)

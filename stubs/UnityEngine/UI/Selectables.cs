@@ -141,12 +141,6 @@ namespace UnityEngine.UI
                 t.isOn = false;
             }
         }
-
-        public bool AnyTogglesOn()
-        {
-            foreach (var t in toggles) if (t != null && t.isOn) return true;
-            return false;
-        }
     }
 
     public class Slider : Selectable, IDragHandler
@@ -218,11 +212,6 @@ namespace UnityEngine.UI
 
     public class Scrollbar : Selectable
     {
-        [SerializeField] private float m_Value;
-        [SerializeField] private float m_Size = 0.2f;
-
-        public float value { get { return m_Value; } set { m_Value = Mathf.Clamp01(value); } }
-        public float size { get { return m_Size; } set { m_Size = Mathf.Clamp01(value); } }
     }
 
     public class InputField : Selectable
@@ -235,15 +224,12 @@ namespace UnityEngine.UI
         [SerializeField] private Graphic m_Placeholder;
         [SerializeField] private string m_Text = "";
         [SerializeField] private LineType m_LineType = LineType.SingleLine;
-        [SerializeField] private int m_CharacterLimit;
         [SerializeField] private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
         [SerializeField] private SubmitEvent m_OnEndEdit = new SubmitEvent();
 
         public Text textComponent { get { return m_TextComponent; } set { m_TextComponent = value; ShowText(); } }
         public Graphic placeholder { get { return m_Placeholder; } set { m_Placeholder = value; ShowText(); } }
         public LineType lineType { get { return m_LineType; } set { m_LineType = value; } }
-        public bool multiLine => m_LineType != LineType.SingleLine;
-        public int characterLimit { get { return m_CharacterLimit; } set { m_CharacterLimit = Mathf.Max(0, value); } }
 
         public OnChangeEvent onValueChanged
         {
@@ -265,7 +251,6 @@ namespace UnityEngine.UI
             {
                 var v = value ?? "";
                 if (m_LineType == LineType.SingleLine) v = v.Replace("\r", "").Replace("\n", "");
-                if (m_CharacterLimit > 0 && v.Length > m_CharacterLimit) v = v.Substring(0, m_CharacterLimit);
                 if (m_Text == v) return;
                 m_Text = v;
                 ShowText();

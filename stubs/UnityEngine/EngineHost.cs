@@ -117,10 +117,7 @@ namespace UnityEngine
         {
             Input.m_held = false;
             Input.m_up = true;
-            releasePending = true;
         }
-
-        internal static bool releasePending;
 
         /// <summary>Whether the current press is over UI (for EventSystem.IsPointerOverGameObject).</summary>
         public static bool PointerOverUI => pointerOverUI;

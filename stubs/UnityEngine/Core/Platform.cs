@@ -95,7 +95,7 @@ namespace UnityEngine
             keysHeld.Clear(); keysDown.Clear(); keysUp.Clear();
         }
         /// <summary>Clears the one-frame flags after a frame.</summary>
-        internal static void EndFrame() { if (m_up) { EngineHost.pointerOverUI = false; EngineHost.releasePending = false; } m_down = m_up = false; keysDown.Clear(); keysUp.Clear(); }
+        internal static void EndFrame() { if (m_up) { EngineHost.pointerOverUI = false; } m_down = m_up = false; keysDown.Clear(); keysUp.Clear(); }
     }
 
     public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5 }

@@ -27,32 +27,18 @@ namespace UnityEngine.EventSystems
 
     public class BaseEventData
     {
-        private bool m_Used;
-        public BaseEventData(EventSystem eventSystem) { this.eventSystem = eventSystem; }
-        public EventSystem eventSystem { get; private set; }
-        public bool used => m_Used;
-        public void Use() { m_Used = true; }
-        public void Reset() { m_Used = false; }
+        public BaseEventData(EventSystem eventSystem) { }
     }
 
     public class PointerEventData : BaseEventData
     {
         public enum InputButton { Left = 0, Right = 1, Middle = 2 }
 
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { eligibleForClick = false; }
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
-        public int pointerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
         public InputButton button { get; set; }
-        public int clickCount { get; set; }
-        public float clickTime { get; set; }
-        public bool eligibleForClick { get; set; }
-        public bool dragging { get; set; }
-        public GameObject pointerEnter { get; set; }
         public GameObject pointerPress { get; set; }
-        public GameObject rawPointerPress { get; set; }
         public GameObject pointerDrag { get; set; }
     }
 

@@ -69,11 +69,7 @@ namespace UnityEngine.UI
             var ped = new PointerEventData(EventSystem.current)
             {
                 button = PointerEventData.InputButton.Left,
-                pointerId = -1,
                 position = from,
-                pressPosition = from,
-                pointerEnter = hit,
-                rawPointerPress = hit,
             };
             EngineHost.PointerDown(from.x, from.y, hit != null);
             ped.pointerPress = ExecuteEvents.ExecuteHierarchy(hit, ped, ExecuteEvents.pointerDownHandler);
@@ -82,13 +78,11 @@ namespace UnityEngine.UI
             for (int i = 1; i <= 4; i++)
             {
                 var p = Vector2.Lerp(from, to, i / 4f);
-                ped.delta = p - ped.position;
                 ped.position = p;
                 EngineHost.PointerMove(p.x, p.y);
                 if (i == 1)
                 {
                     ExecuteEvents.Execute(ped.pointerDrag, ped, ExecuteEvents.beginDragHandler);
-                    ped.dragging = true;
                 }
                 ExecuteEvents.Execute(ped.pointerDrag, ped, ExecuteEvents.dragHandler);
                 EngineHost.RunFrames(1);
@@ -158,13 +152,7 @@ namespace UnityEngine.UI
             var ped = new PointerEventData(EventSystem.current)
             {
                 button = PointerEventData.InputButton.Left,
-                pointerId = -1,
                 position = point,
-                pressPosition = point,
-                eligibleForClick = true,
-                clickCount = 1,
-                clickTime = Time.unscaledTime,
-                pointerEnter = go,
             };
             EngineHost.PointerDown(point.x, point.y, true);
             var chain = new List<GameObject>();
@@ -173,17 +161,15 @@ namespace UnityEngine.UI
             var press = ExecuteEvents.ExecuteHierarchy(go, ped, ExecuteEvents.pointerDownHandler);
             if (press == null) press = ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
             ped.pointerPress = press;
-            ped.rawPointerPress = go;
 
             EngineHost.RunFrames(1);
 
             EngineHost.PointerUp();
             if (press != null) ExecuteEvents.Execute(press, ped, ExecuteEvents.pointerUpHandler);
             var clickHandler = ExecuteEvents.GetEventHandler<IPointerClickHandler>(go);
-            if (press != null && ReferenceEquals(press, clickHandler) && ped.eligibleForClick)
+            if (press != null && ReferenceEquals(press, clickHandler))
                 ExecuteEvents.Execute(clickHandler, ped, ExecuteEvents.pointerClickHandler);
             foreach (var g in chain) if (g != null) ExecuteEvents.Execute(g, ped, ExecuteEvents.pointerExitHandler);
-            ped.pointerEnter = null;
             ped.pointerPress = null;
 
             EngineHost.RunFrames(1);

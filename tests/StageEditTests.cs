@@ -96,7 +96,7 @@ namespace Tests
 		}
 
 		[Fact]
-		public void TooFewCubesAreRefusedAndWithoutAPhotoPlacedStickersAreUsed()
+		public void TooFewCubesAreRefusedAndWithoutAPhotoPlacedAndMovedStickersAreSaved()
 		{
 			string dataPath;
 			using (var play = new Play("Loading"))
@@ -116,10 +116,21 @@ namespace Tests
 				Assert.Equal("StickerEdit", EngineHost.ActiveScene);
 
 				play.Run("click icon_sticker", "wait 30", "click Toggle_0", "wait 30", "click ×", "wait 30", "tap 320 700", "wait 30");
-				Assert.Equal(1, Singleton<StickerSetter>.Instance.Count(101000));
+				var stickers = Singleton<StickerSetter>.Instance;
+				Assert.Equal(1, stickers.Count(101000));
+				var placed = Mathf.RoundToInt(stickers.GetY(0));
+
+				// Pressed on the sticker, held and released on the ground further up the screen.
+				play.Run("click icon_close01", "wait 30", "click icon_sticker", "wait 30", "click icon_ido", "wait 30", "drag 320 700 320 900", "wait 30");
+				var moved = Mathf.RoundToInt(stickers.GetY(0));
+				Assert.True(moved > placed);
 				play.Run("click icon_close01", "wait 30", "click icon_close01", "wait 30", "click icon_menu", "wait 30");
 				play.Run("click icon_save", "wait 30", "click icon_yes", "wait 30", "click 保存しました", "wait 120");
 				Assert.Equal("StageEditMode", EngineHost.ActiveScene);
+				var back = new QrStageData();
+				Assert.True(back.ImportFromBase64(QRCodeReader.ReadString(FileUtil.LoadPng(Path.Combine(AppPath.GetPrivateQrDirectory(), "001.png")), true)));
+				Assert.Equal(new[] { 101000 }, back.stickerId);
+				Assert.Equal(new[] { moved }, back.stickerY);
 				Assert.Equal(2, Directory.GetFiles(AppPath.GetPrivateQrDirectory()).Length);
 				Assert.Equal(1, SaveUtil.GetItemCount(101000));
 				Assert.Equal(0, SaveUtil.GetItemCount(0));
@@ -129,40 +140,6 @@ namespace Tests
 				play.Run("click icon_delete", "wait 30", "click icon_yes", "wait 60", "key escape", "wait 30", "key escape", "wait 200");
 				Assert.Equal("Home", EngineHost.ActiveScene);
 				Assert.Equal(new[] { "000.png" }, Directory.GetFiles(AppPath.GetPrivateQrDirectory()).Select(Path.GetFileName));
-			}
-		}
-
-		[Fact]
-		public void APlacedStickerDraggedInMoveModeIsSavedAtItsNewPlace()
-		{
-			string dataPath;
-			using (var play = new Play("Loading"))
-			{
-				dataPath = play.DataPath;
-				play.Run("wait 400");
-				Event.SetTutorialProgress(UnityScene.StageEditMode, 3);
-				SaveUtil.AddItem(0, 2, true);
-				SaveUtil.AddItem(1, 1, true);
-				SaveUtil.AddItem(101000, 1, true);
-			}
-			using (var play = new Play("StageEditMode", dataPath))
-			{
-				play.Run("wait 60", "click icon_create", "wait 30", "click icon_no", "wait 200");
-				play.Run("click icon_sticker", "wait 30", "click Toggle_0", "wait 30", "click ×", "wait 30", "tap 320 700", "wait 30");
-				var stickers = Singleton<StickerSetter>.Instance;
-				var placed = Mathf.RoundToInt(stickers.GetY(0));
-
-				// Pressed on the sticker, held and released on the ground further up the screen.
-				var output = play.Run("click icon_close01", "wait 30", "click icon_sticker", "wait 30", "click icon_ido", "wait 30", "drag 320 700 320 900", "wait 30");
-				var moved = Mathf.RoundToInt(stickers.GetY(0));
-				Assert.True(moved > placed, output);
-				play.Run("click icon_close01", "wait 30", "click icon_close01", "wait 30", "click icon_menu", "wait 30");
-				play.Run("click icon_save", "wait 30", "click icon_yes", "wait 30", "click 保存しました", "wait 120");
-
-				var back = new QrStageData();
-				Assert.True(back.ImportFromBase64(QRCodeReader.ReadString(FileUtil.LoadPng(Path.Combine(AppPath.GetPrivateQrDirectory(), "001.png")), true)));
-				Assert.Equal(new[] { 101000 }, back.stickerId);
-				Assert.Equal(new[] { moved }, back.stickerY);
 			}
 		}
 	}

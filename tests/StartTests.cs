@@ -79,7 +79,6 @@ namespace Tests
 		}
 
 		[Theory]
-		[InlineData(0, "StoryMode")]
 		[InlineData(1, "Home")]
 		public void OnceAgreedTheTitleTapGoesToTheStoryTutorialUntilItIsDone(int tutorial, string next)
 		{

@@ -15,7 +15,7 @@ namespace UnityEngine
         static readonly List<GameObject> objects = new List<GameObject>();
         static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
+        static readonly List<Object> pendingDestroy = new List<Object>();
         static readonly List<KeyValuePair<string, LoadSceneMode>> pendingLoads = new List<KeyValuePair<string, LoadSceneMode>>();
         internal static string activeScene;
         internal static bool inFrame, endOfFramePhase;
@@ -354,7 +354,7 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- destroy
 
-        internal static void RequestDestroy(Object obj, float delay)
+        internal static void RequestDestroy(Object obj)
         {
             if (!Object.IsAlive(obj)) return;
             if (obj is Transform)
@@ -362,19 +362,15 @@ namespace UnityEngine
                 EngineHost.Out.WriteLine("Destroying the transform component is not permitted. Destroy the GameObject instead.");
                 return;
             }
-            pendingDestroy.Add(new KeyValuePair<Object, float>(obj, delay > 0 ? Time.time + delay : -1));
+            pendingDestroy.Add(obj);
         }
 
         static void ProcessDestroys()
         {
             for (int round = 0; round < 100; round++)
             {
-                var due = new List<Object>();
-                for (int i = 0; i < pendingDestroy.Count; i++)
-                {
-                    var kv = pendingDestroy[i];
-                    if (kv.Value < 0 || Time.time + 1e-5f >= kv.Value) { due.Add(kv.Key); pendingDestroy.RemoveAt(i); i--; }
-                }
+                var due = new List<Object>(pendingDestroy);
+                pendingDestroy.Clear();
                 if (due.Count == 0) break;
                 foreach (var o in due) if (Object.IsAlive(o)) DestroyNow(o);
             }
@@ -682,7 +678,7 @@ namespace UnityEngine
             {
                 foreach (var go in Objects())
                     if (go.m_transform.m_parent is null && !go.dontDestroy) DestroyNow(go);
-                pendingDestroy.RemoveAll(kv => !Object.IsAlive(kv.Key));
+                pendingDestroy.RemoveAll(o => !Object.IsAlive(o));
                 objects.RemoveAll(g => g.destroyed);
                 activeScene = name;
                 Time.m_levelTime = 0;

@@ -37,7 +37,7 @@ namespace UnityEngine
         public override int GetHashCode() => instanceId;
         public override string ToString() => name + " (" + GetType().FullName + ")";
 
-        public static void Destroy(Object obj) { Engine.RequestDestroy(obj, 0); }
+        public static void Destroy(Object obj) { Engine.RequestDestroy(obj); }
         public static void DestroyImmediate(Object obj) { if (IsAlive(obj)) Engine.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target) { Engine.DontDestroyOnLoad(target); }
 

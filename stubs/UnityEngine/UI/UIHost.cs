@@ -21,10 +21,7 @@ namespace UnityEngine.UI
         public static bool Click(string text)
         {
             if (string.IsNullOrEmpty(text)) return false;
-            var order = Preorder();
-            DriveCanvases(order);
-            var index = new Dictionary<GameObject, int>();
-            for (int i = 0; i < order.Count; i++) index[order[i]] = i;
+            var index = DrawOrder(out var order);
 
             Selectable best = null;
             Vector2 bestPoint = default;
@@ -61,10 +58,7 @@ namespace UnityEngine.UI
         /// handler there, then up.</summary>
         public static void Drag(Vector2 from, Vector2 to)
         {
-            var order = Preorder();
-            DriveCanvases(order);
-            var index = new Dictionary<GameObject, int>();
-            for (int i = 0; i < order.Count; i++) index[order[i]] = i;
+            var index = DrawOrder(out var order);
             var hit = Hit(from, order, index);
             var ped = new PointerEventData(EventSystem.current)
             {
@@ -231,6 +225,17 @@ namespace UnityEngine.UI
             foreach (var go in Engine.Objects())
                 if (go.transform.parent is null && go.activeInHierarchy) Walk(go.transform, list);
             return list;
+        }
+
+        /// <summary>The active objects in drawing order with their canvases laid out, and each one's place
+        /// in that order.</summary>
+        private static Dictionary<GameObject, int> DrawOrder(out List<GameObject> order)
+        {
+            order = Preorder();
+            DriveCanvases(order);
+            var index = new Dictionary<GameObject, int>();
+            for (int i = 0; i < order.Count; i++) index[order[i]] = i;
+            return index;
         }
 
         private static void Walk(Transform t, List<GameObject> list)

@@ -174,8 +174,9 @@ namespace Tests
 					Assert.Equal(856, saved.width);
 					Assert.Equal(676, saved.height);
 
-					// Picker: an image without a QR, or with a QR that is not a stage, is refused with
-					// the game's message and nothing is added.
+					// Picker, with the external tab open: an image without a QR, or with a QR that is
+					// not a stage, is refused with the game's message and nothing is added.
+					play.Run("click arrow_r_01", "wait 60");
 					foreach (var file in new[] { plain, notStage })
 					{
 						Environment.SetEnvironmentVariable("ZENMEVO_PICKER", file);
@@ -187,9 +188,17 @@ namespace Tests
 					Assert.Contains("ステージ情報を\\n読み込みました", play.Run("click importButton", "wait 30", "dump"));
 					play.Run("click icon_yes", "wait 30");
 
-					// The external tab lists both; the first is deleted and the rest renumbered
-					// when the list goes.
-					play.Run("click arrow_r_01", "wait 60", "click icon_delete", "wait 30", "click icon_yes", "wait 30");
+					// A cancelled pick renumbers the folder; the list is rebuilt from it, so the new
+					// stage on page 2 is deleted with its file.
+					Environment.SetEnvironmentVariable("ZENMEVO_PICKER", null);
+					var shown = play.Run("click importButton", "wait 30", "click arrow_r_00", "wait 60", "click icon_delete", "wait 30", "click icon_yes", "wait 30", "click 削除しました", "wait 30");
+					Assert.Single(Directory.GetFiles(AppPath.GetExternalQrDirectory()));
+					// A stage imported after that delete is listed under its renumbered name, and is
+					// deleted with its file.
+					Environment.SetEnvironmentVariable("ZENMEVO_PICKER", frame);
+					shown += play.Run("click importButton", "wait 30", "click icon_yes", "wait 30", "click arrow_r_00", "wait 60", "click icon_delete", "wait 30", "click icon_yes", "wait 30", "dump");
+					Assert.DoesNotContain("exception", shown);
+					Assert.Contains("number 1 (DefaultHorizontalLayoutGroup(Clone))\nnumber 1 (DefaultHorizontalLayoutGroup(Clone))", shown);
 					play.Run("key escape", "wait 60", "key escape", "wait 100");
 					Assert.Equal("Home", EngineHost.ActiveScene);
 				}

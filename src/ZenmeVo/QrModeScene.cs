@@ -173,6 +173,7 @@ namespace ZenmeVo
 			cb.SetArrowPosition(30, 0);
 
 			// リストの作成
+			snf.RenameAll(false);
 			var fileInfos = snf.GetFileInfos();
 			if (0 < fileInfos.Length) {
 				for (var i = 0; i < fileInfos.Length; i++) {
@@ -333,6 +334,9 @@ namespace ZenmeVo
 			unimgpicker.Failed += message => {
 				var nowState = states.Current;
 				nowState.Exit();
+				releasePool.Destroy();
+				privateList = null;
+				externalList = null;
 				nowState.Enter();
 
 				Destroy(GetComponent<Unimgpicker>());

@@ -62,8 +62,12 @@ namespace Tests
 					Assert.DoesNotContain("exception", log);
 					Assert.Equal(3, Event.GetTutorialProgress(UnityScene.StageEditMode));
 
+					// The five presented stickers are in the normal tab at once, two of each.
+					var normal = play.Run("click tutorial", "wait 30", "click icon_sticker", "wait 30", "click Toggle_0", "wait 30", "dump");
+					Assert.Equal(5, normal.Split('\n').Count(l => l.StartsWith("number 2 (")));
+
 					// Three photo stickers on the floor, then one peeled off again.
-					play.Run("click tutorial", "wait 30", "click icon_sticker", "wait 30", "click Toggle_2", "wait 30", "click ∞ ", "wait 30");
+					play.Run("click Toggle_2", "wait 30", "click ∞ ", "wait 30");
 					play.Run("tap 200 400", "wait 30", "tap 440 900", "wait 30");
 					Assert.Equal(3, Singleton<StickerSetter>.Instance.Count(100000));
 					play.Run("click icon_close01", "wait 30", "click icon_hagasu", "wait 30", "tap 200 400", "wait 30");

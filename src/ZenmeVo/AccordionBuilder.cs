@@ -119,7 +119,7 @@ namespace ZenmeVo {
                     if (animationTime > 0.0f) {
                         LeanTween.size(mask, diff, animationTime);
                         var tween = LeanTween.size(rt, targetSize, animationTime);
-                        if (parentMask.parent != sc.transform) {
+                        if (sc == null || parentMask.parent != sc.transform) {
                             var before = rt.sizeDelta;
                             // Each frame the enclosing masked area grows by the same amount as
                             // this accordion, so an outer accordion keeps fitting.
@@ -141,7 +141,7 @@ namespace ZenmeVo {
             child = target.Show<RectTransform>();
             // The width follows the button; the height is replaced by targetSize on the first
             // click.
-            rt.sizeDelta = new Vector2(button.sizeDelta.x, 100000);
+            rt.sizeDelta = new Vector2(button.sizeDelta.x, button.sizeDelta.y);
             mask.sizeDelta = new Vector2(rt.sizeDelta.x, 0.0f);
             RxUtil.DoNextFrame(() => {
                 var txt = child.GetComponent<Text>();

@@ -10,6 +10,7 @@ namespace ZenmeVo {
     public class AlbumPhotoTaker : MonoBehaviour {
         #region static members
         public const int PhotoImageSize = 246;
+        private static AlbumPhotoTaker instance;
         #endregion
 
         #region members
@@ -212,13 +213,16 @@ namespace ZenmeVo {
         /// and height only apply to the first Init, and later calls keep the existing texture size.
         /// </summary>
         public static AlbumPhotoTaker Get(bool doCrate = true, int width = PhotoImageSize, int height = PhotoImageSize) {
+            if(instance != null) {
+                return instance;
+            }
             GameObject go = GameObject.FindGameObjectWithTag("AlbumPhotoTaker");
             if(go == null) {
                 if(doCrate) {
                     GameObject prefab = ResourceManager.GetPrefab("prefabs/AlbumPhotoTaker");
                     Instantiate(prefab);
                 }
-                return Get(false, width, height);
+                return doCrate ? Get(false, width, height) : null;
             }
             AlbumPhotoTaker atc = go.GetComponent<AlbumPhotoTaker>();
 
@@ -228,6 +232,7 @@ namespace ZenmeVo {
             if(!atc.IsInitialised()) {
                 atc.Init(width, height, RenderTextureFormat.Default);
             }
+            instance = atc;
             return atc;
         }
         #endregion

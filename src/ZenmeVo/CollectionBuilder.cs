@@ -39,7 +39,7 @@ namespace ZenmeVo
                 // page.
                 ++sc.maxPage;
                 // ビルダーを追加したときにスクロール方向が変わる場合は矢印ボタンを生成。
-                if (sc.horizontal && sc.pageChange != null) MakeArrow(sc);
+                if (sc.horizontal && sc.pageChange == null) MakeArrow(sc);
                 sc.ResetLayout();
             }
         }
@@ -52,7 +52,7 @@ namespace ZenmeVo
                 var sc = go.GetComponentInChildren<ScrollController>();
                 CheckScroll(sc);
                 ++sc.maxPage;
-                if (sc.horizontal && sc.pageChange != null) MakeArrow(sc);
+                if (sc.horizontal && sc.pageChange == null) MakeArrow(sc);
                 sc.ResetLayout();
             }
         }
@@ -89,7 +89,7 @@ namespace ZenmeVo
                         CheckScroll(sc);
 
                         // スクロール方向が縦なら画像を枚数分並べてるので画像とそれを入れているgameObjectも消すする
-                        if (!sc.horizontal && go.transform.childCount >= 2)
+                        if (!sc.horizontal && go.transform.childCount >= 3)
                         {
                             // Children 1 and 2 of the root are destroyed by position, so this
                             // relies on that fixed child order in the vertical layout.

@@ -577,9 +577,11 @@ namespace ZenmeVo
                 case 2:
                     //104100　＝　コーディネートトビラ，月のモンスター
                     itemId = 104100 + id % 50 * 10000 + id % 200 / 50;
+                    amount = 1;
                     break;
                 case 3:
                     itemId = 104110 + id % 50 * 10000 + id % 300 / 50;
+                    amount = 1;
                     break;
                 case 4:
                     itemId = 1000;

@@ -102,9 +102,8 @@ namespace ZenmeVo
 
         public static void ClearStoryGameMode()
         {
-            // worldId is reset to 0, not -1, so after this call GuessGameMode can still report
-            // Story.
-            worldId = 0;
+            // worldId is reset to -1, so after this call GuessGameMode no longer reports Story.
+            worldId = -1;
             stageId = 0;
             stageIndex = -1;
         }

@@ -134,12 +134,14 @@ namespace ZenmeVo
         private void ChangeDatas()
         {
             var sc = go.GetComponentInChildren<ScrollController>(true);
+            showingIndex = Util.Clip(showingIndex, 0, Mathf.Max(datas.Length - innerCount, 0));
             // Goes backwards so destroying surplus rows does not shift the indices still to visit.
             for (int i = sc.content.childCount - 1; i >= 0; i--)
             {
                 if (showingIndex + i < datas.Length)
                 {
                     T t = sc.content.GetChild(i).GetComponent<T>();
+                    SetTransform(sc.content.GetChild(i) as RectTransform, showingIndex + i);
                     t.Change(datas[showingIndex + i]);
                 }
                 else

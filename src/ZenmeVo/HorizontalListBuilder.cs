@@ -55,10 +55,10 @@ namespace ZenmeVo
             hl.spacing = UiSpacing;
             hl.controllChildSize = justFit;
             // The content height is set once here from the viewport rect. The layout controller
-            // then gives children this height minus padding again each frame.
+            // then gives children this height minus padding each frame.
             if (justFit)
             {
-                sc.content.sizeDelta = new Vector2(sc.content.sizeDelta.x, rect.height - viewPadding.vertical);
+                sc.content.sizeDelta = new Vector2(sc.content.sizeDelta.x, rect.height);
             }
         }
     }

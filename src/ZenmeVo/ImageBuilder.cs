@@ -12,6 +12,7 @@ namespace ZenmeVo
         bool hasEventTrigger;
         protected bool nonRaycastTarget;
         string spritePath;
+        int spriteIndex = -1;
         bool willResizeBySprite;
 
         /// <summary>
@@ -65,11 +66,12 @@ namespace ZenmeVo
         }
 
         /// <summary>
-        /// spriteIndex is not stored, so Show loads the lazy path with the default index.
+        /// spriteIndex is stored with the path, and Show loads the lazy path with that index.
         /// </summary>
         public void SetSpriteLazy(string spritePath, int spriteIndex = -1)
         {
             this.spritePath = spritePath;
+            this.spriteIndex = spriteIndex;
         }
 
         public ImageBuilder SetColor(Color color)
@@ -179,7 +181,7 @@ namespace ZenmeVo
             // A lazy sprite is loaded on every Show call, because spritePath is never cleared.
             if( spritePath != null )
             {
-                SetSprite(spritePath);
+                SetSprite(spritePath, spriteIndex);
                 if( willResizeBySprite )
                 {
                     SetSizeBySprite();

@@ -56,6 +56,7 @@ namespace ZenmeVo
 
             // Setting t to 1 as well keeps the next Update from fading back down from the old
             // value.
+            t = 1.0f;
             SetDark(0);
         }
 

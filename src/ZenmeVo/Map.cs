@@ -392,7 +392,7 @@ namespace ZenmeVo
             var objectData = OdsData.GetObject(objectId);
             if (objectData.Tag == ObstacleTag)
             {
-                foreach (var pos in IterObstacleXY(x, y, objectData.GetIntTagParam(0), objectData.GetIntTagParam(1), objectData.GetIntTagParam(2), objectData.GetIntTagParam(3)))
+                foreach (var pos in IterObstacleXY(x, y, objectId))
                 {
                     // The object is cleared with force off, so footprint cells outside any loaded
                     // chunk are skipped.

@@ -298,15 +298,15 @@ namespace ZenmeVo
         }
 
         public int GetTileX(int globalX) {
-            // Offsets by (width - 1) / 2 before the wrap so global 0 lands near the block centre,
+            // Offsets by width / 2 before the wrap so global 0 lands near the block centre,
             // and Util.Mod keeps the result in 0..width-1 even for negative coordinates. Example:
-            // width 16 gives an offset of 7, so global -7 maps to tile 0 and global 8 maps to tile
+            // width 16 gives an offset of 8, so global -8 maps to tile 0 and global 7 maps to tile
             // 15.
-            return Util.Mod(globalX + (width - 1) / 2, width);
+            return Util.Mod(globalX + width / 2, width);
         }
 
         public int GetTileY(int globalY) {
-            return Util.Mod(globalY + (height - 1) / 2, height);
+            return Util.Mod(globalY + height / 2, height);
         }
 
         void Start()
@@ -445,6 +445,8 @@ namespace ZenmeVo
         /// <param name="start"></param>
         private void CreateMesh(int[,] tiles, float[,] heights, Vector3 start)
         {
+            if (mesh != null)
+                Destroy(mesh);
             mesh = new Mesh();
 
             List<Vector3> vers = new List<Vector3>();
@@ -684,7 +686,7 @@ namespace ZenmeVo
                     int objId = tiles[tileX, tileZ];
 
                     //タイルの高さ
-                    float tileH = GetTerrainHeightForChar(tileX, tileZ);
+                    float tileH = heights[tileX, tileZ] + GetTerrainHeightForChar(tileX, tileZ);
 
                     //キャラの位置
                     Vector3 charPos = new Vector3(start.x + tileX + transform.position.x + 0.5f, start.y + tileH + transform.position.y, start.z + tileZ + transform.position.z + 0.5f);

@@ -92,8 +92,6 @@ public static partial class Util
 				types = new[] { MapCubeType.Empty };
 				weights = new[] { 1 };
 			}
-			// MapCube.Init writes into the weights it is given, so it gets a copy, never the
-			// stage data's own rows.
 			cube.Init(types, weights, width, MapCubeHeight);
 			cube.Generate();
 			PlaceQrStageCube(map, cube, z);

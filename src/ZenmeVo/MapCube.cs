@@ -110,7 +110,7 @@ namespace ZenmeVo
             this.h = h;
             this.types = types;
             this.weights = new int[types.Length];
-            Util.Fill(weights, 1);
+            Array.Copy(weights, this.weights, types.Length);
             this.intensity = 1;
 
             terrainMap = new int[h, w];
@@ -865,7 +865,7 @@ namespace ZenmeVo
             int terrainId1 = GetFloorTerrainId1(charId);
             int terrainId2 = GetFloorTerrainId2(charId);
 
-            var cy = (sy + h) / 2;
+            var cy = sy + h / 2;
             for(var i = sy; i < sy + h; i++)
             {
                 for(var j = sx; j < sx + w; j++)

@@ -1502,13 +1502,13 @@ namespace ZenmeVo
                 var w = controller.Width / 2f;
                 var h = controller.Height / 2f;
 
-                // Under a parent whose y rotation is a multiple of 90 the half extents are swapped
+                // Under a parent whose y rotation is an odd multiple of 90 the half extents are swapped
                 // before the footprint test.
                 if (controller.transform.parent != null)
                 {
                     var parentRotation = controller.transform.parent.eulerAngles;
-                    // Euler y is 0 to 360 here, so 0, 90, 180 and 270 all qualify.
-                    if (parentRotation.y % 90f == 0)
+                    // Euler y is 0 to 360 here, so only 90 and 270 qualify.
+                    if (parentRotation.y % 90f == 0 && parentRotation.y % 180f != 0)
                     {
                         WebCam.Swap(ref w, ref h);
                     }

@@ -274,8 +274,8 @@ namespace ZenmeVo {
 			return GetItemCount(itemId);
 		}
 		public bool CanAddItem(int itemId, int addend, int itemMax = ItemMax) {
-			// Strict test: with 90 owned and a max of 99, adding 8 is allowed but adding 9 is not.
-			return itemMax > GetItemCount(itemId) + addend;
+			// Inclusive test: with 90 owned and a max of 99, adding 9 is allowed but adding 10 is not.
+			return itemMax >= GetItemCount(itemId) + addend;
 		}
 		public int MaxAddItem(int itemId, int itemMax = ItemMax) {
 			return itemMax - GetItemCount(itemId);

@@ -134,7 +134,7 @@ namespace ZenmeVo
                                 DestroyImmediate(last.gameObject);
                             }
                             else {
-                                last.anchoredPosition = pos2;
+                                last.localPosition = pos2;
                                 last.SetAsFirstSibling();
                             }
                             page = Util.Decr(page, 1, maxPage, 1);

@@ -83,15 +83,19 @@ namespace ZenmeVo
             else
             {
                 this.Current.StartAction();
-                // This is polled every Update and emits only on change, with false filtered out,
-                // so each order fires once when it turns finished. During the interval Current is
-                // still the finished order and keeps reporting true, so it does not fire again.
-                this.disposable = Util.GetMain().ObserveEveryValueChanged<GameObject, bool>(_ => this.Current.IsFinish, FrameCountType.Update, false).Where<bool>(IsFinish => IsFinish).Subscribe<bool>(delegate (bool _) {
+                // This is polled every Update and emits only on change, with unfinished orders
+                // filtered out, so each order fires once when it is finished. During the interval
+                // Current is still the same finished order, so it does not fire again.
+                this.disposable = Util.GetMain().ObserveEveryValueChanged<GameObject, OrderBase<T>>(_ => this.Current.IsFinish ? this.Current : null, FrameCountType.Update, false).Where<OrderBase<T>>(order => order != null).Subscribe<OrderBase<T>>(delegate (OrderBase<T> _) {
                     if (this.orders.Count > 1)
                     {
                         if (this.interval > 0f)
                         {
                             RxUtil.DoAfter(this.interval, delegate {
+                                if (this.IsFinish)
+                                {
+                                    return;
+                                }
                                 this.orders.RemoveAt(0);
                                 this.Current.StartAction();
                             });
@@ -100,6 +104,10 @@ namespace ZenmeVo
                         {
                             // Even with no interval, the next order waits one frame.
                             RxUtil.DoNextFrame(delegate {
+                                if (this.IsFinish)
+                                {
+                                    return;
+                                }
                                 this.orders.RemoveAt(0);
                                 this.Current.StartAction();
                             });

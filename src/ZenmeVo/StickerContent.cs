@@ -76,7 +76,7 @@ namespace ZenmeVo {
 				nc.gameObject.SetActive(!OdsData.GetItem(key).IsRare());
 				itemImage.sprite = ResourceManager.GetStickerImage(key);
 			}
-			itemImage.SetNativeSize();
+			if(key != 100000) itemImage.SetNativeSize();
 			text.gameObject.SetActive(true);
 			if(nc.gameObject.activeSelf){
 				nc.Number = count;

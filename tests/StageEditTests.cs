@@ -128,6 +128,8 @@ namespace Tests
 				play.Run("click icon_close01", "wait 30", "click icon_sticker", "wait 30", "click icon_ido", "wait 30", "drag 320 700 320 900", "wait 30");
 				var moved = Mathf.RoundToInt(stickers.GetY(0));
 				Assert.True(moved > placed);
+				// The sticker greyed while it was held is drawn normally again.
+				Assert.Equal(Color.white, stickers.EnumPlacedStickers().Single().GetComponent<SpriteRenderer>().color);
 				play.Run("click icon_close01", "wait 30", "click icon_close01", "wait 30", "click icon_menu", "wait 30");
 				play.Run("click icon_save", "wait 30", "click icon_yes", "wait 30", "click 保存しました", "wait 120");
 				Assert.Equal("StageEditMode", EngineHost.ActiveScene);

@@ -177,7 +177,7 @@ public class StickerEditOperation
             // destroyed and the selection cleared.
             if (this.selectingObject != null)
             {
-                this.selectingObject.GetComponent<SpriteRenderer>().color = Color.gray;
+                this.selectingObject.GetComponent<SpriteRenderer>().color = Color.white;
                 GameObject.Destroy(this.selectingObjectClone);
                 this.selectingObject = null;
             }

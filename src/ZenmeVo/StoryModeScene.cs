@@ -258,9 +258,8 @@ namespace ZenmeVo
                             // tutorial dialog is present. Ten extra frames give the tutorial
                             // Destroy time to take effect.
                             this.ObserveEveryValueChanged(_ => GameObject.Find("achievement") == null && GameObject.Find("tutorial") == null)
-                                .Skip(1)
-                                .First(isNull => isNull)
                                 .DelayFrame(10)
+                                .First(_ => GameObject.Find("achievement") == null && GameObject.Find("tutorial") == null)
                                 .Subscribe(_ =>
                                 {
                                     var pb = new PanelBuilder();
@@ -540,9 +539,9 @@ namespace ZenmeVo
                 // is exactly this world.
                 if (Array.IndexOf(worldIds, currentWorldId + 1) >= 0 && OdsData.GetWorld(currentWorldId + 1).Condition == currentWorldId)
                 {
-                    this.ObserveEveryValueChanged(_ => GameObject.Find("achievement") == null)
+                    this.UpdateAsObservable()
                         .Skip(1)
-                        .First(isNull => isNull)
+                        .First(_ => GameObject.Find("achievement") == null)
                         .Subscribe(_ =>
                         {
                             var pb = new PanelBuilder();

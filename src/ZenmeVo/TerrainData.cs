@@ -9,7 +9,7 @@ namespace ZenmeVo {
 		[SerializeField] private float height;
 		[SerializeField] private float charHeight;
 		/// <summary>
-		/// Side is never set in the constructor, so a new instance holds 0, not DefaultSide.
+		/// Side is set in the constructor, so a new instance holds DefaultSide.
 		/// </summary>
 		public const int DefaultSide = -1;
 		[SerializeField] private int side;
@@ -17,13 +17,14 @@ namespace ZenmeVo {
 		[SerializeField] private int effect;
 		
 		/// <summary>
-		/// The constructor sets neither Side nor any other member to the Default constants beyond
+		/// The constructor sets no member to the Default constants beyond
 		/// those shown here.
 		/// </summary>
 		public TerrainData() {
 			Name = string.Empty;
 			Height = 0f;
 			CharHeight = 0f;
+			Side = DefaultSide;
 			Effect = 0;
 		}
 		

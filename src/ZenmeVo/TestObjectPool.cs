@@ -195,8 +195,8 @@ namespace ZenmeVo {
 
 		void LoadObject(int n) {
 			this.currentId = n;
-			// This assigns only the local variable. The field ps keeps its earlier value.
-			ParticleSystem ps = EffectManager.Play (this.prefabPaths [this.currentId], null);
+			// This stores the result in the field ps.
+			this.ps = EffectManager.Play (this.prefabPaths [this.currentId], null);
 			if (ps != null) {
 				// A pooled instance can come back stopped, so restart it.
 				if(!ps.isPlaying) ps.Play();

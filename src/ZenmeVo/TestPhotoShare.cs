@@ -20,6 +20,7 @@ namespace ZenmeVo
         Unimgpicker imagePicker;
         ScreenShot screenShot;
         RawImage image;
+        Texture2D loadedTexture;
         /// <summary>
         /// Index into imageFileInfos; ClipPage keeps it within 0..Length-1 after every rescan.
         /// </summary>
@@ -99,6 +100,7 @@ namespace ZenmeVo
                 if (FileUtil.DeleteFile(GetCurrentImagePath()) == true)
                 {
                     UpdateImageFileInfos();
+                    UpdateImage();
                 }
             });
             b.Show();
@@ -112,10 +114,11 @@ namespace ZenmeVo
             b.SetLabel("画像一覧");
             b.SetAction(delegate
             {
-                // Selecting an entry shows that image but does not change page, so the arrows
-                // continue from the old page.
+                // Selecting an entry shows that image and moves page to it, so the arrows
+                // continue from the selected entry.
                 UIUtil.OpenDebugNumberList(0, imageFileInfos.Length, (int i, int v) =>
                 {
+                    page = i;
                     UpdateImage(i);
                     return true;
                 },
@@ -194,6 +197,11 @@ namespace ZenmeVo
                 return false;
             }
             Texture2D tex = FileUtil.LoadPng(fi.FullName);
+            if (loadedTexture != null)
+            {
+                Destroy(loadedTexture);
+            }
+            loadedTexture = tex;
             image.texture = tex;
             RectTransform rt = image.transform as RectTransform;
             // Sizes the RawImage to the texture in pixels, so large photos extend past the screen.

@@ -13,6 +13,7 @@ namespace ZenmeVo
     public class TestPhotoShare2 : MonoBehaviour
     {
         RawImage image;
+        Texture2D loadedTexture;
         RawImage postImage;
         Text text;
 
@@ -110,6 +111,7 @@ namespace ZenmeVo
                 if (FileUtil.DeleteFile(GetCurrentImagePath()) == true)
                 {
                     UpdateImageFileInfos();
+                    UpdateImage();
                 }
             });
             b1.Show();
@@ -119,6 +121,7 @@ namespace ZenmeVo
             {
                 UIUtil.OpenDebugNumberList(0, imageFileInfos.Length, (int i, int v) =>
                 {
+                    page = i;
                     UpdateImage(i);
                     return true;
                 },
@@ -187,6 +190,11 @@ namespace ZenmeVo
                 return false;
             }
             Texture2D tex = FileUtil.LoadPng(fi.FullName);
+            if (loadedTexture != null)
+            {
+                Destroy(loadedTexture);
+            }
+            loadedTexture = tex;
             image.texture = tex;
             RectTransform rt = image.transform as RectTransform;
             rt.sizeDelta = new Vector2(tex.width, tex.height);

@@ -118,6 +118,7 @@ namespace ZenmeVo {
 				// clips page so it stays inside the shorter list.
 				if (FileUtil.DeleteFile(GetCurrentImagePath())) {
 					UpdateImageFileInfos();
+					UpdateImage();
 				}
 			});
 
@@ -136,6 +137,7 @@ namespace ZenmeVo {
 				// can index the array directly with i.
 				UIUtil.OpenDebugNumberList(Enumerable.Range(0, imageFileInfos.Length).ToArray(), (int i, int value) => {
 					if (Util.IsValidIndex(imageFileInfos, i)) {
+						page = i;
 						UpdateImage(i);
 					}
 
@@ -239,6 +241,9 @@ namespace ZenmeVo {
 			}
 
 			var texture = FileUtil.LoadPng(fileInfo.FullName);
+			if(qrImage.texture != null) {
+				Destroy(qrImage.texture);
+			}
 			qrImage.texture = texture;
 			// Text is null when the image holds no readable QR code.
 			string text = QRCodeReader.ReadString(texture);

@@ -44,7 +44,7 @@ public class TestTweenShake : MonoBehaviour
     void StartShakeAndBow(GameObject go, int loopCount)
     {
         StartShake(go, -1);
-        LeanTween.delayedCall(2.0f, () =>
+        LeanTween.delayedCall(go, 2.0f, () =>
         {
             // shake と runTween でカメラが移動してしまうのでどちらか選択
             StopShake();
@@ -95,7 +95,7 @@ public class TestTweenShake : MonoBehaviour
 
         // Each shake is a single short move to a random offset of up to 0.04 per axis over 0.1 s,
         // chained from its own completion.
-        LTDescr descr = LeanTween.moveLocal(go, new Vector3(x, y, z), time).setEaseShake().setLoopOnce().setOnComplete(() =>
+        LTDescr descr = LeanTween.moveLocal(go, go.transform.localPosition + new Vector3(x, y, z), time).setEaseShake().setLoopOnce().setOnComplete(() =>
         {
             // NOTE: ゆれが大きくなっている場合は、座標を元に戻す必要があるかもしれない
             transform.position = initialPosition;

@@ -145,7 +145,13 @@ public static class LeanTween
     /// <summary>Calls <paramref name="callback"/> after <paramref name="delayTime"/> seconds; belongs to no object, so it fires whatever is destroyed meanwhile.</summary>
     public static LTDescr delayedCall(float delayTime, Action callback)
     {
-        var tween = new LTDescr(NextId(), TweenAction.CALLBACK, (GameObject)null, delayTime);
+        return delayedCall(null, delayTime, callback);
+    }
+
+    /// <summary>A delayed call bound to <paramref name="gameObject"/>: cancel(gameObject) drops it.</summary>
+    public static LTDescr delayedCall(GameObject gameObject, float delayTime, Action callback)
+    {
+        var tween = new LTDescr(NextId(), TweenAction.CALLBACK, gameObject, delayTime);
         tween.setOnComplete(callback);
         return Add(tween);
     }

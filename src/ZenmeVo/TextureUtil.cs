@@ -26,19 +26,18 @@ namespace ZenmeVo
 			for (int x = 0; x < w; x++)
 			{
 				int x2 = fsx + x;
-				// Bounds use "<" rather than "<=", so an index equal to width or height still
-				// reaches GetPixel and SetPixel, which then clamp or wrap by the texture's wrap
-				// mode.
-				if (from.width < x2) break;
+				// Stop once an index reaches width or height, since GetPixel and SetPixel would
+				// otherwise clamp or wrap it by the texture's wrap mode.
+				if (from.width <= x2) break;
 				int x3 = tsx + x;
-				if (to.width < x3) break;
+				if (to.width <= x3) break;
 				// A break on y only ends the current column; the outer x loop carries on.
 				for (int y = 0; y < h; y++)
 				{
 					int y2 = fsy + y;
-					if (from.height < y2) break;
+					if (from.height <= y2) break;
 					int y3 = tsy + y;
-					if (to.height < y3) break;
+					if (to.height <= y3) break;
 					var col = from.GetPixel(x2, y2);
 					var col2 = Color.Lerp(to.GetPixel(x3, y3), from.GetPixel(x2, y2), col.a);
 					to.SetPixel(x3, y3, col2);

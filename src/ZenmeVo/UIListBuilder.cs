@@ -176,7 +176,7 @@ namespace ZenmeVo {
             // later Show.
             builders.Insert(index, builder);
 
-            if(go != null && index < created) {
+            if(go != null && index <= created) {
                 var sc = go.GetComponentInChildren<ScrollController>(true);
                 builder.SetParent(sc.content);
                 var obj = builder.Show();
@@ -218,7 +218,9 @@ namespace ZenmeVo {
 
                 if(go != null && index < created) {
                     var sc = go.GetComponentInChildren<ScrollController>(true);
-                    GameObject.Destroy(sc.content.GetChild(index).gameObject);
+                    var target = sc.content.GetChild(index);
+                    target.parent = null;
+                    GameObject.Destroy(target.gameObject);
                     if(go.activeSelf) sc.ResetLayout();
                     sc.maxPage = Util.Dec(sc.maxPage, 1, int.MaxValue);
                     // Wraps the current page into the new range, e.g. page 5 with maxPage now 4

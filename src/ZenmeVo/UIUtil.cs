@@ -306,7 +306,7 @@ namespace ZenmeVo
             });
             var go = builder.Show();
             var goalGauge = go.GetComponentInChildren<UnityEngine.UI.Slider>();
-            frp.Subscribe(x => goalGauge.value = x);
+            frp.Subscribe(x => goalGauge.value = x).AddTo(go);
             return goalGauge;
         }
 
@@ -1950,14 +1950,14 @@ namespace ZenmeVo
 		{
 			var rt = c.transform as RectTransform;
 			if (rt == null) return;
-			SetUiLocalPosition(c, x, rt.position.y);
+			SetUiLocalPosition(c, x, rt.localPosition.y);
 		}
 
 		public static void SetUiLocalPositionY(Component c, float y)
 		{
 			var rt = c.transform as RectTransform;
 			if (rt == null) return;
-			SetUiLocalPosition(c, rt.position.x, y);
+			SetUiLocalPosition(c, rt.localPosition.x, y);
 		}
 
 		public static void SetUiSize(GameObject to, GameObject from)

@@ -11,7 +11,7 @@ namespace ZenmeVo
 	class VectorMesh
 	{
 		/// <summary>
-		/// This stays null until ClearMesh runs, so call ClearMesh before the first AddVectorMesh.
+		/// This stays null until ClearMesh or the first AddVectorMesh runs.
 		/// </summary>
 		private Mesh mesh;
 		private List<Vector3> vers = new List<Vector3>();
@@ -58,6 +58,7 @@ namespace ZenmeVo
 		{
 			// ベクトルのメッシュデータを作成する
 			CreateVectorMesh(v1, v2, c, vers, tris, cols);
+			if (mesh == null) mesh = new Mesh();
 			// Vertices go in before triangles, because Unity rejects triangle indices beyond the
 			// current vertex count.
 			mesh.vertices  = vers.ToArray();

@@ -241,9 +241,8 @@ namespace ZenmeVo
 
             if (RotationAngle == 90)
             {
-                // The row width comes from the texture shown in the image, so a connected image is
-                // needed when the angle is 90.
-                ret = RotateLeft90(ret, image.texture.width);
+                // The row width comes from the camera texture the pixels were read from.
+                ret = RotateLeft90(ret, webcamTexture.width);
             }
 
             return ret;

@@ -51,7 +51,7 @@ namespace ZenmeVo
 			vlc.controllChildSize = justFit;
 
 			if( justFit ) {
-				sc.content.sizeDelta = new Vector2( rect.width - viewPadding.horizontal, sc.content.sizeDelta.y );
+				sc.content.sizeDelta = new Vector2( rect.width, sc.content.sizeDelta.y );
 			}
 		}
 	}

@@ -7,7 +7,7 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Album photos (issue 22): taken at the photo spots of a stage, offered at the goal, bought for
+	/// Album photos: taken at the photo spots of a stage, offered at the goal, bought for
 	/// a coin, listed, shown, shared and deleted in Home's album.
 	/// </summary>
 	public class AlbumTests

@@ -5,7 +5,7 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Challenge mode (issue 17): the character carousel, the endless map run to game over, the top
+	/// Challenge mode: the character carousel, the endless map run to game over, the top
 	/// score per character, retry and back, the step-count achievements.
 	/// </summary>
 	public class ChallengeTests

@@ -7,7 +7,7 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Issue 16: the comic screen (scene ComicScene, played by TestComicScene).
+	/// The comic screen (scene ComicScene, played by TestComicScene).
 	/// </summary>
 	public class ComicTests
 	{

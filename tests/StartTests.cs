@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests
 {
 	/// <summary>
-	/// Issue 14: the start of the game (Logo, Loading, Title) and the terms of use.
+	/// The start of the game (Logo, Loading, Title) and the terms of use.
 	/// </summary>
 	public class StartTests
 	{

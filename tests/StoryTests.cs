@@ -9,7 +9,7 @@ using Event = ZenmeVo.Event;
 namespace Tests
 {
 	/// <summary>
-	/// Issue 15: story mode. A stage is chosen in StoryMode, played in Game with taps and flicks,
+	/// Story mode. A stage is chosen in StoryMode, played in Game with taps and flicks,
 	/// and its result is kept when the way leads back.
 	/// </summary>
 	public class StoryTests

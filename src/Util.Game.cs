@@ -92,10 +92,10 @@ public static partial class Util
 				types = new[] { MapCubeType.Empty };
 				weights = new[] { 1 };
 			}
-			cube.Init(types, weights, width, MapCubeHeight);
+			cube.Init(types, weights, width, GameConst.MapCubeHeight);
 			cube.Generate();
 			PlaceQrStageCube(map, cube, z);
-			z += MapCubeHeight;
+			z += GameConst.MapCubeHeight;
 		}
 
 		cube.Init(MapCubeType.Goal, width, QrStageEndHeight);
@@ -107,8 +107,6 @@ public static partial class Util
 
 		Singleton<StickerSetter>.Instance.Set(data, true);
 	}
-
-	private const int MapCubeHeight = 20;
 
 	/// <summary>
 	/// A MapCube's grids are [row, column]; with order 1 row r lands on z = baseZ + r and column c

@@ -1613,7 +1613,7 @@ namespace ZenmeVo
             switch (num)
             {
                 case 1304: // フォトイベント
-       				apt = AlbumPhotoTaker.Get(true, 246, 246);
+       				apt = AlbumPhotoTaker.Get(true, AlbumPhotoTaker.PhotoImageSize, AlbumPhotoTaker.PhotoImageSize);
 					apt.TakePlayerPhoto(); // RenderingでJPGを作成
 					break;
                 case 1305:

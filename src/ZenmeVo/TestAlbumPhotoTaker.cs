@@ -102,7 +102,7 @@ namespace ZenmeVo
         {
             // 246 x 246 photo target. Its render texture is shown at the bottom left of the
             // screen.
-            apt = AlbumPhotoTaker.Get(true, 246, 246);
+            apt = AlbumPhotoTaker.Get(true, AlbumPhotoTaker.PhotoImageSize, AlbumPhotoTaker.PhotoImageSize);
             apt.SetBgColor(Util.GetColor(49, 77, 121, 255));
 
             var cube = GameObject.CreatePrimitive(PrimitiveType.Cube);

@@ -211,6 +211,19 @@ namespace Tests
 			}
 		}
 
+		[Fact]
+		public void RiverCubesOfTheLaterSetsLayWaterNotRail()
+		{
+			using (var play = new Play("TestMapCube"))
+			{
+				// _010_4 is the river of the set whose rail is terrain 93 and water terrain 94.
+				play.Run("wait 2", "click キューブ切替", "wait 1", "drag 320 300 320 1000", "wait 60", "click 59 - _010_4", "wait 2");
+				var terrains = Enumerable.Range(0, 21).SelectMany(x => Enumerable.Range(-20, 40).Select(y => ZenmeVo.Map.Instance.GetTerrainId(x, y))).ToArray();
+				Assert.DoesNotContain(93, terrains);
+				Assert.Contains(94, terrains);
+			}
+		}
+
 		static string[] Inputs(string dump)
 		{
 			return Regex.Matches(dump, "input \"(.*)\" \\(").Select(m => Regex.Unescape(m.Groups[1].Value)).ToArray();

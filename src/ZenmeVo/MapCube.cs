@@ -1458,7 +1458,7 @@ namespace ZenmeVo
         {
             GenerateRiverType
                 (x, y, w, h,
-                 field1: 90, field2: 91, water: 93);
+                 field1: 90, field2: 91, water: 94);
         }
         private void Generate0105(int x, int y, int w, int h)
         {
@@ -1497,7 +1497,7 @@ namespace ZenmeVo
         {
             GenerateRiverType
                 (x, y, w, h,
-                 field1: 100, field2: 101, water: 103);
+                 field1: 100, field2: 101, water: 104);
         }
         private void Generate0115(int x, int y, int w, int h)
         {
@@ -1536,7 +1536,7 @@ namespace ZenmeVo
         {
             GenerateRiverType
                 (x, y, w, h,
-                 field1: 110, field2: 111, water: 113);
+                 field1: 110, field2: 111, water: 114);
         }
         private void Generate0125(int x, int y, int w, int h)
         {
@@ -1575,7 +1575,7 @@ namespace ZenmeVo
         {
             GenerateRiverType
                 (x, y, w, h,
-                 field1: 120, field2: 121, water: 123);
+                 field1: 120, field2: 121, water: 124);
         }
         private void Generate0135(int x, int y, int w, int h)
         {
@@ -1614,7 +1614,7 @@ namespace ZenmeVo
         {
             GenerateRiverType
                 (x, y, w, h,
-                 field1: 130, field2: 131, water: 133);
+                 field1: 130, field2: 131, water: 134);
         }
         private void Generate0145(int x, int y, int w, int h)
         {
@@ -1653,7 +1653,7 @@ namespace ZenmeVo
         {
             GenerateRiverType
                 (x, y, w, h,
-                 field1: 140, field2: 141, water: 143);
+                 field1: 140, field2: 141, water: 144);
         }
         private void Generate0155(int x, int y, int w, int h)
         {
@@ -1692,7 +1692,7 @@ namespace ZenmeVo
         {
             GenerateRiverType
                 (x, y, w, h,
-                 field1: 150, field2: 151, water: 153);
+                 field1: 150, field2: 151, water: 154);
         }
         private void Generate0165(int x, int y, int w, int h)
         {
